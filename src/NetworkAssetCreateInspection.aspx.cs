@@ -1,0 +1,92 @@
+using System;
+using Welririx.AssetManagement;
+using Welririx.SPEC;
+using Welririx.Core;
+
+namespace Welririx.AssetManagement.AgencyDefined
+{
+	/// <summary>
+	/// Summary description for NetworkAssetCreateInspection.
+	/// </summary>
+	[CLSCompliant(false)]
+	public class NetworkAssetCreateInspection : Welririx.UI.Web.Controls.Page
+	{
+        /// <summary>
+        /// These protected fields are bound by the ASP.NET Web Forms runtime to the controls
+        /// declared in the page markup. Each field name must match its control's ID, or the field
+        /// stays null.
+        /// </summary>
+        protected Welririx.UI.Web.Controls.EditBox inspType;
+        protected Welririx.UI.Web.Controls.EditBox description;
+        protected Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
+        protected Welririx.UI.Web.Controls.Button saveButton;
+        protected Welririx.UI.Web.Controls.Button button2;
+        protected Welririx.UI.Web.Controls.Button closeButton;
+        protected Welririx.UI.Web.Controls.EditBox inspTypeEditBox;
+        protected Welririx.UI.Web.Controls.Button previous1Button;
+        protected Welririx.UI.Web.Controls.EditBox assetLengthEditBox;
+        protected Welririx.UI.Web.Controls.EditBox assetWidthEditBox;
+        protected Welririx.UI.Web.Controls.EditBox completedDateEditBox;
+        protected Welririx.UI.Web.Controls.EditBox completedByEditBox;
+        protected Welririx.UI.Web.Controls.EditBox crewEditBox;
+        protected Welririx.UI.Web.Controls.EditBox crewLeaderEditBox;
+        protected Welririx.UI.Web.Controls.EditBox expireDateEditBox;
+        protected Welririx.UI.Web.Controls.EditBox scheduledDateEditBox;
+        protected Welririx.UI.Web.Controls.EditBox startDateEditBox;
+        protected Welririx.UI.Web.Controls.GroupBox scheduleGroupBox;
+        protected Welririx.UI.Web.Controls.Button infoButton;
+        protected Welririx.UI.Web.Controls.GridColumn gridSampleKey;
+        protected Welririx.UI.Web.Controls.GridColumn gridUnitNumber;
+        protected Welririx.UI.Web.Controls.GridColumn gridDesc;
+        protected Welririx.UI.Web.Controls.GridColumn gridLength;
+        protected Welririx.UI.Web.Controls.GridColumn gridWidth;
+        protected Welririx.UI.Web.Controls.GridColumn gridArea;
+        protected Welririx.UI.Web.Controls.GroupBox CommentGroupBox;
+        protected Welririx.UI.Web.Controls.HTMLComments HTMLComments1;
+        protected Welririx.UI.Web.Controls.AssetControl ACAsset;
+        protected Welririx.UI.Web.Controls.DropDownBox ddbLengthUOM;
+        protected Welririx.UI.Web.Controls.DropDownBox ddbWidthUOM;
+        protected Welririx.UI.Web.Controls.AttachmentsCtl AttachmentsCtl1;
+
+        protected Welririx.UI.Web.Controls.EditBox ebPlanKey;
+        
+
+
+        protected Welririx.UI.Web.Controls.GroupBox InspTypeGroupBox;
+        protected Welririx.UI.Web.Controls.EditBox ebServiceRequest;
+               
+
+        /// <summary>
+        /// The header title is set on every request, postbacks included, so the page title is the
+        /// same whenever the page is rendered.
+        /// </summary>
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            this.HeaderTitle = "Create Service Inspection";
+        }
+
+		/// <summary>
+		/// InitializeComponent runs before base.OnInit so that the Load handler is attached before
+		/// the page lifecycle moves past initialization.
+		/// </summary>
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+		    this.Load += new System.EventHandler(this.Page_Load);
+		}
+		
+
+	}
+}
