@@ -596,7 +596,7 @@ namespace Welririx.AssetManagement.AgencyDefined
       dict.Add("Attachmnts", ("acAssetAttachment").Split(','));
       dict.Add("Components", ("gcLinkComponent").Split(','));
       dict.Add("Nameplate", ("gNamePlates").Split(','));
-      dict.Add("Subunit", ("ACSubunitOf").Split(','));
+      dict.Add("Subunit", ("ACSubunitOF").Split(','));
       dict.Add("Usage", ("EBTotalUsage,EBTotalUsageUOM").Split(','));
       dict.Add("UsageArea", ("ACUsageArea").Split(','));
       dict.Add("Install", ("EBPosition").Split(','));
@@ -660,7 +660,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 int _ht = topOfGBStruc + adjust;
                 gbStructural.Height = Unit.Pixel(_ht);
                 // Adjust controls if the structural box height was increased
-                AdjustControls(((Page)this.Page).Form, adjControlHeight, adjust);
+                AdjustControls(((Welririx.UI.Web.Controls.Page)this.Page).Form, adjControlHeight, adjust);
               }
 
             }

@@ -1242,7 +1242,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                                 {
                                     result = grd.SetCellData(key, "gcEqID", subunit.ID);
                                     result = grd.SetCellData(key, "gcDescription", subunit.UnitDesc);
-                                    result = grd.SetCellData(key, "gcEqType", subunit.UnitType);
+                                    result = grd.SetCellData(key, "gcEqType", subunit.UnitType.Code);
                                     result = grd.SetCellData(key, "gcEqTypeDesc", subunit.UnitType.Description);
                                     result = grd.SetCellData(key, "gcAssetsKey", subunit.AssetKey);
                                 }
@@ -1280,7 +1280,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                                         {
                                             result = gs.SetCellData(key, "gcEqID", subunit.ID);
                                             result = gs.SetCellData(key, "gcDescription", subunit.UnitDesc);
-                                            result = gs.SetCellData(key, "gcEqType", subunit.UnitType);
+                                            result = gs.SetCellData(key, "gcEqType", subunit.UnitType.Code);
                                             result = gs.SetCellData(key, "gcEqTypeDesc", subunit.UnitType.Description);
                                             result = gs.SetCellData(key, "gcAssetsKey", subunit.AssetKey);
                                         }

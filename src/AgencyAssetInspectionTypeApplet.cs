@@ -7,7 +7,7 @@ using Welririx.UI;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.AutoApplet;
 using Welririx.AssetManagement;
 using Welririx.Core.UserAccess;

@@ -9,7 +9,7 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.Core.Security;
 using Welririx.Core.Security.Types;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.Core.Utility;
 using Welririx.UI;
 using Welririx.UI.Skin;

@@ -9,7 +9,7 @@ using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Windows;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.Core.This;
 using Welririx.Security;
 using Welririx.Core.Criteria;

@@ -1,5 +1,5 @@
 using System;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.AssetManagement.AgencyDefined

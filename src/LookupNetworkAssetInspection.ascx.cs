@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.UI.Web.Controls;
 namespace Welririx.AssetManagement.AgencyDefined
 {

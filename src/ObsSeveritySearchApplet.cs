@@ -7,7 +7,7 @@ using Welririx.UI;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.AutoApplet;
 using Welririx.AssetManagement;
 
@@ -35,7 +35,7 @@ public class ObsSeveritySearchApplet : Welririx.AssetManagement.AssetObsSeverity
 		DBOperativeCollection oDBOperativeCollection = new DBOperativeCollection();
 
 		// The parent key is always applied as a filter.
-		oDBOperativeCollection.Add(new IDOperativeByCommonID("AssetManagement.AgencyDefined", "InspectionTypeObSeverity.ObservationDefinitionKey.InspectionType.InspectionType", m_ParentKey));
+		oDBOperativeCollection.Add(new IDOperativeByCommonID("AssetManagement.AgencyDefined", "InspectionTypeObSeverity.ObservationDefinitionKey.InspectionType.InspectionTypeKey", m_ParentKey));
 		
 		// A null, empty or blank observation code adds no code filter, so every observation under
 		// the parent is searched.

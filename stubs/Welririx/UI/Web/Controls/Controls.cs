@@ -1,0 +1,220 @@
+// Stand-in for the platform: the web client's controls (plain HTML rendering; state kept in the applet).
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Web.UI;
+using Welririx.Core;
+using Welririx.UI.Web.Controls.Base;
+
+namespace Welririx.UI.Web.Controls
+{
+    /// <summary>Text box. Rule runs when its text changes; LookupRule adds a "..." button that runs that rule.</summary>
+    public class EditBox : TextValueControl
+    {
+        public string LookupRule { get { return GetString("LookupRule"); } set { Set("LookupRule", value); } }
+        /// <summary>"MultiLine" renders a text area.</summary>
+        public string TextMode { get { return GetString("TextMode"); } set { Set("TextMode", value); } }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            string change = Rule.Length > 0 ? " onchange=\"" + PostScript("change") + "\"" : "";
+            w.Write("<span class=\"wx-editbox\">" + LabelHtml());
+            if (TextMode == "MultiLine")
+                w.Write("<textarea id=\"" + ClientID + "\" name=\"" + ClientID + "\"" + ExtraAttributes() + change + ">" + H(Text) + "</textarea>");
+            else
+                w.Write("<input type=\"text\" id=\"" + ClientID + "\" name=\"" + ClientID + "\" value=\"" + A(Text) + "\"" + ExtraAttributes() + change + " />");
+            if (LookupRule.Length > 0 && Enabled) w.Write(PostButton("lookup", "..."));
+            w.Write("</span>");
+        }
+    }
+
+    /// <summary>Asset picker: the asset ID as text, limited to an asset type, a list of types or an asset list.</summary>
+    public class AssetControl : EditBox
+    {
+        public int AssetTypeCode { get { return GetInt("AssetTypeCode"); } set { Set("AssetTypeCode", value); } }
+        /// <summary>Comma-separated asset type codes the picker offers.</summary>
+        public string AssetTypeList { get { return GetString("AssetTypeList"); } set { Set("AssetTypeList", value); } }
+        public string AssetListID { get { return GetString("AssetListID"); } set { Set("AssetListID", value); } }
+        public override string Kind { get { return "AssetControl"; } }
+    }
+
+    /// <summary>Comment text area.</summary>
+    public class HTMLComments : TextValueControl
+    {
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<span class=\"wx-htmlcomments\">" + LabelHtml() + "<textarea id=\"" + ClientID + "\" name=\"" + ClientID + "\"" + ExtraAttributes() + ">" + H(Text) + "</textarea></span>");
+        }
+    }
+
+    /// <summary>Drop-down list; its items come from ItemList ("text=value,…" or "value,…") or AddItem.</summary>
+    public class DropDownBox : TextValueControl
+    {
+        public string ItemList { get { return GetString("ItemList"); } set { Set("ItemList", value); } }
+        public string SelectedValue { get { return Text; } set { Text = value; } }
+
+        /// <summary>The items as (text, value) pairs.</summary>
+        public List<KeyValuePair<string, string>> Items
+        {
+            get
+            {
+                var items = Get("Items") as List<KeyValuePair<string, string>>;
+                if (items != null) return items;
+                items = new List<KeyValuePair<string, string>>();
+                foreach (string part in ItemList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int eq = part.IndexOf('=');
+                    items.Add(eq < 0 ? new KeyValuePair<string, string>(part, part) : new KeyValuePair<string, string>(part.Substring(0, eq), part.Substring(eq + 1)));
+                }
+                return items;
+            }
+        }
+
+        public void AddItem(string text, string value) { var items = new List<KeyValuePair<string, string>>(Items); items.Add(new KeyValuePair<string, string>(text, value)); Set("Items", items); }
+        public void ClearItems() { Set("Items", new List<KeyValuePair<string, string>>()); }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            string change = Rule.Length > 0 ? " onchange=\"" + PostScript("change") + "\"" : "";
+            w.Write("<span class=\"wx-dropdownbox\">" + LabelHtml() + "<select id=\"" + ClientID + "\" name=\"" + ClientID + "\"" + ExtraAttributes() + change + "><option value=\"\"></option>");
+            foreach (var it in Items)
+                w.Write("<option value=\"" + A(it.Value) + "\"" + (it.Value == Text ? " selected=\"selected\"" : "") + ">" + H(it.Key) + "</option>");
+            w.Write("</select></span>");
+        }
+    }
+
+    /// <summary>Check box. Rule runs when it is clicked.</summary>
+    public class CheckBox : StateControl, IValueControl
+    {
+        public string Kind { get { return "CheckBox"; } }
+        public bool Checked { get { return GetBool("Value", false); } set { Set("Value", value); } }
+        public string Text { get { return GetString("Text"); } set { Set("Text", value); } }
+
+        private bool changed;
+        public event EventHandler CheckedChanged;
+
+        bool IValueControl.LoadPosted(NameValueCollection form)
+        {
+            if (form[ClientID + "$shown"] == null) return false;
+            bool v = Converter.StringToBoolean(form[ClientID]);
+            changed = v != Checked;
+            Checked = v;
+            return true;
+        }
+
+        void IValueControl.RaiseChanged() { if (changed && CheckedChanged != null) CheckedChanged(this, EventArgs.Empty); changed = false; }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            string click = Rule.Length > 0 ? " onclick=\"" + PostScript("click") + "\"" : "";
+            w.Write("<span class=\"wx-checkbox\">" + LabelHtml() + "<input type=\"checkbox\" id=\"" + ClientID + "\" name=\"" + ClientID + "\" value=\"true\"" + (Checked ? " checked=\"checked\"" : "") + ExtraAttributes() + click + " />");
+            if (Enabled) w.Write("<input type=\"hidden\" name=\"" + ClientID + "$shown\" value=\"1\" />");
+            if (Text.Length > 0) w.Write(" " + H(Text));
+            w.Write("</span>");
+        }
+    }
+
+    /// <summary>From/To criteria of a search on the Bind path.</summary>
+    public class SearchRange : StateControl, IValueControl
+    {
+        public string Kind { get { return "SearchRange"; } }
+        public string From { get { return GetString("Value"); } set { Set("Value", value); } }
+        public string To { get { return GetString("To"); } set { Set("To", value); } }
+
+        bool IValueControl.LoadPosted(NameValueCollection form)
+        {
+            if (form[ClientID + "$from"] == null) return false;
+            From = form[ClientID + "$from"];
+            To = form[ClientID + "$to"] ?? "";
+            return true;
+        }
+
+        void IValueControl.RaiseChanged() { }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<span class=\"wx-searchrange\" id=\"" + ClientID + "\"" + ExtraAttributes() + ">" + LabelHtml()
+                + "<input type=\"text\" name=\"" + ClientID + "$from\" value=\"" + A(From) + "\" /> - "
+                + "<input type=\"text\" name=\"" + ClientID + "$to\" value=\"" + A(To) + "\" /></span>");
+        }
+    }
+
+    /// <summary>Push button. Rule runs when it is clicked; a predefined button has a default text.</summary>
+    public class Button : StateControl
+    {
+        public enum PredefinedButtons { Custom, Create, BTN_EDIT, Save, Search, Clear, Close, Cancel, Delete, Ok }
+
+        public PredefinedButtons PredefinedType
+        {
+            get { object v = Get("PredefinedType"); return v is PredefinedButtons ? (PredefinedButtons)v : PredefinedButtons.Custom; }
+            set { Set("PredefinedType", value); }
+        }
+
+        public string Text { get { string t = GetString("Text"); return t.Length > 0 ? t : (PredefinedType == PredefinedButtons.BTN_EDIT ? "Edit" : PredefinedType.ToString()); } set { Set("Text", value); } }
+
+        /// <summary>The rule to run: Rule, or for a Search button without one, PerformSearch.</summary>
+        internal string EffectiveRule { get { return Rule.Length == 0 && PredefinedType == PredefinedButtons.Search ? "PerformSearch" : Rule; } }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<button type=\"submit\" id=\"" + ClientID + "\" name=\"__WXEVENT\" value=\"" + A(ClientID + "|") + "\"" + ExtraAttributes() + ">" + H(Text) + "</button>");
+        }
+    }
+
+    /// <summary>A row of buttons; Items are its Buttons.</summary>
+    public class NavigationBar : StateControl
+    {
+        public IEnumerable<Button> Items
+        {
+            get { var list = new List<Button>(); foreach (Control c in Controls) if (c is Button) list.Add((Button)c); return list; }
+        }
+    }
+
+    /// <summary>Framed group of controls with a title.</summary>
+    public class GroupBox : StateControl
+    {
+        public string GroupBoxTitle { get { return GetString("GroupBoxTitle"); } set { Set("GroupBoxTitle", value); } }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<fieldset id=\"" + ClientID + "\" class=\"wx-groupbox\"" + ExtraAttributes() + "><legend>" + H(GroupBoxTitle) + "</legend>");
+            RenderChildren(w);
+            w.Write("</fieldset>");
+        }
+    }
+
+    /// <summary>Plain area of controls.</summary>
+    public class GroupArea : StateControl { }
+
+    /// <summary>Layout area of a search view (criteria and result grid).</summary>
+    public class SearchGridLayout : StateControl { }
+
+    /// <summary>Attachments of the component shown (the stand-in lists none).</summary>
+    public class AttachmentsCtl : StateControl { }
+
+    /// <summary>A piece of markup; with a Rule its Text is a link that runs the rule.</summary>
+    public class TextTemplate : StateControl
+    {
+        public string Text { get { return GetString("Text"); } set { Set("Text", value); } }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<div id=\"" + ClientID + "\" class=\"wx-texttemplate\"" + ExtraAttributes() + ">");
+            if (Rule.Length > 0 && Enabled) w.Write(PostButton("click", Text.Length > 0 ? Text : ID));
+            else if (Text.Length > 0) w.Write(H(Text));
+            RenderChildren(w);
+            w.Write("</div>");
+        }
+    }
+
+    /// <summary>Text; with a Bind it shows the bound value.</summary>
+    public class Label : StateControl
+    {
+        public string Text { get { return GetString("Text"); } set { Set("Text", value); } }
+
+        protected override void Render(HtmlTextWriter w)
+        {
+            w.Write("<span id=\"" + ClientID + "\" class=\"wx-label\"" + ExtraAttributes() + ">" + H(Text) + "</span>");
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace Welririx.AssetManagement.AgencyDefined.Tests
+{
+    /// <summary>
+    /// A browser for the job tests: launches a screen on the started site, keeps the session cookie,
+    /// and posts the page's form back the way a user's click does.
+    /// </summary>
+    public class SiteClient : IDisposable
+    {
+        public static readonly string BaseUrl = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("PORT") ?? "8080");
+
+        private readonly HttpClient http;
+        public string Html { get; private set; }
+        public Uri Url { get; private set; }
+
+        public SiteClient()
+        {
+            http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true });
+            http.Timeout = TimeSpan.FromSeconds(60);
+        }
+
+        public string Launch(string applet, string args)
+        {
+            return Get("/Welririx/Launch.aspx?applet=" + Uri.EscapeDataString(applet) + "&args=" + Uri.EscapeDataString(args ?? ""));
+        }
+
+        public string Get(string pathAndQuery)
+        {
+            return Read(http.GetAsync(new Uri(new Uri(BaseUrl), pathAndQuery)).Result);
+        }
+
+        /// <summary>The form's current fields: inputs, checked boxes, selected options and text areas.</summary>
+        public Dictionary<string, string> Fields()
+        {
+            var fields = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string tag = m.Value, name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLowerInvariant();
+                if (name == null || type == "submit" || type == "button" || type == "image") continue;
+                if ((type == "checkbox" || type == "radio") && !Regex.IsMatch(tag, @"\bchecked\b", RegexOptions.IgnoreCase)) continue;
+                fields[name] = WebUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
+            }
+            foreach (Match m in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            {
+                string name = Attr(m.Groups[1].Value, "name");
+                var sel = Regex.Match(m.Groups[2].Value, @"<option\b[^>]*\bselected\b[^>]*>", RegexOptions.IgnoreCase);
+                if (!sel.Success) sel = Regex.Match(m.Groups[2].Value, @"<option\b[^>]*>", RegexOptions.IgnoreCase);
+                if (name != null && sel.Success) fields[name] = WebUtility.HtmlDecode(Attr(sel.Value, "value") ?? "");
+            }
+            foreach (Match m in Regex.Matches(Html, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            {
+                string name = Attr(m.Groups[1].Value, "name");
+                if (name != null) fields[name] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            }
+            return fields;
+        }
+
+        /// <summary>The full name of the one field or button whose name ends with the control ID.</summary>
+        public string NameOf(string id)
+        {
+            var names = Regex.Matches(Html, @"\bname=""([^""]+)""", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).Distinct()
+                .Where(n => n == id || n.EndsWith("$" + id) || n.EndsWith(":" + id)).ToList();
+            if (names.Count != 1) throw new InvalidOperationException("control '" + id + "' found " + names.Count + " times in " + Url);
+            return names[0];
+        }
+
+        /// <summary>
+        /// Posts the form back. Values are keyed by control ID (matched as the end of the field name);
+        /// a button ID is sent as the clicked submit button; an event target as __EVENTTARGET.
+        /// </summary>
+        public string Post(IDictionary<string, string> values = null, string button = null, string eventTarget = null, string eventArgument = null)
+        {
+            var fields = Fields();
+            if (values != null)
+                foreach (var kv in values)
+                {
+                    string name = NameOf(kv.Key);
+                    if (kv.Value == null) fields.Remove(name); else fields[name] = kv.Value;
+                }
+            if (button != null)
+            {
+                var tag = Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Value)
+                    .FirstOrDefault(t => Attr(t, "name") == NameOf(button));
+                fields[NameOf(button)] = tag == null ? "" : WebUtility.HtmlDecode(Attr(tag, "value") ?? "");
+            }
+            if (eventTarget != null)
+            {
+                fields["__EVENTTARGET"] = eventTarget.Contains("$") ? eventTarget : NameOf(eventTarget);
+                fields["__EVENTARGUMENT"] = eventArgument ?? "";
+            }
+            var form = Regex.Match(Html, @"<form\b[^>]*>", RegexOptions.IgnoreCase);
+            string action = form.Success ? WebUtility.HtmlDecode(Attr(form.Value, "action") ?? "") : "";
+            var target = string.IsNullOrEmpty(action) ? Url : new Uri(Url, action);
+            return Read(http.PostAsync(target, new FormUrlEncodedContent(fields)).Result);
+        }
+
+        private string Read(HttpResponseMessage response)
+        {
+            Url = response.RequestMessage.RequestUri;
+            Html = response.Content.ReadAsStringAsync().Result;
+            if (response.StatusCode != HttpStatusCode.OK)
+                throw new InvalidOperationException((int)response.StatusCode + " from " + Url + "\n" + Html);
+            return Html;
+        }
+
+        private static string Attr(string tag, string name)
+        {
+            var m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
+            return m.Success ? (m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value) : null;
+        }
+
+        public void Dispose() { http.Dispose(); }
+    }
+}

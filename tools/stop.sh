@@ -1,0 +1,9 @@
+#!/bin/sh
+# Stops what tools/start.sh started, by pid.
+RUN=/tmp/welririx-run
+for p in nginx fastcgi; do
+  if [ -f "$RUN/$p.pid" ]; then
+    kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
+    rm -f "$RUN/$p.pid"
+  fi
+done
