@@ -451,6 +451,8 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
                 AgencyPageExtension extension = null;
                 Welririx.Core.ServerApplication.GetPageExtension(asset.AssetType.DetailPageClass, ref extension);
+                if (null == extension)
+                    return result;
 
                 IComponent childComponent = CompList.GetById<IComponent>(_detailComponent);
 

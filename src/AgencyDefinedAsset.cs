@@ -254,6 +254,12 @@ namespace Welririx.AssetManagement.AgencyDefined
             return defaultAsset;
         }
 
+        /// <summary>The sub-asset, for the screens' Bind paths (e.g. "AgencyDefinedAsset.DefaultAsset.UnitDesc").</summary>
+        public IBaseAsset DefaultAsset
+        {
+            get { return defaultAsset; }
+        }
+
         /// <summary>
         /// Loads the platform asset by key to learn its type, then the sub-asset of that type's class.
         /// </summary>

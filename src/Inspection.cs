@@ -37,6 +37,23 @@ namespace Welririx.AssetManagement.AgencyDefined
         public string CrewLeader { get; set; } = NullDefault.StringDefault;
         public double AssetLength { get; set; }
         public double AssetWidth { get; set; }
+        public string LengthUOM { get; set; } = NullDefault.StringDefault;
+        public string WidthUOM { get; set; } = NullDefault.StringDefault;
+        public string Comments { get; set; } = NullDefault.StringDefault;
+
+        /// <summary>The observations recorded in this inspection, read from the store on each call.</summary>
+        public AgencyInspectionObservationCollection Observations
+        {
+            get
+            {
+                var observations = new AgencyInspectionObservationCollection { Inspection = InspectionNumber };
+                if (InspectionNumber != 0)
+                {
+                    observations.Load();
+                }
+                return observations;
+            }
+        }
 
         public override Result Delete()
         {

@@ -172,6 +172,10 @@ namespace Welririx.AssetManagement.AgencyDefined
         public override Result Add()
         {
             Result result = componentType.Load();
+            if (result.IsSuccess && result.IsNoDataFound)
+            {
+                return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + componentType.Code + ".");
+            }
             if (result.IsSuccess)
             {
                 result += base.Add();

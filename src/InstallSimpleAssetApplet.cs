@@ -245,6 +245,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (result.IsSuccess && !(result.IsNoDataFound))
             {
                 CurrentAssetType = assetInstalled.AssetType.AssetType;
+                result += InitView(new object[] { CurrentAssetType }); // loads the "AssetType" comp InitialLoad reads
 
                 // The ID is saved upper case and trimmed to match the comparison in
                 // OnTextChangeInstallableAssetId, so opening with an asset does not trigger a
@@ -891,17 +892,17 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else if (Converter.CastToString(obj).IndexOf("Isect") != -1)
                 {
-                    result += result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
+                    result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
 
                 }
                 else if (Converter.CastToString(obj).IndexOf("Range") != -1)
                 {
-                    result += result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
+                    result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
 
                 }
                 else if (Converter.CastToString(obj).IndexOf("Street") != -1)
                 {
-                    result += result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
+                    result += SetControlValueContaining(Converter.CastToString(obj), NullDefault.StringDefault);
 
                 }
             }

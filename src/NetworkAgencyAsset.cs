@@ -14,10 +14,12 @@ namespace Welririx.AssetManagement.AgencyDefined
     {
         private readonly IAsset unitIDAsset = ServerApplication.NewComponent<IAsset>();
         private readonly IAsset unitID2Asset = ServerApplication.NewComponent<IAsset>();
+        private readonly UnitType unitType = new UnitType();
 
         public IAsset UnitIDAsset { get { return unitIDAsset; } }
         public IAsset UnitID2Asset { get { return unitID2Asset; } }
         public string ID2 { get; set; } = NullDefault.StringDefault;
+        public UnitType UnitType { get { return unitType; } }
 
         /// <summary>Same endpoints and the same parallel line number.</summary>
         protected override bool IsSameIdentity(AgencyBaseAsset other)

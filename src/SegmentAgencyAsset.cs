@@ -12,9 +12,11 @@ namespace Welririx.AssetManagement.AgencyDefined
     public class SegmentAgencyAsset : AgencyBaseAsset
     {
         private readonly Segment segment = new Segment();
+        private readonly UnitType unitType = new UnitType();
 
         public Segment Segment { get { return segment; } }
         public string ID2 { get; set; } = NullDefault.StringDefault;
+        public UnitType UnitType { get { return unitType; } }
 
         protected override Result ValidateForAdd()
         {

@@ -61,39 +61,41 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             return fields;
         }
 
-        /// <summary>The full name of the one field or button whose name ends with the control ID.</summary>
+        /// <summary>The full name of the one field whose name is the control ID or ends with "_" + ID.</summary>
         public string NameOf(string id)
         {
-            var names = Regex.Matches(Html, @"\bname=""([^""]+)""", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).Distinct()
-                .Where(n => n == id || n.EndsWith("$" + id) || n.EndsWith(":" + id)).ToList();
+            return Single(Regex.Matches(Html, @"\bname=""([^""]+)""", RegexOptions.IgnoreCase), id);
+        }
+
+        /// <summary>The client ID of the one element whose id is the control ID or ends with "_" + ID.</summary>
+        public string ClientIdOf(string id)
+        {
+            return Single(Regex.Matches(Html, @"\bid=""([^""]+)""", RegexOptions.IgnoreCase), id);
+        }
+
+        private string Single(MatchCollection matches, string id)
+        {
+            var names = matches.Cast<Match>().Select(m => m.Groups[1].Value).Distinct()
+                .Where(n => n == id || n.EndsWith("_" + id) || n.EndsWith("$" + id)).ToList();
             if (names.Count != 1) throw new InvalidOperationException("control '" + id + "' found " + names.Count + " times in " + Url);
             return names[0];
         }
 
         /// <summary>
-        /// Posts the form back. Values are keyed by control ID (matched as the end of the field name);
-        /// a button ID is sent as the clicked submit button; an event target as __EVENTTARGET.
+        /// Posts the form back. Values are keyed by control ID (a null value drops the field); the
+        /// control that fires the rule is sent as __WXEVENT "clientId|arg", as the page's buttons do.
         /// </summary>
-        public string Post(IDictionary<string, string> values = null, string button = null, string eventTarget = null, string eventArgument = null)
+        public string Post(IDictionary<string, string> values = null, string control = null, string arg = "")
         {
             var fields = Fields();
+            fields.Remove("__WXEVENT");
             if (values != null)
                 foreach (var kv in values)
                 {
                     string name = NameOf(kv.Key);
                     if (kv.Value == null) fields.Remove(name); else fields[name] = kv.Value;
                 }
-            if (button != null)
-            {
-                var tag = Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Value)
-                    .FirstOrDefault(t => Attr(t, "name") == NameOf(button));
-                fields[NameOf(button)] = tag == null ? "" : WebUtility.HtmlDecode(Attr(tag, "value") ?? "");
-            }
-            if (eventTarget != null)
-            {
-                fields["__EVENTTARGET"] = eventTarget.Contains("$") ? eventTarget : NameOf(eventTarget);
-                fields["__EVENTARGUMENT"] = eventArgument ?? "";
-            }
+            if (control != null) fields["__WXEVENT"] = ClientIdOf(control) + "|" + arg;
             var form = Regex.Match(Html, @"<form\b[^>]*>", RegexOptions.IgnoreCase);
             string action = form.Success ? WebUtility.HtmlDecode(Attr(form.Value, "action") ?? "") : "";
             var target = string.IsNullOrEmpty(action) ? Url : new Uri(Url, action);

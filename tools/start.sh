@@ -6,7 +6,7 @@ ROOT=$(cd "$(dirname "$0")/.." && pwd)
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9000}
 SITE=${SITE:-$ROOT/site}
-RUN=/tmp/welririx-run
+RUN=${RUN:-/tmp/welririx-run-${PORT:-8080}}
 mkdir -p "$RUN"
 [ -d "$SITE/bin" ] || { echo "no site: run tools/build.sh first" >&2; exit 1; }
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog=false \

@@ -3,21 +3,23 @@ using System;
 using System.Collections.Specialized;
 using System.Web.UI;
 using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Controls.Base;
 
 namespace Welririx.Property
 {
 	/// <summary>
 	/// Address entry. Its value (the Bind) is the address key, kept in a hidden field; the user types
-	/// the address text in the visible box, which goes to the embedded AddressFullApplet.
+	/// the address text in the inner box "SearchEdit_Street" (a value control of the view, so clearing
+	/// the view's values clears it), which goes to the embedded AddressFullApplet.
 	/// </summary>
-	public class AddressControl : TextValueControl, IValueControl
+	public class AddressControl : TextValueControl, IValueControl, INamingContainer
 	{
 		private const string _childMoniker = "Welririx.Property.AddressFullApplet";
 
-		public override string Kind { get { return "AddressControl"; } }
+		private readonly EditBox textBox = new EditBox { ID = "SearchEdit_Street" };
 
-		private string TextBoxName { get { return ClientID + "_SearchEdit_Street"; } }
+		public override string Kind { get { return "AddressControl"; } }
 
 		private AddressFullApplet Child
 		{
@@ -29,15 +31,23 @@ namespace Welririx.Property
 			}
 		}
 
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			Controls.Add(textBox);
+		}
+
+		/// <summary>Creates the child applet, so that the applet finds it (FindChild) in its rules.</summary>
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
 			AddressFullApplet child = Child;
 		}
 
+		/// <summary>The typed text goes to the child, which looks the address up; the control's value is the key found ("" when none).</summary>
 		bool IValueControl.LoadPosted(NameValueCollection form)
 		{
-			string typed = form[TextBoxName];
+			string typed = form[textBox.ClientID];
 			if (typed == null) return false;
 			AddressFullApplet child = Child;
 			if (child != null)
@@ -51,24 +61,23 @@ namespace Welririx.Property
 
 		void IValueControl.RaiseChanged() { }
 
-		/// <summary>The typed text, or the text of the address whose key the control holds.</summary>
-		private string DisplayText()
+		/// <summary>With no typed text, the box shows the text of the address whose key the control holds.</summary>
+		protected override void OnPreRender(EventArgs e)
 		{
-			AddressFullApplet child = Child;
-			if (child != null && !string.IsNullOrEmpty(child.AddressText)) return child.AddressText;
+			base.OnPreRender(e);
 			int key;
-			if (!int.TryParse(Text, out key) || key <= 1) return "";
+			if (textBox.Text.Length > 0 || !int.TryParse(Text, out key) || key <= 1) return;
 			var address = new Address { AddressKey = key };
 			string text = "";
 			if (address.LoadByKey().IsSuccess) address.AsString(ref text);
-			return text;
+			textBox.Text = text;
 		}
 
 		protected override void Render(HtmlTextWriter w)
 		{
 			w.Write("<span class=\"wx-addresscontrol\" id=\"" + ClientID + "_box\">" + LabelHtml());
 			w.Write("<input type=\"hidden\" id=\"" + ClientID + "\" name=\"" + ClientID + "\" value=\"" + A(Text) + "\" />");
-			w.Write("<input type=\"text\" id=\"" + TextBoxName + "\" name=\"" + TextBoxName + "\" value=\"" + A(DisplayText()) + "\"" + ExtraAttributes() + " />");
+			RenderChildren(w);
 			w.Write("</span>");
 		}
 	}

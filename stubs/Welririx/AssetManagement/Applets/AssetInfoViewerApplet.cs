@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Welririx.Core;
+using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using BaseUtils = Welririx.AssetManagementApplet.Utility.AssetUtil;
@@ -79,11 +80,12 @@ namespace Welririx.AssetManagement
 			return BaseUtils.LoadUOMDropDownBox(this, ddbId, uomType);
 		}
 
-		/// <summary>Saves the asset shown.</summary>
+		/// <summary>Saves the asset shown; the user needs edit rights on it (m_HasEditRights).</summary>
 		public virtual Result DefaultUpdateRule()
 		{
-			string id = (string)GetStateValue(_compIdState);
-			IComponent comp = id == null ? null : CompList.GetByID(id) as IComponent;
+			if (!m_HasEditRights)
+				return new Result(this, 1, ResultSeverity.Error, "You may not edit this asset.");
+			IComponent comp = ShownComponent;
 			if (comp == null)
 				return new Result(this, 1, ResultSeverity.Error, "No asset to save.");
 			return comp.Update();
@@ -94,28 +96,124 @@ namespace Welririx.AssetManagement
 			return CloseModalView(false);
 		}
 
-		/// <summary>Shows the next asset of the list the viewer was opened from.</summary>
+		/// <summary>Rule of the Edit button: with edit rights, the controls disabled for viewing take input.</summary>
+		public Result EditRule()
+		{
+			if (!m_HasEditRights)
+				return new Result(this, 1, ResultSeverity.Error, "You may not edit this asset.");
+			EnableAll(Page.Form);
+			return Result.Success;
+		}
+
+		private static void EnableAll(System.Web.UI.Control root)
+		{
+			if (root == null) return;
+			var wc = root as System.Web.UI.WebControls.WebControl;
+			if (wc != null) wc.Enabled = true;
+			foreach (System.Web.UI.Control c in root.Controls) EnableAll(c);
+		}
+
+		/// <summary>Rules of the Next and Previous buttons.</summary>
+		public Result NextRule() { return InfoNextButtonClicked(null, false); }
+		public Result PreviousRule() { return InfoPreviousButtonClicked(null, false); }
+
+		/// <summary>Shows the next asset of the list the viewer was opened from (the assets of the shown type, by key).</summary>
 		public virtual Result InfoNextButtonClicked(object val, bool windowClosed)
 		{
-			throw new NotImplementedException();
+			return ShowAdjacent(1);
 		}
 
 		/// <summary>Shows the previous asset of the list the viewer was opened from.</summary>
 		public virtual Result InfoPreviousButtonClicked(object val, bool windowClosed)
 		{
-			throw new NotImplementedException();
+			return ShowAdjacent(-1);
 		}
 
-		/// <summary>Fills the safety-message grid with the messages of asset m_AssetKey.</summary>
+		private IComponent ShownComponent
+		{
+			get { string id = (string)GetStateValue(_compIdState); return id == null ? null : CompList.GetByID(id) as IComponent; }
+		}
+
+		/// <summary>Loads the asset step places after (or before) the one shown into the viewer's component.</summary>
+		private Result ShowAdjacent(int step)
+		{
+			IComponent comp = ShownComponent;
+			if (comp == null)
+				return new Result(this, 1, ResultSeverity.Error, "No asset is shown.");
+			var keys = new List<int>();
+			foreach (var row in Store.GetRows("Welririx.AssetManagement.Asset"))
+			{
+				string type;
+				row.TryGetValue("AssetType", out type);
+				if (Converter.CastToInt(type) == GetStateValue<int>(_assetTypeState))
+					keys.Add(Converter.CastToInt(row["AssetKey"]));
+			}
+			keys.Sort();
+			int at = keys.IndexOf(m_AssetKey) + step;
+			if (keys.IndexOf(m_AssetKey) < 0 || at < 0 || at >= keys.Count)
+				return OpenMessageBox(step > 0 ? "This is the last asset." : "This is the first asset.");
+			comp.Clear();
+			comp.KeyValue = keys[at];
+			Result result = comp.LoadByKey();
+			if (result.IsSuccess && !result.IsNoDataFound)
+			{
+				m_AssetKey = keys[at];
+				SaveStateValue(_assetKeyState, m_AssetKey);
+			}
+			return result;
+		}
+
+		/// <summary>Fills the safety-message grid (gdSafetyMessage) with the messages of asset m_AssetKey.</summary>
 		protected Result LoadSafetyMessageCollection()
 		{
-			throw new NotImplementedException();
+			Grid grid = FindControl("gdSafetyMessage") as Grid;
+			if (grid == null) return Result.Success;
+			var messages = new SafetyMessageCollection { Asset = m_AssetKey };
+			messages.Load();
+			BindPath.FillGrid(grid, messages);
+			return Result.Success;
 		}
 
-		/// <summary>Fills the in/out mains grid (or its posted state when the grid is absent) for the asset.</summary>
+		/// <summary>
+		/// Fills the in/out mains grid (or its posted state when the grid is absent) with the network
+		/// assets that end at the asset (direction "In") or start from it ("Out"): cells gcMainID,
+		/// gcMainType, gcDirection.
+		/// </summary>
 		protected Result LoadInOutMainsGrid(int assetKey, Grid grid, GridState gridState)
 		{
-			throw new NotImplementedException();
+			GridState gs = grid != null ? grid.State : gridState;
+			if (gs == null) return Result.Success;
+			gs.ClearData();
+			string[] ends = { "UnitIDAsset", "UnitID2Asset" };
+			foreach (string end in ends)
+			{
+				var where = new DBOperativeCollection();
+				where.Add(new IDOperativeByCommonID("AssetManagement", "NetworkAgencyAsset." + end + ".AssetKey", ComparisonOperator.Equal, assetKey));
+				foreach (IComponent main in Store.Search("Welririx.AssetManagement.AgencyDefined.NetworkAgencyAsset", where))
+				{
+					string key = gs.AddRow(main.KeyValue);
+					gs.SetCellData(key, "gcMainID", main.GetProperty("Asset.ID"));
+					gs.SetCellData(key, "gcMainType", main.GetProperty("Asset.AssetType.Description"));
+					gs.SetCellData(key, "gcDirection", end == "UnitIDAsset" ? "Out" : "In");
+				}
+			}
+			return Result.Success;
+		}
+
+		/// <summary>Action Duplicate: opens m_APP_CREATEASSET with a copy of the asset shown.</summary>
+		public Result OnActionDuplicate()
+		{
+			IComponent comp = ShownComponent;
+			if (comp == null) return new Result(this, 1, ResultSeverity.Error, "No asset is shown.");
+			return CallChildApplet(m_APP_CREATEASSET, null, comp, comp.GetProperty("Asset"));
+		}
+
+		/// <summary>Action Create Inspection: opens m_APP_CREATESERVINSP for the asset shown.</summary>
+		public Result OnActionCreateInsp()
+		{
+			IComponent comp = ShownComponent;
+			if (comp == null) return new Result(this, 1, ResultSeverity.Error, "No asset is shown.");
+			return CallChildApplet(m_APP_CREATESERVINSP, null, comp.GetProperty("Asset"));
 		}
 	}
 }

@@ -1,7 +1,11 @@
 // Stand-in for the platform: the base module's create-asset applet that agency create screens derive from.
 using System;
+using System.Web.UI;
 using Welririx.Core;
+using Welririx.Core.Data;
 using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Controls.Base;
 using BaseUtils = Welririx.AssetManagementApplet.Utility.AssetUtil;
 
 namespace Welririx.AssetManagement
@@ -62,28 +66,57 @@ namespace Welririx.AssetManagement
 			return BaseUtils.LoadUOMDropDownBox(this, ddbId, uomType);
 		}
 
-		/// <summary>Refreshes the grid of assets associated with the new asset (key property m_AssetType).</summary>
+		/// <summary>
+		/// Fills grid gAssocAssets with the assets whose property m_AssetType (the asset type's
+		/// KeyProperty) holds the key of the asset m_ASSET; an absent grid or no key property is skipped.
+		/// </summary>
 		protected Result RefreshAssetGrid()
 		{
-			throw new NotImplementedException();
+			Grid grid = FindControl("gAssocAssets") as Grid;
+			IComponent asset = CompList.GetByID(m_ASSET) as IComponent;
+			if (grid == null || asset == null || string.IsNullOrEmpty(m_AssetType)) return Result.Success;
+			var where = new DBOperativeCollection();
+			where.Add(new IDOperativeByCommonID("AssetManagement", "Asset." + m_AssetType, ComparisonOperator.Equal, asset.KeyValue));
+			BindPath.FillGrid(grid, Store.Search("Welririx.AssetManagement.Asset", where));
+			return Result.Success;
 		}
 
-		/// <summary>Shows the detail pages the asset type has.</summary>
+		/// <summary>Shows each tab page of the view that holds a visible control, and hides the others.</summary>
 		protected Result CheckDetailPages()
 		{
-			throw new NotImplementedException();
+			if (LivePage == null) return Result.Success;
+			foreach (Control c in ControlTree.All(LivePage))
+			{
+				TabPage tab = c as TabPage;
+				if (tab == null || !tab.HasControls()) continue;
+				bool shown = false;
+				foreach (Control d in tab.Controls) shown |= d is StateControl && d.Visible;
+				tab.Visible = shown;
+			}
+			return Result.Success;
 		}
 
-		/// <summary>Copies the child collections of source onto target.</summary>
+		/// <summary>Copies the child collections of source onto target; the stand-in's asset holds none, so nothing is copied.</summary>
 		protected Result DuplicateCollections(IAsset target, IAsset source)
 		{
-			throw new NotImplementedException();
+			return Result.Success;
 		}
 
-		/// <summary>Links the assets entered in the associated-asset grid to the saved asset.</summary>
+		/// <summary>Links the assets listed in grid gAssocAssets to the saved asset: their property m_AssetType takes assetKey.</summary>
 		protected Result UpdateAssocAssets(int assetKey)
 		{
-			throw new NotImplementedException();
+			Result r = Result.Success;
+			GridState gs = GetControlValue("gAssocAssets") as GridState;
+			if (gs == null || string.IsNullOrEmpty(m_AssetType) || assetKey <= 0) return r;
+			foreach (GridState.GridRow row in gs.Rows)
+			{
+				IAsset linked = NewComponent<IAsset>();
+				linked.KeyValue = row.Key;
+				Result load = linked.LoadByKey();
+				r += load;
+				if (load.IsSuccess && !load.IsNoDataFound) r += linked.SetProperty(m_AssetType, assetKey) + linked.Update();
+			}
+			return r;
 		}
 	}
 }

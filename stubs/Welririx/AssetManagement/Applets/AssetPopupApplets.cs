@@ -130,6 +130,16 @@ namespace Welririx.AssetManagement
 			return SetViewPage(_view);
 		}
 
+		/// <summary>Shows the message and the asset ID in the labels lblMessage and lblAssetID.</summary>
+		protected override Result InitialLoad()
+		{
+			Label message = FindControl("lblMessage") as Label;
+			if (message != null) message.Text = Message;
+			Label assetId = FindControl("lblAssetID") as Label;
+			if (assetId != null) assetId.Text = AssetID;
+			return Result.Success;
+		}
+
 		/// <summary>Opens the saved asset in the viewer applet.</summary>
 		public Result OpenInfoViewer()
 		{

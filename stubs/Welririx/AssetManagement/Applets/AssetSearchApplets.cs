@@ -84,6 +84,31 @@ namespace Welririx.AssetManagement
 			return InitView(true, true, PagePath + m_APPLETPATH + "Inspections/CompTypeSearch.ascx");
 		}
 
+		/// <summary>Searches with the view's criteria, keeping the component types (m_MON_INSPTYPECOMP) of the inspection type, when one is given.</summary>
+		public override Result PerformSearch()
+		{
+			var where = new DBOperativeCollection();
+			int inspTypeKey = GetStateValue<int>(_inspTypeKeyState);
+			if (inspTypeKey != 0)
+			{
+				var links = new DBOperativeCollection();
+				links.Add(new IDOperativeByCommonID("AssetManagement", "InspectionType.InspectionTypeKey", inspTypeKey));
+				var keys = new System.Collections.Generic.List<string>();
+				foreach (IComponent link in Store.Search(m_MON_INSPTYPECOMP, links))
+					keys.Add(Converter.CastToString(link.GetProperty(m_COMPTYPE.Split('.')[0])));
+				where.Add(new KeyIn(keys));
+			}
+			return PerformSearchAddingWhereOps(where);
+		}
+
+		/// <summary>Matches the components whose key is one of the keys.</summary>
+		private class KeyIn : DBOperative
+		{
+			private readonly System.Collections.Generic.List<string> keys;
+			public KeyIn(System.Collections.Generic.List<string> keys) { this.keys = keys; }
+			public override bool Matches(object component) { var c = component as IComponent; return c != null && keys.Contains(Converter.CastToString(c.KeyValue)); }
+		}
+
 		protected override void CleanUpStateSettings()
 		{
 			base.CleanUpStateSettings();
@@ -130,6 +155,17 @@ namespace Welririx.AssetManagement
 
 		/// <summary>Deletes the inspection whose number is given.</summary>
 		protected abstract Result DeleteInspection(int inspectionNumber);
+
+		/// <summary>The update screen of the lookup's module, opened with a picked inspection's number.</summary>
+		protected virtual string m_APP_UPDATESERVINSP { get { return GetType().Namespace + ".UpdateInspectionApplet"; } }
+
+		/// <summary>Grid select rule: opens the picked inspection in m_APP_UPDATESERVINSP (as a child lookup, returns it).</summary>
+		public Result OpenInspectionRule()
+		{
+			GridState gs = GetControlValue(VContext.SourceID) as GridState;
+			if (ParentApplet != null || gs == null || gs.SelectedRows.Count == 0) return SelectRule();
+			return CallChildApplet(m_APP_UPDATESERVINSP, null, Converter.CastToInt(gs.SelectedRows[0].Key));
+		}
 
 		/// <summary>Grid delete rule: deletes the inspections whose rows were deleted, then searches again.</summary>
 		public Result DeleteInspectionRule()

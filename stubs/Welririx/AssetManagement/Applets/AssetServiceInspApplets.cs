@@ -1,4 +1,4 @@
-// Stand-in for the platform: the base module's applets that create, update and explain inspections.
+// Stand-in for the platform: the base module's applets that update and explain inspections.
 using System;
 using Welririx.Core;
 using Welririx.CRM;
@@ -6,119 +6,7 @@ using Welririx.UI.Web;
 
 namespace Welririx.AssetManagement
 {
-	/// <summary>
-	/// Creates an inspection on page m_PAGE_CREATESERVINSP, from the components the subclass
-	/// names by moniker; once saved it opens m_APP_INFOVIEWER with the new inspection.
-	/// </summary>
-	public abstract class AssetCreateServiceInspApplet : VisualApplet
-	{
-		private const string _assetKeyState = "InspAssetKey";
-
-		protected abstract override string m_APPLETPATH { get; }
-		/// <summary>URL of the create page.</summary>
-		protected abstract string m_PAGE_CREATESERVINSP { get; }
-		/// <summary>File name of the create page.</summary>
-		protected abstract string m_PAGE_CREATESERVINSPNAME { get; }
-		/// <summary>Name of the asset shown on the page ("" for none).</summary>
-		protected abstract string m_ASSETNAME { get; }
-		protected abstract int m_ASSETTYPECODE { get; }
-		protected abstract string m_MON_SERVINSPTYPE { get; }
-		protected abstract string m_MON_SERVINSPTYPEDETAIL { get; }
-		protected abstract string m_MON_SERVINSP { get; }
-		protected abstract string m_MON_INDXHIST { get; }
-		protected abstract string m_MON_SERVINSPTYPEINDX { get; }
-		protected abstract string m_MON_SERVINSPTYPEOBS { get; }
-		protected abstract string m_MON_SERVINSPTYPESEV { get; }
-		protected abstract string m_MON_SERVINSPOBS { get; }
-		protected abstract string m_MON_SAMPLEUNIT { get; }
-		protected abstract string m_APP_INFOVIEWER { get; }
-		protected abstract string m_APP_INFOBUTTON { get; }
-		protected abstract string m_APP_SEVERSEARCH { get; }
-		protected abstract string m_APP_OBSSEARCH { get; }
-		protected abstract string m_APP_COMPTYPESEARCH { get; }
-
-		/// <summary>Key of the asset inspected (0 when the user picks it on the page).</summary>
-		protected int InspAssetKey
-		{
-			get { object v = GetStateValue(_assetKeyState); return v == null ? 0 : (int)v; }
-			set { SaveStateValue(_assetKeyState, value); }
-		}
-
-		/// <summary>A blank inspection of asset type m_ASSETTYPECODE.</summary>
-		public override Result InitView()
-		{
-			return SetViewPage(m_PAGE_CREATESERVINSP);
-		}
-
-		/// <summary>A blank inspection of the asset whose key is given.</summary>
-		public virtual Result InitView(object assetKey)
-		{
-			InspAssetKey = Converter.CastToInt(assetKey);
-			return SetViewPage(m_PAGE_CREATESERVINSP);
-		}
-
-		/// <summary>A follow-up inspection copied from an existing one.</summary>
-		public virtual Result InitView(IComponent servInsp, IAssetInspection assetInsp, bool newWindow)
-		{
-			throw new NotImplementedException();
-		}
-
-		/// <summary>A follow-up inspection copied from an existing one, with its observations when asked.</summary>
-		public virtual Result InitView(IComponent servInsp, IAssetInspection assetInsp, bool newWindow, bool copyObservations)
-		{
-			throw new NotImplementedException();
-		}
-
-		/// <summary>An inspection of a service request's asset.</summary>
-		public virtual Result InitView(IServiceRequest serviceRequest)
-		{
-			return InitView(serviceRequest, false);
-		}
-
-		public virtual Result InitView(IServiceRequest serviceRequest, bool isModal)
-		{
-			return InitView(serviceRequest, isModal, true);
-		}
-
-		public virtual Result InitView(IServiceRequest serviceRequest, bool isModal, bool showSRIntake)
-		{
-			throw new NotImplementedException();
-		}
-
-		protected override void CleanUpStateSettings()
-		{
-			base.CleanUpStateSettings();
-			ClearStateValue(_assetKeyState);
-		}
-	}
-
-	/// <summary>Adds an observation ("ServiceInspObservation") to an inspection.</summary>
-	public abstract class AssetCreateServiceInspObsApplet : VisualApplet
-	{
-		private const string _inspKeyState = "InspectionNumber";
-
-		protected abstract override string m_APPLETPATH { get; }
-		protected abstract string m_APP_SEVERSEARCH { get; }
-		protected abstract string m_APP_OBSSEARCH { get; }
-		protected abstract string m_APP_COMPTYPESEARCH { get; }
-		protected abstract string m_MON_SERVINSPTYPEOBS { get; }
-		protected abstract string m_MON_SERVINSPTYPESEV { get; }
-		protected abstract string m_MON_SERVINSP { get; }
-		protected abstract string m_MON_SAMPLEUNIT { get; }
-
-		/// <summary>Opens the page for the inspection whose number is given.</summary>
-		public virtual Result InitView(object inspectionNumber)
-		{
-			SaveStateValue(_inspKeyState, Converter.CastToInt(inspectionNumber));
-			return SetViewPage(PagePath + m_APPLETPATH + "Inspections/CreateInspectionObs.aspx");
-		}
-
-		protected override void CleanUpStateSettings()
-		{
-			base.CleanUpStateSettings();
-			ClearStateValue(_inspKeyState);
-		}
-	}
+	// AssetCreateServiceInspApplet and AssetCreateServiceInspObsApplet: AssetCreateServiceInspApplets.cs.
 
 	/// <summary>Views and updates an inspection ("ServiceInsp") on PageUrl, with tabs filled by FillTab.</summary>
 	public abstract class AssetUpdateServiceInspApplet : VisualApplet
@@ -136,16 +24,89 @@ namespace Welririx.AssetManagement
 		protected abstract string m_APP_CREATEOBS { get; }
 		protected abstract string m_APP_INFOBUTTON { get; }
 
-		/// <summary>Opens PageUrl for the inspection whose number is given (the subclass loads it).</summary>
+		/// <summary>CompList IDs of the inspection and of its index values (the subclass registers them).</summary>
+		protected const string m_CL_SERVINSP = "ServiceInsp";
+		protected const string m_CL_INDXHIST = "IndexHistories";
+
+		private IComponent Inspection { get { return CompList.GetByID(m_CL_SERVINSP) as IComponent; } }
+
+		/// <summary>Opens PageUrl for the inspection whose number is given (the subclass loads it and names the page).</summary>
 		public virtual Result InitView(object inspKey)
 		{
+			if (string.IsNullOrEmpty(m_PAGE_UPDATESERVINSPNAME))
+				return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "There is no inspection " + inspKey + ".");
 			return SetViewPage(PageUrl);
 		}
 
-		/// <summary>Re-binds the resource-usage grid of the Usage tab.</summary>
+		/// <summary>Shows the current tab of the view's tab pane by running its swap rule.</summary>
+		protected override Result InitialLoad()
+		{
+			Result result = base.InitialLoad();
+			foreach (System.Web.UI.Control c in Welririx.UI.Web.Controls.Base.ControlTree.All(LivePage))
+			{
+				var pane = c as Welririx.UI.Web.Controls.TabPane;
+				var tab = pane == null ? null : pane.FindPage(pane.CurrentTab);
+				if (tab == null || tab.Method.Length == 0) continue;
+				VContext.SourceID = pane.ClientID;
+				return result + InvokeRule(tab.Method, tab.ID);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// True when the user may change the inspection: the user holds the inspection right of its
+		/// asset type, or a right named m_InspTypeAccessGroupPath + the inspection type's code.
+		/// </summary>
+		protected bool UserHasInspectionAccess()
+		{
+			IComponent insp = Inspection;
+			if (insp == null) return false;
+			IAssetType type = insp.GetProperty("Asset.AssetType") as IAssetType;
+			return (type != null && type.UserHasInspectionGroupPermission())
+				|| CurrentUser.HasRight(m_InspTypeAccessGroupPath + Converter.CastToString(insp.GetProperty("InspectionType.Code")));
+		}
+
+		private Result NoAccess()
+		{
+			return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "You may not change inspections of this type.");
+		}
+
+		/// <summary>Save button: stores the values posted into the inspection.</summary>
+		public virtual Result SaveRule()
+		{
+			if (!UserHasInspectionAccess()) return NoAccess();
+			if (!ValidatePageControls()) return Result.Success;
+			Result result = Inspection.Update();
+			if (result.IsSuccess)
+				result += AddCommand(new Welririx.UI.Web.Controls.CmdSetPageLevelMsg("", "The inspection was saved.", false));
+			return result;
+		}
+
+		/// <summary>Add-observation button: opens m_APP_CREATEOBS for this inspection.</summary>
+		public virtual Result AddObservationRule()
+		{
+			if (!UserHasInspectionAccess()) return NoAccess();
+			return CallChildApplet(m_APP_CREATEOBS, null, Inspection.KeyValue);
+		}
+
+		/// <summary>Info button: opens m_APP_INFOBUTTON with the inspection type's key.</summary>
+		public virtual Result OpenInstructionRule()
+		{
+			return CallChildApplet(m_APP_INFOBUTTON, null, Inspection.GetProperty("InspectionType.InspectionTypeKey"));
+		}
+
+		public virtual Result CloseRule()
+		{
+			return CloseView(false);
+		}
+
+		/// <summary>Re-binds the resource-usage grid of the Usage tab: loads the inspection's index values.</summary>
 		protected Result RefreshResourceUsageGrid()
 		{
-			throw new NotImplementedException();
+			IComponent history = CompList.GetByID(m_CL_INDXHIST) as IComponent;
+			if (history == null || Inspection == null) return Result.Success;
+			Result result = history.SetProperty("Inspection", Inspection.KeyValue);
+			return result.IsSuccess ? history.Load() : result;
 		}
 	}
 

@@ -63,6 +63,8 @@ namespace Welririx.AssetManagement
         public IParcel Parcel { get; }
         public DateTime ExpireDate { get; set; } = NullDefault.DateTimeDefault;
         public IEmployee ExpiredBy { get; }
+        /// <summary>Free comments on the asset (the viewers' Comments tab).</summary>
+        public string Comments { get; set; } = NullDefault.StringDefault;
 
         public Result LoadAssetByIDandType()
         {

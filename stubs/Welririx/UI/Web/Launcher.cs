@@ -66,6 +66,8 @@ namespace Welririx.UI.Web
             try
             {
                 r += init.Invoke(applet, call) as Result ?? Result.Success;
+                // The launch is a request of its own: the applet keeps its settings for the next one.
+                applet.RunSaveStateSettings();
             }
             catch (TargetInvocationException e)
             {
@@ -133,11 +135,12 @@ namespace Welririx.UI.Web
         {
             value = arg;
             score = 0;
-            if (arg == null) { score = 2; return !p.IsValueType; }
-            if (arg.GetType() == p) { score = 3; return true; }
-            if (p.IsInstanceOfType(arg)) { score = 2; return true; }
+            if (arg == null) { score = 4; return !p.IsValueType; }
+            if (arg.GetType() == p) { score = 6; return true; }
+            // A base class or interface fits better than object.
+            if (p.IsInstanceOfType(arg)) { score = p == typeof(object) ? 4 : 5; return true; }
             if (p != typeof(string) && p != typeof(int) && p != typeof(bool) && p != typeof(long) && p != typeof(double)) return false;
-            try { value = Converter.ChangeType(arg, p); score = 1; return true; }
+            try { value = Converter.ChangeType(arg, p); score = 2; return true; }
             catch (FormatException) { return false; }
             catch (InvalidCastException) { return false; }
             catch (OverflowException) { return false; }

@@ -350,8 +350,10 @@ namespace Welririx.UI.Web
             bool ok = true;
             foreach (var kv in CurrentView.ValueControls)
             {
-                object req = CurrentView.GetProp(kv.Key, "Required");
-                bool enabled = !(CurrentView.GetProp(kv.Key, "Enabled") is bool) || (bool)CurrentView.GetProp(kv.Key, "Enabled");
+                // The live control also knows the markup's Required and Enabled, which the store lacks.
+                var live = FindControl(kv.Key) as StateControl;
+                object req = live != null ? live.Required : CurrentView.GetProp(kv.Key, "Required");
+                bool enabled = live != null ? live.Enabled : !(CurrentView.GetProp(kv.Key, "Enabled") is bool) || (bool)CurrentView.GetProp(kv.Key, "Enabled");
                 if (req is bool && (bool)req && enabled && kv.Value != "Grid" && kv.Value != "CheckBox"
                     && Converter.CastToString(CurrentView.Value(kv.Key)).Trim().Length == 0)
                 {

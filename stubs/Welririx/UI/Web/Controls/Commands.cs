@@ -100,6 +100,9 @@ namespace Welririx.UI.Web.Controls
         {
             string id = applet.CurrentView.Resolve(button) ?? button;
             applet.CurrentView.SetProp(id, "cmd:" + command, visible);
+            // The command is a control of the view (e.g. a button of the action bar): show or hide it.
+            string item = applet.CurrentView.Resolve(command);
+            if (item != null) applet.CurrentView.SetProp(item, "Visible", visible);
             return Result.Success;
         }
     }

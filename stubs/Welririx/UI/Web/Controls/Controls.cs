@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Web.UI;
+using Welririx.AssetManagement;
 using Welririx.Core;
+using Welririx.Core.Data;
 using Welririx.UI.Web.Controls.Base;
 
 namespace Welririx.UI.Web.Controls
@@ -36,6 +38,34 @@ namespace Welririx.UI.Web.Controls
         public string AssetTypeList { get { return GetString("AssetTypeList"); } set { Set("AssetTypeList", value); } }
         public string AssetListID { get { return GetString("AssetListID"); } set { Set("AssetListID", value); } }
         public override string Kind { get { return "AssetControl"; } }
+
+        /// <summary>
+        /// A new ID typed in a picker limited to asset types (AssetTypeList, else the types of
+        /// AssetListID, else AssetTypeCode) whose Bind ends in ".ID" on an asset: that asset is
+        /// loaded with the stored asset of the ID and one of those types, or keeps only the ID when none.
+        /// </summary>
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            var page = Page as Page;
+            object owner;
+            if (page == null || page.Applet == null || !Bind.EndsWith(".ID")
+                || !BindPath.TryRead(page.Applet, Bind.Substring(0, Bind.Length - 3), out owner) || !(owner is IAsset)) return;
+            var types = new List<string>(AssetTypeList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            if (types.Count == 0) foreach (IAssetType t in AssetList.TypesOf(AssetListID)) types.Add(t.AssetType.ToString());
+            if (types.Count == 0 && AssetTypeCode != 0) types.Add(AssetTypeCode.ToString());
+            if (types.Count == 0) return;
+            var asset = (IAsset)owner;
+            asset.Clear();
+            asset.ID = Text.Trim();
+            foreach (var row in Store.GetRows(typeof(Asset).FullName))
+                if (row.ContainsKey("ID") && row["ID"] == asset.ID && row.ContainsKey("AssetType") && types.Contains(row["AssetType"].Trim()))
+                {
+                    asset.KeyValue = row["AssetKey"];
+                    asset.LoadByKey();
+                    return;
+                }
+        }
     }
 
     /// <summary>Comment text area.</summary>

@@ -265,6 +265,9 @@ namespace Welririx.UI.Web.Controls
             int colon = arg.IndexOf(':');
             if (colon >= 0) { action = arg.Substring(0, colon); key = arg.Substring(colon + 1); }
             GridState.GridRow row = gs.Rows.Find(key);
+            // The page shows no edit a rule left pending (the editor row re-posts its values), so an
+            // add, update or delete carries only this request's edit.
+            if (action != "select") { gs.AddedRows.Clear(); gs.UpdatedRows.Clear(); gs.DeletedKeys.Clear(); }
             switch (action)
             {
                 case "add":

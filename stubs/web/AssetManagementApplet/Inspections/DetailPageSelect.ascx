@@ -1,0 +1,10 @@
+<%-- Stand-in for the platform: search of the detail pages; Select returns the row. --%>
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx" %>
+<wx:EditBox ID="ebCode" runat="server" Label="Code" Bind="InspectionDetail.Code" />
+<wx:Button ID="btnSearch" runat="server" PredefinedType="Search" />
+<wx:Button ID="btnCancel" runat="server" PredefinedType="Cancel" Rule="CancelRule" />
+<wx:Grid ID="gDetailPages" runat="server" Selectable="true">
+  <wx:GridColumn ID="Code" runat="server" Bind="InspectionDetail.Code" Title="Code" />
+  <wx:GridColumn ID="Description" runat="server" Bind="InspectionDetail.Description" Title="Description" />
+</wx:Grid>

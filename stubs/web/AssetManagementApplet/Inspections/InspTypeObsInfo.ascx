@@ -1,0 +1,9 @@
+<%-- Stand-in for the platform: pane listing the observations ("InspTypeObservations") of an inspection type; Select picks one. --%>
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx" %>
+<wx:Grid ID="gObservations" runat="server" Bind="InspTypeObservations" Editable="true" Selectable="true" OnRowAddRuleId="AddRows" OnRowUpdateRuleId="UpdateRows" OnRowDeleteRuleId="DeleteRows">
+  <wx:GridColumn ID="ObservationCode" runat="server" Bind="ObservationCode" Title="Code" />
+  <wx:GridColumn ID="Description" runat="server" Bind="Description" Title="Description" />
+</wx:Grid>
+<wx:Button ID="btnDetailPages" runat="server" Text="Detail pages" Rule="OpenDetailPages" />
+<wx:Button ID="btnClose" runat="server" PredefinedType="Close" Rule="ClosePane" />

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Xunit;
+
+namespace Welririx.AssetManagement.AgencyDefined.Tests
+{
+    public class CreateInspectionTests
+    {
+        private const string Module = "Welririx.AssetManagement.AgencyDefined.";
+
+        /// <summary>Codes in the first cell of each row of the page's results grid.</summary>
+        private static List<string> Codes(SiteClient c)
+        {
+            return Regex.Matches(c.Html, @"<tr data-key=""[^""]*""><td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+        }
+
+        private static string RowKey(SiteClient c, string cells)
+        {
+            return Regex.Match(c.Html, @"<tr data-key=""([^""]*)"">" + cells).Groups[1].Value;
+        }
+
+        /// <summary>The rows of one table of the site's store.</summary>
+        private static List<XElement> Rows(string table)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!System.IO.File.Exists(Path.Combine(dir, "site", "App_Data", "Store.xml"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            return XDocument.Load(Path.Combine(dir, "site", "App_Data", "Store.xml")).Root.Elements("Table")
+                .Where(t => (string)t.Attribute("Name") == Module + table).SelectMany(t => t.Elements("Row")).ToList();
+        }
+
+        [Fact]
+        public void CreateAnInspectionWithASampleUnitAndAnObservation()
+        {
+            using (var c = new SiteClient())
+            {
+                // Water meters (asset type 11); saving without an inspection type asks for one.
+                c.Launch(Module + "CreateInspectionApplet", "11");
+                c.Post(null, "saveButton");
+                Assert.Contains("data-control=\"inspType\">inspType: A value is required.", c.Html);
+
+                // Severities of all the type's observations when no code is given.
+                c.Post(new Dictionary<string, string> { { "inspType", "ANNUAL" } }, "btnSevSearch");
+                Assert.Equal(new[] { "DMG", "LEAK" }, Codes(c).Distinct().OrderBy(x => x));
+                c.Post(null, "btnCancel");
+
+                // The observation search lists only the type's codes; LEAK is picked.
+                c.Post(null, "btnObsSearch");
+                Assert.Equal(new[] { "DMG", "LEAK" }, Codes(c).OrderBy(x => x));
+                c.Post(null, "gObservations", "select:" + RowKey(c, "<td>LEAK</td>"));
+
+                // Its severities only; HIGH is picked into the new observation row.
+                c.Post(null, "btnSevSearch");
+                Assert.Equal(new[] { "LEAK" }, Codes(c).Distinct());
+                c.Post(null, "gSeverities", "select:" + RowKey(c, "<td>LEAK</td><td>HIGH</td>"));
+                Assert.Equal("HIGH", c.Fields()["gridObservations$_EDITOR_RECORD_$gridSevCode"]);
+
+                c.Post(new Dictionary<string, string> { { "gridObservations$_EDITOR_RECORD_$gridQuantity", "3" }, { "gridObservations$_EDITOR_RECORD_$gridObsUnit", "U1" } }, "gridObservations", "add");
+                c.Post(new Dictionary<string, string> { { "gridSampleUnits$_EDITOR_RECORD_$gridUnitNumber", "U1" }, { "gridSampleUnits$_EDITOR_RECORD_$gridLength", "4" }, { "gridSampleUnits$_EDITOR_RECORD_$gridWidth", "2.5" } }, "gridSampleUnits", "add");
+                Assert.Contains("value=\"10\"", c.Html);
+                string index = Regex.Match(c.Html, @"gridIndexes\|update:(\d+)").Groups[1].Value;
+                c.Post(new Dictionary<string, string> { { "gridIndexes$" + index + "$gridIndexValue", "7" } }, "gridIndexes", "update:" + index);
+
+                string description = "Insp " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                c.Post(new Dictionary<string, string> { { "ACAsset", "WM-1001" }, { "description", description } }, "saveButton");
+
+                // The inspection is stored with its sample unit, observation and index value.
+                XElement insp = Rows("Inspection").Single(r => (string)r.Attribute("Description") == description);
+                string number = (string)insp.Attribute("InspectionNumber");
+                Assert.Equal("101", (string)insp.Attribute("Asset"));
+                XElement unit = Rows("InspectionSampleUnit").Single(r => (string)r.Attribute("Inspection") == number);
+                Assert.Equal("10", (string)unit.Attribute("Area"));
+                XElement obs = Rows("AgencyInspectionObservation").Single(r => (string)r.Attribute("Inspection") == number);
+                Assert.Equal((string)unit.Attribute("SampleKey"), (string)obs.Attribute("SampleUnit"));
+                Assert.Equal("3", (string)obs.Attribute("Quantity"));
+                Assert.Equal("7", (string)Rows("IndexHistory").Single(r => (string)r.Attribute("Inspection") == number).Attribute("Value"));
+
+                // The update screen opens on it.
+                Assert.DoesNotContain("CreateInspection", c.Url.ToString());
+                Assert.Contains(">" + number + "</span>", c.Html);
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Welririx.AssetManagement.AgencyDefined.Tests
+{
+    /// <summary>Sets up an inspection type of asset type 12 (Fire Hydrant) through the setup screen and its panes.</summary>
+    public class InspectionTypeSetupTests
+    {
+        private const string Applet = "Welririx.AssetManagement.AgencyDefined.AgencyAssetInspectionTypeApplet";
+
+        private static string Add(SiteClient c, string grid, params string[] cells)
+        {
+            var values = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < cells.Length; i += 2) values[grid + "$_EDITOR_RECORD_$" + cells[i]] = cells[i + 1];
+            return c.Post(values, grid, "add");
+        }
+
+        /// <summary>Picks the grid row showing text (the list panes hand the row back to the setup screen).</summary>
+        private static string Select(SiteClient c, string grid, string text)
+        {
+            var m = Regex.Match(c.Html, "data-key=\"(\\d+)\">(?:(?!</tr>).)*?value=\"" + text + "\"", RegexOptions.Singleline);
+            Assert.True(m.Success, text + " is not listed");
+            return c.Post(null, grid, "select:" + m.Groups[1].Value);
+        }
+
+        [Fact]
+        public void CreatesAnInspectionTypeWithItsIndexObservationSeveritiesDetailPageAndComponentType()
+        {
+            string code = "T" + DateTime.Now.Ticks % 100000000;
+            using (var c = new SiteClient())
+            {
+                Assert.Contains("Fire Hydrant", c.Launch(Applet, "12"));
+                c.Post(null, "btnInspTypes");
+                Add(c, "gInspTypes", "Code", code, "Description", "Test type");
+                Assert.Contains(code, Select(c, "gInspTypes", code));
+
+                c.Post(null, "btnIndexes");
+                Add(c, "gIndexes", "Code", code + "I");
+                c.Post(null, "btnClose");
+
+                c.Post(null, "btnObservations");
+                Add(c, "gObservations", "ObservationCode", code + "O");
+                Assert.Contains(code + "O", Select(c, "gObservations", code + "O"));
+                c.Post(null, "btnSeverities");
+                Add(c, "gSeverities", "SeverityCode", code + "S1");
+                Add(c, "gSeverities", "SeverityCode", code + "S2");
+                c.Post(null, "btnClose");
+
+                c.Post(null, "btnDetailPages");
+                c.Post(null, "btnAdd");
+                c.Post(new Dictionary<string, string> { { "ebCode", code + "D" } }, "btnSave");
+                Assert.Contains(code + "D", c.Html);
+                c.Post(null, "btnClose");
+
+                c.Post(null, "btnCompTypes");
+                Assert.Contains("wx-pagemessage", Add(c, "InspCompTypeGrid", "gridConType", "REG"));
+                Assert.DoesNotContain("value=\"REG\"", Add(c, "InspCompTypeGrid", "gridConType", "NOZ"));
+                Assert.Contains("value=\"NOZ\"", c.Html);
+            }
+
+            using (var c = new SiteClient())
+            {
+                c.Launch(Applet, "12");
+                c.Post(null, "btnInspTypes");
+                Select(c, "gInspTypes", code);
+                Assert.Contains(code + "I", c.Post(null, "btnIndexes"));
+                c.Post(null, "btnClose");
+                Assert.Contains(code + "D", c.Post(null, "btnDetailPages"));
+                c.Post(null, "btnClose");
+                Assert.Contains("value=\"NOZ\"", c.Post(null, "btnCompTypes"));
+                c.Post(null, "btnClose");
+                c.Post(null, "btnObservations");
+                Select(c, "gObservations", code + "O");
+                c.Post(null, "btnSeverities");
+                Assert.Contains(code + "S1", c.Html);
+                Assert.Contains(code + "S2", c.Html);
+            }
+        }
+
+        [Fact]
+        public void AComponentTypeWithAnUnknownCodeIsNotAdded()
+        {
+            using (new TempStore())
+            {
+                var type = new InspectionType { InspectionTypeKey = 1 };
+                type.LoadByKey();
+                InspectionTypeComp comp = type.ServiceInspectionTypeComp.NewChild();
+                comp.ComponentType.Code = "NONE";
+                Assert.False(comp.Add().IsSuccess);
+                var stored = new InspectionTypeCompCollection { InspectionType = 1 };
+                stored.Load();
+                Assert.Single(stored);
+            }
+        }
+    }
+}
