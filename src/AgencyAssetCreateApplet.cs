@@ -961,8 +961,8 @@ namespace Welririx.AssetManagement.AgencyDefined
               }
             }
 
-            // When go is false the else branch runs with a successful result code, so no field
-            // message is set and only the message box is shown.
+            // When go is false nothing is saved and only the message box is shown; a failed save
+            // has its code mapped to a field message below.
             if (retVal.IsSuccess && go != false)
             {
               if (UseAssetLocation)
@@ -1029,7 +1029,6 @@ namespace Welririx.AssetManagement.AgencyDefined
                 // Setting IsClean after a successful add marks the page as having nothing unsaved.
                 IsClean = true;
               }
-            }
             else
             {
               string error = "";
@@ -1093,6 +1092,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
               }
 
+            }
             }
 
           }

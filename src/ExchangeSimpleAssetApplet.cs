@@ -352,6 +352,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
                 //Setting the Current AssetType.
                 CurrentAssetType = objRemovableAsset.AssetType.AssetType;
+                enmResult += InitView(new object[] { CurrentAssetType }); // loads the "AssetType" comp InitialLoad reads
 
                 //Retaining the AssetID of the loaded RemovableAsset
                 string strKey = objRemovableAsset.ID.ToUpper().Trim();
@@ -907,10 +908,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                             enmResult += objRemovableSimpleAgencyAsset.ExchangeAsset(objInstallableSimpleAgencyAsset);
                         }
                     }
-                }
-                else
-                {
-                    enmResult += new Welririx.Core.Result(this, ResultCodesApplet.NULLCompList, Welririx.Core.ResultSeverity.Error, "Failed while reading from Complist in ExchangeAsset().");
+                    else
+                    {
+                        enmResult += new Welririx.Core.Result(this, ResultCodesApplet.NULLCompList, Welririx.Core.ResultSeverity.Error, "Failed while reading from Complist in ExchangeAsset().");
+                    }
                 }
             }
             return enmResult;
@@ -1198,9 +1199,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             enmResult += SetBindPropertyForEditBox(m_RemovableAssetId, strBindProperty, m_ASSETMoniker);
             
             strBindProperty = m_BIND_REMOVABLEASSET + ".TotalUsage";
-            // The removable reading is bound through the SimpleAgencyAsset component while naming
-            // the plain asset moniker.
-            enmResult += SetBindPropertyForEditBox(m_RemovableAssetReading, strBindProperty, m_ASSETMoniker);
+            enmResult += SetBindPropertyForEditBox(m_RemovableAssetReading, strBindProperty, m_SimpleAgencyAssetMoniker);
 
             strBindProperty = m_BIND_REMOVABLEASSET + ".ServiceStatus.Code";
             enmResult += SetBindPropertyForEditBox(m_RemovableAssetServiceStatus, strBindProperty, m_SimpleAgencyAssetMoniker);

@@ -117,6 +117,16 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             return m.Success ? (m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value) : null;
         }
 
+        /// <summary>The row of the started site's store (site/App_Data/Store.xml) in table (full class name) whose column is value; null if none.</summary>
+        public static System.Xml.Linq.XElement StoreRow(string table, string column, object value)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "site", "App_Data", "Store.xml"))) dir = System.IO.Path.GetDirectoryName(dir.TrimEnd(System.IO.Path.DirectorySeparatorChar));
+            return System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(dir, "site", "App_Data", "Store.xml")).Root.Elements("Table")
+                .Where(t => (string)t.Attribute("Name") == table).SelectMany(t => t.Elements("Row"))
+                .FirstOrDefault(r => (string)r.Attribute(column) == Convert.ToString(value));
+        }
+
         public void Dispose() { http.Dispose(); }
     }
 }

@@ -61,16 +61,20 @@ namespace Welririx.Property
 
 		void IValueControl.RaiseChanged() { }
 
-		/// <summary>With no typed text, the box shows the text of the address whose key the control holds.</summary>
+		/// <summary>Unless the user typed other text, the box shows the text of the address whose key the control holds.</summary>
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
+			if (textBox.Text.Length > 0 && textBox.Text != GetString("ShownText")) return;
 			int key;
-			if (textBox.Text.Length > 0 || !int.TryParse(Text, out key) || key <= 1) return;
-			var address = new Address { AddressKey = key };
 			string text = "";
-			if (address.LoadByKey().IsSuccess) address.AsString(ref text);
+			if (int.TryParse(Text, out key) && key > 1)
+			{
+				var address = new Address { AddressKey = key };
+				if (address.LoadByKey().IsSuccess) address.AsString(ref text);
+			}
 			textBox.Text = text;
+			Set("ShownText", text);
 		}
 
 		protected override void Render(HtmlTextWriter w)

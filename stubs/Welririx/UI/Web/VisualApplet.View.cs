@@ -328,6 +328,9 @@ namespace Welririx.UI.Web
                 case "disabled":
                     CurrentView.SetProp(id, "Enabled", !Converter.StringToBoolean(Converter.CastToString(value)));
                     break;
+                case "enabled":
+                    CurrentView.SetProp(id, "Enabled", Converter.StringToBoolean(Converter.CastToString(value)));
+                    break;
                 default:
                     CurrentView.SetProp(id, "attr:" + attribute, Converter.CastToString(value));
                     break;

@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Web.UI;
 using Welririx.AssetManagement;
 using Welririx.Core;
-using Welririx.Core.Data;
 using Welririx.UI.Web.Controls.Base;
 
 namespace Welririx.UI.Web.Controls
@@ -58,7 +57,7 @@ namespace Welririx.UI.Web.Controls
             var asset = (IAsset)owner;
             asset.Clear();
             asset.ID = Text.Trim();
-            foreach (var row in Store.GetRows(typeof(Asset).FullName))
+            foreach (var row in Welririx.Core.Data.Store.GetRows(typeof(Asset).FullName))
                 if (row.ContainsKey("ID") && row["ID"] == asset.ID && row.ContainsKey("AssetType") && types.Contains(row["AssetType"].Trim()))
                 {
                     asset.KeyValue = row["AssetKey"];
