@@ -1,75 +1,14 @@
-using System;
-using Welririx.Core;
-using Welririx.Core.Data;
-using Welririx.UI.Web;
-using Welririx.UI.Web.Controls;
-
 namespace Welririx.AssetManagement.AgencyDefined
 {
     /// <summary>
-    /// Popup that lists the component types of one asset type. The text the caller passes
-    /// starts as the search criterion; choosing a row closes the popup and returns the component type
-    /// code as the first value.
+    /// Popup that lists the component types of one asset type; choosing a row returns the
+    /// component type code. InitView(assetType, current) comes from AgencyCodePopupApplet.
     /// </summary>
-    public class AgencyComponentTypePopupApplet : SearchApplet
+    public class AgencyComponentTypePopupApplet : AgencyCodePopupApplet
     {
-        /// <summary>Appended to PagePath to locate the view that this applet hosts.</summary>
-        private const string _componentTypePopup = "/AgencyComponentTypePopup.ascx";
-        private const string _assetTypeCode = "AssetTypeCode";
-        private const string _currentValue = "CurrentComponentType";
-        /// <summary>The criterion edit box and the results grid of the view.</summary>
-        private const string _criteria = "ebComponentType";
-        private const string _grid = "gComponentTypes";
-        /// <summary>ID of the grid column that holds the code returned to the caller.</summary>
-        private const string _codeColumn = "colCode";
+        public AgencyComponentTypePopupApplet()
+            : base("ComponentType", "AssetManagement.AgencyDefined", "ComponentType.AssetType.AssetType") { }
 
         protected override string m_MONIKER { get { return "Welririx.AssetManagement.AgencyDefined.ComponentType"; } }
-
-        public Result InitView(int assetType, string current)
-        {
-            SaveStateValue(_assetTypeCode, assetType);
-            SaveStateValue(_currentValue, current);
-            return InitView(true, true, PagePath + _componentTypePopup);
-        }
-
-        protected override Result InitialLoad()
-        {
-            EditBox criteria = FindControl(_criteria) as EditBox;
-            if (criteria != null)
-            {
-                criteria.Text = GetStateValue<string>(_currentValue) ?? "";
-            }
-            return base.InitialLoad();
-        }
-
-        protected override void CleanUpStateSettings()
-        {
-            base.CleanUpStateSettings();
-            ClearStateValue(_assetTypeCode);
-            ClearStateValue(_currentValue);
-        }
-
-        /// <summary>Every search is limited to the component types of the asset type given to InitView.</summary>
-        protected override Result PerformSearch(DBOperativeCollection oWhere, bool substitute)
-        {
-            if (oWhere == null)
-            {
-                oWhere = new DBOperativeCollection();
-            }
-            oWhere.Add(new IDOperativeByCommonID("AssetManagement.AgencyDefined", "ComponentType.AssetType.AssetType", ComparisonOperator.Equal, GetStateValue<int>(_assetTypeCode)));
-            return base.PerformSearch(oWhere, substitute);
-        }
-
-        /// <summary>Returns the code of the selected row; with no row selected nothing is returned.</summary>
-        public override Result SelectRule()
-        {
-            Grid grid = FindControl(_grid) as Grid;
-            if (grid != null && grid.State.SelectedRows.Count > 0)
-            {
-                SetReturnValues(Converter.CastToString(grid.State.SelectedRows[0].Cells[_codeColumn].Value));
-                return CloseView(true);
-            }
-            return CloseView(false);
-        }
     }
 }

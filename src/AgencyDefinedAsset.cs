@@ -164,6 +164,13 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         /// <summary>The stored assets of this class that have this asset's type.</summary>
         protected abstract IEnumerable<AgencyBaseAsset> LoadAllOfType();
+
+        /// <summary>Loads the collection, already filtered by asset type, for LoadAllOfType.</summary>
+        protected static IEnumerable<AgencyBaseAsset> LoadAll<T>(BusinessCollection<T> all) where T : AgencyBaseAsset
+        {
+            all.Load();
+            return all;
+        }
     }
 
     /// <summary>

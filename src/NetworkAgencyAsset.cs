@@ -32,13 +32,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         protected override IEnumerable<AgencyBaseAsset> LoadAllOfType()
         {
-            NetworkAgencyAssetCollection all = new NetworkAgencyAssetCollection();
-            all.AssetType = AssetType.AssetType;
-            all.Load();
-            foreach (NetworkAgencyAsset item in all)
-            {
-                yield return item;
-            }
+            return LoadAll(new NetworkAgencyAssetCollection { AssetType = AssetType.AssetType });
         }
     }
 

@@ -36,13 +36,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         protected override IEnumerable<AgencyBaseAsset> LoadAllOfType()
         {
-            SegmentAgencyAssetCollection all = new SegmentAgencyAssetCollection();
-            all.AssetType = AssetType.AssetType;
-            all.Load();
-            foreach (SegmentAgencyAsset item in all)
-            {
-                yield return item;
-            }
+            return LoadAll(new SegmentAgencyAssetCollection { AssetType = AssetType.AssetType });
         }
     }
 

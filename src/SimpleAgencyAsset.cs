@@ -315,13 +315,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         protected override IEnumerable<AgencyBaseAsset> LoadAllOfType()
         {
-            SimpleAgencyAssetCollection all = new SimpleAgencyAssetCollection();
-            all.AssetType = AssetType.AssetType;
-            all.Load();
-            foreach (SimpleAgencyAsset item in all)
-            {
-                yield return item;
-            }
+            return LoadAll(new SimpleAgencyAssetCollection { AssetType = AssetType.AssetType });
         }
     }
 

@@ -16,7 +16,7 @@ sed -e "s|@PORT@|$PORT|" -e "s|@FCGI_PORT@|$FCGI_PORT|" -e "s|@SITE@|$SITE|" "$R
 nginx -c "$RUN/nginx.conf" -p "$RUN" > "$RUN/nginx.log" 2>&1 &
 echo $! > "$RUN/nginx.pid"
 i=0
-until curl -s -o /dev/null "http://127.0.0.1:$PORT/Welririx/Launch.aspx"; do
+until [ "$(curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/Welririx/Launch.aspx")" = 200 ]; do
   i=$((i+1))
   if [ $i -gt 120 ]; then echo "site did not answer on port $PORT" >&2; exit 1; fi
   sleep 1
