@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Welririx.Core;
+using Welririx.UI.Web;
 using Xunit;
 
 namespace Welririx.AssetManagement.AgencyDefined.Tests
@@ -32,13 +33,10 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(new Dictionary<string, string> { { "EBUnitID", id }, { "SearchEdit_Street", "" } }, "btnSave");
                 Assert.Contains("data-control=\"EBUnitID\">EBUnitID: An asset of this type with this ID already exists.", c.Html);
 
-                // Network (21): the same endpoint at both ends is refused; two endpoints are saved.
+                // Network (21): no endpoint type is purchased on the site, so no create page opens.
                 c.Launch(Applet, "21");
-                c.Post(new Dictionary<string, string> { { "ACAssetFrom", "WM-1001" }, { "ACAssetTo", "WM-1001" } }, "btnSave");
-                Assert.Contains("The From and To endpoints are the same asset.", c.Html);
+                Assert.Contains("data-code=\"4\">Error 4: The asset type&#39;s endpoint list holds no asset type.", c.Html);
                 string line = DateTime.Now.Ticks.ToString();
-                c.Post(new Dictionary<string, string> { { "ACAssetTo", "FH-2002" }, { "EBParLineNo", line } }, "btnSave");
-                Assert.Contains("(Water Meter) WM-1001 To (Fire Hydrant) FH-2002 # " + line, c.Html);
 
                 // Segment (31): a used segment ID and second ID are refused at the segment ID.
                 c.Launch(Applet, "31");
@@ -46,6 +44,23 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Contains("data-control=\"EBSegmentID\"", c.Html);
                 c.Post(new Dictionary<string, string> { { "EBSegmentID2", "T" + line } }, "btnSave");
                 Assert.Contains("RD-5001  - T" + line, c.Html);
+            }
+        }
+
+        [Fact]
+        public void ANetworkCreatePageOpensOnlyWithAPurchasedEndpointType()
+        {
+            using (new TempStore())
+            {
+                VisualApplet applet;
+                Assert.Equal(4, Launcher.Launch(Applet, "21", out applet).Code);
+                AssetTypeList.Purchase(12);
+                try
+                {
+                    Assert.True(Launcher.Launch(Applet, "21", out applet).IsSuccess);
+                    Assert.Equal("/AssetManagement/AgencyDefined/Network/CreateNetworkAsset.aspx", applet.ViewPath);
+                }
+                finally { AssetTypeList.Purchase(12, false); }
             }
         }
 

@@ -39,15 +39,26 @@ namespace Welririx.AssetManagement
         }
     }
 
-    /// <summary>The asset types of a list that this site holds (all of its stored members).</summary>
+    /// <summary>
+    /// The purchased asset types of a list. The stand-in answers unpaid: an asset type counts as
+    /// purchased only after a test's own call to Purchase, never from the seed or a setting.
+    /// </summary>
     public class AssetTypeList
     {
+        private static readonly HashSet<int> purchased = new HashSet<int>();
+
         public AssetTypeList(IEnumerable<IAssetType> types)
         {
-            PurchasedAssetTypes = types.ToList();
+            lock (purchased) PurchasedAssetTypes = types.Where(t => purchased.Contains(t.AssetType)).ToList();
         }
 
         public IEnumerable<IAssetType> PurchasedAssetTypes { get; }
+
+        /// <summary>For tests only: records a purchase of the asset type (false withdraws it).</summary>
+        public static void Purchase(int assetType, bool bought = true)
+        {
+            lock (purchased) { if (bought) purchased.Add(assetType); else purchased.Remove(assetType); }
+        }
     }
 
     /// <summary>Membership of one asset type in one asset list.</summary>
