@@ -1,3 +1,2 @@
 // Stand-in for the platform: namespaces of the applet generator that the module imports but takes no type from.
-namespace Welririx.AutoApplet { internal static class NamespaceMarker { } }
 namespace Welririx.AutoApplet.ApplicationType.Consts { internal static class NamespaceMarker { } }

@@ -28,11 +28,6 @@ namespace Welririx.Core
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
-        public static DateTime CastToDateTime(object value)
-        {
-            return (DateTime)ChangeType(value, typeof(DateTime), true);
-        }
-
         /// <summary>True for "true", "1", "yes", "on" and "checked" (any case); false otherwise.</summary>
         public static bool StringToBoolean(string value)
         {

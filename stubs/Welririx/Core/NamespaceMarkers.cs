@@ -4,5 +4,4 @@ namespace Welririx.Core.Security.Types { internal static class NamespaceMarker {
 namespace Welririx.Core.UserAccess { internal static class NamespaceMarker { } }
 namespace Welririx.Core.Utility { internal static class NamespaceMarker { } }
 namespace Welririx.Core.This { internal static class NamespaceMarker { } }
-namespace Welririx.Security { internal static class NamespaceMarker { } }
 namespace Welririx.Security.This { internal static class NamespaceMarker { } }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Welririx.Core
 {
     /// <summary>Information is the same level as Success: src tests a plain success against either name.</summary>
-    public enum ResultSeverity { Success = 0, Information = Success, Warning = 1, Error = 2, Fatal = 3, Internal_Error_Unrecoverable = 4 }
+    public enum ResultSeverity { Success = 0, Information = Success, Error = 2, Fatal = 3, Internal_Error_Unrecoverable = 4 }
 
     /// <summary>Outcome of a call: success (possibly with no data found) or one or more errors.</summary>
     public class Result

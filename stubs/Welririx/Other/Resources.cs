@@ -10,7 +10,6 @@ namespace Welririx.Resources
         int EmployeeKey { get; set; }
         /// <summary>The employee's own ID ("" when none).</summary>
         string EmployeeID { get; set; }
-        string Name { get; set; }
         /// <summary>Makes this the same employee as source (key and columns).</summary>
         Result CopyFrom(IComponent source);
     }

@@ -2,7 +2,6 @@
 namespace Welririx.UI.Skin { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.Base { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.Windows { internal static class NamespaceMarker { } }
-namespace Welririx.UI.Web.Thread { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.Thread.Executors { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.State.Base { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.Controls.DynamicControls { internal static class NamespaceMarker { } }

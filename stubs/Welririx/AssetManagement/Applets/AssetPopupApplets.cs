@@ -116,13 +116,11 @@ namespace Welririx.AssetManagement
 	{
 		private const string _view = "/AssetManagementApplet/AssetManagementStatus.aspx";
 
-		public int AssetKey { get { return GetStateValue<int>("AssetKey"); } }
 		public string Message { get { return GetStateValue<string>("Message"); } }
 		public string AssetID { get { return GetStateValue<string>("AssetID"); } }
 
 		public Result InitView(bool modal, int assetKey, string message, string assetId, string viewerApplet, int viewerKey)
 		{
-			SaveStateValue("AssetKey", assetKey);
 			SaveStateValue("Message", message);
 			SaveStateValue("AssetID", assetId);
 			SaveStateValue("ViewerApplet", viewerApplet);

@@ -31,7 +31,6 @@ namespace Welririx.Core.Business
     [Flags]
     public enum ComponentBatchFlags
     {
-        None = 0,
         /// <summary>A sub-component so marked is saved with its parent and its new key stored in the parent's row.</summary>
         AutoCorrelate = 1
     }
@@ -323,7 +322,6 @@ namespace Welririx.Core.Business
     {
         protected readonly List<TItem> Items = new List<TItem>();
         public int Count { get { return Items.Count; } }
-        public TItem this[int index] { get { return Items[index]; } }
         public object KeyValue { get { return null; } set { } }
 
         public virtual Result Load()

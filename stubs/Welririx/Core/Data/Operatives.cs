@@ -36,8 +36,6 @@ namespace Welririx.Core.Data
 
         public DBOperativeCollection() { }
 
-        public int Count { get { return items.Count; } }
-        public DBOperative this[int index] { get { return items[index]; } }
         public void Add(DBOperative operative) { items.Add(operative); }
         public void AddRange(IEnumerable<DBOperative> operatives) { items.AddRange(operatives); }
         public bool Matches(object component) { return items.All(o => o.Matches(component)); }

@@ -45,8 +45,6 @@ namespace Welririx.UI.Web
             return Props.TryGetValue(clientId + "|" + prop, out v) ? v : null;
         }
 
-        public bool HasProp(string clientId, string prop) { return Props.ContainsKey(clientId + "|" + prop); }
-
         public void SetProp(string clientId, string prop, object value) { Props[clientId + "|" + prop] = value; }
 
         public string KindOf(string clientId)

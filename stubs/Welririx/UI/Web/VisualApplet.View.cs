@@ -40,7 +40,6 @@ namespace Welririx.UI.Web
         internal VisualApplet OpenedChild;
         /// <summary>The page running for this applet now, if any.</summary>
         internal Welririx.UI.Web.Controls.Page LivePage;
-        public string ViewTabTitle { get { return CurrentView.Title; } }
 
         internal ViewData CurrentView
         {

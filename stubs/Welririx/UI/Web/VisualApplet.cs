@@ -15,7 +15,7 @@ namespace Welririx.UI.Web.Events
 namespace Welririx.UI.Web
 {
     /// <summary>How much of the page ValidatePageControls checks.</summary>
-    public enum PageValidationMode { FullPageRequestValidation, ControlValidation, Both, None }
+    public enum PageValidationMode { FullPageRequestValidation, Both }
 
     /// <summary>The components an applet works on, each under an ID that Bind paths start with.</summary>
     public class ComponentList
@@ -26,8 +26,6 @@ namespace Welririx.UI.Web
         public void Add(string moniker, string id) { var c = ServerApplication.NewComponent(moniker) as IComponent; if (c != null) comps[id] = c; }
         public object GetByID(string id) { IComponent c; return id != null && comps.TryGetValue(id, out c) ? c : null; }
         public T GetById<T>(string id) where T : class { return GetByID(id) as T; }
-        public void Remove(string id) { comps.Remove(id); }
-        public IEnumerable<string> IDs { get { return comps.Keys; } }
     }
 
     /// <summary>What the current request is about: the control that fired the rule, the view, the posted values.</summary>

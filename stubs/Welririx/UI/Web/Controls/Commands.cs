@@ -31,20 +31,16 @@ namespace Welririx.UI.Web.Controls
         public CmdSetValidationMsg(string controlId, string message) { id = controlId; msg = message; }
         public override string Kind { get { return "validation"; } }
         public override string ControlID { get { return id; } }
-        public string Message { get { return msg; } }
         public override string Text { get { return id + ": " + msg; } }
     }
 
     public class CmdShowMessageBox : PageCommand
     {
-        public enum MessageBoxType { OK, Info, Warning, Error, YesNo, OKCancel }
+        public enum MessageBoxType { OK, Info, Warning, Error }
         private readonly string msg;
         private readonly MessageBoxType type;
         public CmdShowMessageBox(string message, MessageBoxType type) { msg = message; this.type = type; }
-        public CmdShowMessageBox(string message) : this(message, MessageBoxType.OK) { }
         public override string Kind { get { return "messagebox"; } }
-        public string Message { get { return msg; } }
-        public MessageBoxType Type { get { return type; } }
         public override string Text { get { return type + ": " + msg; } }
     }
 
@@ -71,7 +67,6 @@ namespace Welririx.UI.Web.Controls
         public CmdSetPageLevelMsg(string controlId, string message, bool error) { id = controlId; msg = message; isError = error; }
         public override string Kind { get { return "pagemessage"; } }
         public override string ControlID { get { return id; } }
-        public string Message { get { return msg; } }
         public override string Text { get { return (isError ? "Error: " : "") + msg; } }
     }
 

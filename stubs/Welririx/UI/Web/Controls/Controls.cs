@@ -80,7 +80,6 @@ namespace Welririx.UI.Web.Controls
     public class DropDownBox : TextValueControl
     {
         public string ItemList { get { return GetString("ItemList"); } set { Set("ItemList", value); } }
-        public string SelectedValue { get { return Text; } set { Text = value; } }
 
         /// <summary>The items as (text, value) pairs.</summary>
         public List<KeyValuePair<string, string>> Items
@@ -171,7 +170,7 @@ namespace Welririx.UI.Web.Controls
     /// <summary>Push button. Rule runs when it is clicked; a predefined button has a default text.</summary>
     public class Button : StateControl
     {
-        public enum PredefinedButtons { Custom, Create, BTN_EDIT, Save, Search, Clear, Close, Cancel, Delete, Ok }
+        public enum PredefinedButtons { Custom, Create, BTN_EDIT, Save, Search, Clear, Close, Cancel, Ok }
 
         public PredefinedButtons PredefinedType
         {

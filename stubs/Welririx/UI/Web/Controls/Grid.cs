@@ -77,7 +77,6 @@ namespace Welririx.UI.Web.Controls
             private readonly List<Column> cols = new List<Column>();
             /// <summary>The column whose ID or Bind is name; null if none.</summary>
             public Column this[string name] { get { return cols.Find(c => c.Name == name) ?? cols.Find(c => c.Bind == name && c.Bind.Length > 0); } }
-            public int Count { get { return cols.Count; } }
             internal void Set(List<Column> list) { cols.Clear(); cols.AddRange(list); }
             public IEnumerator<Column> GetEnumerator() { return cols.GetEnumerator(); }
             IEnumerator IEnumerable.GetEnumerator() { return cols.GetEnumerator(); }
@@ -191,8 +190,6 @@ namespace Welririx.UI.Web.Controls
             foreach (string k in src.Cells.Keys) r.Cells[k].Value = src.Cells[k].Value;
             return r;
         }
-
-        internal GridRow NewRow() { return new GridRow(this, null); }
     }
 
     /// <summary>A column of a grid: its ID names the cell, Bind the property shown (relative to the row's component).</summary>

@@ -56,7 +56,6 @@ namespace Welririx.UI.Web.Controls
                 if (s != null) s.AddedTabs.Add(new KeyValuePair<string, Dictionary<string, object>>(pane.ClientID, page.Snapshot()));
             }
 
-            public int Count { get { return pane.Tabs.Count; } }
             public IEnumerator<TabPage> GetEnumerator() { return pane.Tabs.GetEnumerator(); }
             IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
         }
