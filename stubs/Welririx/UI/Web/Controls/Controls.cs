@@ -55,15 +55,17 @@ namespace Welririx.UI.Web.Controls
             if (types.Count == 0 && AssetTypeCode != 0) types.Add(AssetTypeCode.ToString());
             if (types.Count == 0) return;
             var asset = (IAsset)owner;
+            string id = Text.Trim();
+            foreach (string type in types)
+            {
+                asset.Clear();
+                asset.ID = id;
+                asset.AssetType.AssetType = Converter.CastToInt(type);
+                Result found = asset.LoadAssetByIDandType();
+                if (found.IsSuccess && !found.IsNoDataFound) return;
+            }
             asset.Clear();
-            asset.ID = Text.Trim();
-            foreach (var row in Welririx.Core.Data.Store.GetRows(typeof(Asset).FullName))
-                if (row.ContainsKey("ID") && row["ID"] == asset.ID && row.ContainsKey("AssetType") && types.Contains(row["AssetType"].Trim()))
-                {
-                    asset.KeyValue = row["AssetKey"];
-                    asset.LoadByKey();
-                    return;
-                }
+            asset.ID = id;
         }
     }
 
