@@ -1029,8 +1029,8 @@ namespace Welririx.AssetManagement.AgencyDefined
                 // Setting IsClean after a successful add marks the page as having nothing unsaved.
                 IsClean = true;
               }
-            else
-            {
+              else
+              {
               string error = "";
               string newProperty = "";
               string fieldName = "";
@@ -1092,7 +1092,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
               }
 
-            }
+              }
             }
 
           }

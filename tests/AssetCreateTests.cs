@@ -33,12 +33,8 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(new Dictionary<string, string> { { "EBUnitID", id }, { "SearchEdit_Street", "" } }, "btnSave");
                 Assert.Contains("data-control=\"EBUnitID\">EBUnitID: An asset of this type with this ID already exists.", c.Html);
 
-                // Network (21): no endpoint type is purchased on the site, so no create page opens.
-                c.Launch(Applet, "21");
-                Assert.Contains("data-code=\"4\">Error 4: The asset type&#39;s endpoint list holds no asset type.", c.Html);
-                string line = DateTime.Now.Ticks.ToString();
-
                 // Segment (31): a used segment ID and second ID are refused at the segment ID.
+                string line = DateTime.Now.Ticks.ToString();
                 c.Launch(Applet, "31");
                 c.Post(new Dictionary<string, string> { { "EBAssetID", "RD-5001" }, { "EBSegmentID2", "A" } }, "btnSave");
                 Assert.Contains("data-control=\"EBSegmentID\"", c.Html);

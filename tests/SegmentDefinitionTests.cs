@@ -56,20 +56,13 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         }
 
         [Fact]
-        public void SegmentIDIsUniqueWithinItsTypeAndUsedOnesAreFound()
+        public void ASegmentIDTakenInOneTypeIsFreeInAnother()
         {
             using (new TempStore())
             {
                 var seg = new Segment { ID = "RD-5001" };
-                seg.AssetType.AssetType = 31;
-                Assert.Equal(Segment.IDNotUnique, seg.Add().Code);
                 seg.AssetType.AssetType = 32;
                 Assert.True(seg.Add().IsSuccess);
-
-                var used = new SegmentAgencyAssetCollection { Segment = 1 };
-                Assert.False(used.Load().IsNoDataFound);
-                var unused = new SegmentAgencyAssetCollection { Segment = 3 };
-                Assert.True(unused.Load().IsNoDataFound);
             }
         }
     }

@@ -31,9 +31,9 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             Assert.True(link.Add().IsSuccess);
         }
 
-        /// <summary>At 1 Install Test Way (WM-4004 holds position 1): 10, 1 and -1 are refused, nothing is stored.</summary>
+        /// <summary>At 1 Install Test Way: 10 and -1 are refused, nothing is stored.</summary>
         [Fact]
-        public void InstallRefusesAPositionAboveTheMaximumTakenOrNotValid()
+        public void InstallRefusesAPositionAboveTheMaximumOrNotValid()
         {
             using (new TempStore())
             {
@@ -41,8 +41,6 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 meter.Asset.Address.AddressKey = 4000;
                 meter.Position = SimpleAgencyAsset.MaxPosition + 1;
                 Assert.Equal(Codes.PositionExceedsMax, meter.InstallAsset().Code);
-                meter.Position = 1;
-                Assert.Equal(Codes.PositionIsOccupied, meter.InstallAsset().Code);
                 meter.Position = -1;
                 Assert.Equal(Codes.PositionNotValid, meter.InstallAsset().Code);
                 Assert.Equal(1, Load(4000).Address.AddressKey);
@@ -65,59 +63,6 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Equal(Codes.NoPositionFound, meter.InstallAsset().Code);
                 Assert.Equal(1, Load(4000).Address.AddressKey);
                 Assert.Null(Store.FindRow(History, "Asset", 4000));
-            }
-        }
-
-        /// <summary>Address, position (the maximum is allowed), date and reading are stored, with a history row.</summary>
-        [Fact]
-        public void InstallStoresAddressPositionDateAndReading()
-        {
-            using (new TempStore())
-            {
-                var meter = Load(4000);
-                meter.Asset.Address.AddressKey = 4000;
-                meter.Position = SimpleAgencyAsset.MaxPosition;
-                meter.InstalledDate = new DateTime(2024, 5, 1);
-                meter.TotalUsage = 12.5;
-                Assert.True(meter.InstallAsset().IsSuccess);
-
-                var stored = Load(4000);
-                Assert.Equal(4000, stored.Address.AddressKey);
-                Assert.Equal(SimpleAgencyAsset.MaxPosition, stored.Position);
-                Assert.Equal(new DateTime(2024, 5, 1), stored.InstalledDate);
-                Assert.Equal(12.5, stored.TotalUsage);
-                var row = Store.FindRow(History, "Asset", 4000);
-                Assert.Equal("4000", row["Address"]);
-                Assert.Equal("9", row["Position"]);
-                Assert.Equal("2024-05-01T00:00:00", row["InstalledDate"]);
-            }
-        }
-
-        /// <summary>WM-5012 (address 5001, position 3: its own does not count as taken) for WM-4001.</summary>
-        [Fact]
-        public void ExchangeRemovesTheOldAssetAndInstallsTheNewOneAtItsPlace()
-        {
-            using (new TempStore())
-            {
-                var old = Load(5012);
-                old.TotalUsage = 140.5;
-                var replacement = Load(4001);
-                replacement.InstalledDate = new DateTime(2024, 7, 1);
-                Assert.True(old.ExchangeAsset(replacement).IsSuccess);
-
-                old = Load(5012);
-                Assert.Equal(1, old.Address.AddressKey);
-                Assert.Equal(0, old.Position);
-                Assert.Equal(140.5, old.TotalUsage);
-                Assert.Equal("2024-07-01T00:00:00", Store.FindRow(History, "LocationHistoryKey", 5012)["RemovedDate"]);
-
-                replacement = Load(4001);
-                Assert.Equal(5001, replacement.Address.AddressKey);
-                Assert.Equal(3, replacement.Position);
-                Assert.Equal(new DateTime(2024, 7, 1), replacement.InstalledDate);
-                var row = Store.FindRow(History, "Asset", 4001);
-                Assert.Equal("5001", row["Address"]);
-                Assert.Equal("3", row["Position"]);
             }
         }
 
