@@ -596,7 +596,7 @@ namespace Welririx.AssetManagement.AgencyDefined
       dict.Add("Attachmnts", ("acAssetAttachment").Split(','));
       dict.Add("Components", ("gcLinkComponent").Split(','));
       dict.Add("Nameplate", ("gNamePlates").Split(','));
-      dict.Add("Subunit", ("ACSubunitOF").Split(','));
+      dict.Add("Subunit", ("ACSubunitOf").Split(','));
       dict.Add("Usage", ("EBTotalUsage,EBTotalUsageUOM").Split(','));
       dict.Add("UsageArea", ("ACUsageArea").Split(','));
       dict.Add("Install", ("EBPosition").Split(','));

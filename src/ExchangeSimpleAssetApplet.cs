@@ -1148,7 +1148,11 @@ namespace Welririx.AssetManagement.AgencyDefined
                 CompList.GetByID(m_BIND_REMOVABLEASSET) as Welririx.AssetManagement.AgencyDefined.ISimpleAgencyAsset;
                 if (objBindSimpleAgencyAsset != null)
                 {
+                    //Backing up the Status Value, which the status box is bound to
+                    string strServiceStatusCode = objBindSimpleAgencyAsset.ServiceStatus.Code;
                     enmResult += objBindSimpleAgencyAsset.Clear();
+                    //Restoring it unless the Clear button asked for all
+                    if (!p_bClear) objBindSimpleAgencyAsset.ServiceStatus.Code = strServiceStatusCode;
                 }
 
                 //** Clearing the Removable Asset

@@ -48,6 +48,22 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         }
 
         [Fact]
+        public void AnUnknownAddressOrAValueThatDoesNotConvertIsRefusedAtItsBox()
+        {
+            using (var c = new SiteClient())
+            {
+                string id = "WM-R" + DateTime.Now.Ticks;
+                c.Launch(Applet, "11");
+                c.Post(new Dictionary<string, string> { { "EBUnitID", id }, { "SearchEdit_Street", "999 Nowhere Ln" } }, "btnSave");
+                Assert.Contains("data-control=\"acAddress\">acAddress: The address is not known.", c.Html);
+                c.Post(new Dictionary<string, string> { { "SearchEdit_Street", "15 Elm St, Springfield" }, { "EBXCoord", "east" } }, "btnSave");
+                Assert.Contains("data-control=\"EBXCoord\">EBXCoord: The value is not valid.", c.Html);
+                Assert.Equal("east", c.Fields()["EBXCoord"]);
+                Assert.Null(SiteClient.StoreRow("Welririx.AssetManagement.Asset", "ID", id));
+            }
+        }
+
+        [Fact]
         public void ANetworkCreatePageOpensOnlyWithAPurchasedEndpointType()
         {
             using (new TempStore())

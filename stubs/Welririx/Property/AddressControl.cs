@@ -37,11 +37,12 @@ namespace Welririx.Property
 			Controls.Add(textBox);
 		}
 
-		/// <summary>Creates the child applet, so that the applet finds it (FindChild) in its rules.</summary>
+		/// <summary>Creates the child applet, so that the applet finds it (FindChild) in its rules, and tells it where its box is.</summary>
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
 			AddressFullApplet child = Child;
+			if (child != null) child.BoxID = ClientID;
 		}
 
 		/// <summary>The typed text goes to the child, which looks the address up; the control's value is the key found ("" when none).</summary>

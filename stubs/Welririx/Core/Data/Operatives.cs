@@ -101,6 +101,8 @@ namespace Welririx.Core.Data
                 case ComparisonOperator.GreaterThanOrEqual: return Compare(actual, value) >= 0;
                 case ComparisonOperator.LessThanOrEqual: return Compare(actual, value) <= 0;
                 case ComparisonOperator.Between:
+                    // A row with no date is in no date range.
+                    if (actual is DateTime && Component.IsEmptyValue(actual)) return false;
                     return (Component.IsEmptyValue(value) || Compare(actual, value) >= 0)
                         && (Component.IsEmptyValue(value2) || Compare(actual, value2) <= 0);
                 default: return false;

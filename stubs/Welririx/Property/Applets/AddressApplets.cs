@@ -20,6 +20,17 @@ namespace Welririx.Property
 		/// <summary>Key of the address found by GetExistingAddress; 1 (no address) when none.</summary>
 		public int PrimaryKey { get; private set; } = 1;
 
+		/// <summary>Client ID of the address control, where a refusal is shown.</summary>
+		public string BoxID { get; set; }
+
+		/// <summary>Refuses typed text that matches no stored address, with its message at the address box.</summary>
+		protected internal override Result ValidateApplet()
+		{
+			if (TotalLengthAddress == 0 || PrimaryKey > 1) return Result.Success;
+			ParentApplet.SetValidationMessage(BoxID, "The address is not known.");
+			return new Result(this, 1, ResultSeverity.Error, "The address \"" + AddressText.Trim() + "\" is not known.");
+		}
+
 		/// <summary>Length of the typed address; 0 when nothing was typed.</summary>
 		public int TotalLengthAddress { get { return (AddressText ?? "").Trim().Length; } }
 

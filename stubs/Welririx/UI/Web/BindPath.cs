@@ -47,16 +47,16 @@ namespace Welririx.UI.Web
             return comp != null && TryWalk(comp, seg, 1, out value);
         }
 
-        /// <summary>Writes a posted value into the bound property, converted to its type; false when it cannot.</summary>
+        /// <summary>Writes a posted value into the bound property, converted to its type; false when it does not convert (a path to no settable property writes nothing).</summary>
         public static bool Write(VisualApplet applet, string path, object value)
         {
             string[] seg = path.Split('.');
-            if (seg.Length < 2) return false;
+            if (seg.Length < 2) return true;
             object owner;
             object comp = applet.CompList.GetByID(seg[0]);
-            if (comp == null || !TryWalk(comp, SubArray(seg, seg.Length - 1), 1, out owner) || owner == null) return false;
+            if (comp == null || !TryWalk(comp, SubArray(seg, seg.Length - 1), 1, out owner) || owner == null) return true;
             PropertyInfo p = FindProperty(owner.GetType(), seg[seg.Length - 1]);
-            if (p == null || !p.CanWrite || typeof(IComponent).IsAssignableFrom(p.PropertyType)) return false;
+            if (p == null || !p.CanWrite || typeof(IComponent).IsAssignableFrom(p.PropertyType)) return true;
             try
             {
                 p.SetValue(owner, Converter.ChangeType(value, p.PropertyType), null);

@@ -21,8 +21,8 @@ namespace Welririx.UI.Web
         /// <summary>clientId + "|" + property → value.</summary>
         public readonly Dictionary<string, object> Props = new Dictionary<string, object>();
         public readonly Dictionary<string, GridState> Grids = new Dictionary<string, GridState>();
-        /// <summary>Raw ID or client ID → client ID, as seen at the last render.</summary>
-        public readonly Dictionary<string, string> Names = new Dictionary<string, string>();
+        /// <summary>Raw ID or client ID (without case) → client ID, as seen at the last render.</summary>
+        public readonly Dictionary<string, string> Names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Client IDs of the value controls in page order, with their kind (EditBox, CheckBox…).</summary>
         public readonly List<KeyValuePair<string, string>> ValueControls = new List<KeyValuePair<string, string>>();
         /// <summary>Values set by the applet since the last render; Bind does not overwrite them.</summary>

@@ -221,8 +221,16 @@ namespace Welririx.UI.Web
             return p == null ? null : p.GetValue(child.Applet, null);
         }
 
-        /// <summary>Children push their values on each postback; nothing is left to check here.</summary>
-        public Result ValidateChildApplets() { return Result.Success; }
+        /// <summary>Asks each embedded child applet to check its value (ValidateApplet); their errors add up.</summary>
+        public Result ValidateChildApplets()
+        {
+            Result r = Result.Success;
+            foreach (VisualDelegate c in children) r += c.Applet.ValidateApplet();
+            return r;
+        }
+
+        /// <summary>An embedded child checks the value it holds for its parent; nothing to check by default.</summary>
+        protected internal virtual Result ValidateApplet() { return Result.Success; }
 
         /// <summary>Opens a search on moniker; the row picked goes to onClosed as a GridState with a cell named column.</summary>
         public Result OpenGenericSearchWindow(EventDelegate onClosed, bool modal, bool initialSearch, string moniker, string column)

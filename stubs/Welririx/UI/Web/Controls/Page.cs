@@ -135,12 +135,19 @@ namespace Welririx.UI.Web.Controls
                 var v = c as IValueControl;
                 if (v != null && v.LoadPosted(Request.Form)) posted.Add(v);
             }
+            bool converted = true;
             foreach (IValueControl v in posted)
-                if (v.Bind.Length > 0) BindPath.Write(Applet, v.Bind, v.Kind == "CheckBox" ? (object)((CheckBox)v).Checked : ((Control)v is TextValueControl ? ((TextValueControl)v).Text : ((SearchRange)v).From));
+                if (v.Bind.Length > 0 && !BindPath.Write(Applet, v.Bind, v.Kind == "CheckBox" ? (object)((CheckBox)v).Checked : ((Control)v is TextValueControl ? ((TextValueControl)v).Text : ((SearchRange)v).From)))
+                {
+                    // A value that does not convert keeps its text, gets a message, and no rule runs.
+                    converted = false;
+                    ViewStore.ExplicitSets.Add(((Control)v).ClientID);
+                    Applet.SetValidationMessage(((Control)v).ClientID, "The value is not valid.");
+                }
             foreach (IValueControl v in posted) v.RaiseChanged();
 
             string ev = Request.Form["__WXEVENT"];
-            if (string.IsNullOrEmpty(ev)) return;
+            if (string.IsNullOrEmpty(ev) || !converted) return;
             int bar = ev.IndexOf('|');
             string source = bar < 0 ? ev : ev.Substring(0, bar), arg = bar < 0 ? "" : ev.Substring(bar + 1);
             Control ctl = ControlTree.Find(this, source);

@@ -152,7 +152,8 @@ namespace Welririx.UI.Web.Controls.Base
     {
         public static Control Find(Control root, string name)
         {
-            if (root.ID == name || (root.ID != null && (root.ClientID == name || root.UniqueID == name))) return root;
+            // IDs match without case, as ASP.NET's FindControl does.
+            if (root.ID != null && (Same(root.ID, name) || Same(root.ClientID, name) || Same(root.UniqueID, name))) return root;
             if (!root.HasControls()) return null;
             foreach (Control c in root.Controls)
             {
@@ -161,6 +162,8 @@ namespace Welririx.UI.Web.Controls.Base
             }
             return null;
         }
+
+        private static bool Same(string a, string b) { return string.Equals(a, b, StringComparison.OrdinalIgnoreCase); }
 
         public static IEnumerable<Control> All(Control root)
         {
