@@ -352,7 +352,8 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
                 //Setting the Current AssetType.
                 CurrentAssetType = objRemovableAsset.AssetType.AssetType;
-                enmResult += InitView(new object[] { CurrentAssetType }); // loads the "AssetType" comp InitialLoad reads
+                //Loading the "AssetType" component that InitialLoad reads.
+                enmResult += InitView(new object[] { CurrentAssetType });
 
                 //Retaining the AssetID of the loaded RemovableAsset
                 string strKey = objRemovableAsset.ID.ToUpper().Trim();

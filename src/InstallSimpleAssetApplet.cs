@@ -245,7 +245,8 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (result.IsSuccess && !(result.IsNoDataFound))
             {
                 CurrentAssetType = assetInstalled.AssetType.AssetType;
-                result += InitView(new object[] { CurrentAssetType }); // loads the "AssetType" comp InitialLoad reads
+                // Loads the "AssetType" component that InitialLoad reads.
+                result += InitView(new object[] { CurrentAssetType });
 
                 // The ID is saved upper case and trimmed to match the comparison in
                 // OnTextChangeInstallableAssetId, so opening with an asset does not trigger a

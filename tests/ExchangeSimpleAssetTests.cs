@@ -59,6 +59,11 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Equal("1600.5", (string)SiteClient.StoreRow(Simple, "AssetKey", oldKey).Attribute("TotalUsage"));
                 Assert.Equal("5000", (string)SiteClient.StoreRow(Asset, "AssetKey", newKey).Attribute("Address"));
                 Assert.Equal("1", (string)SiteClient.StoreRow(Simple, "AssetKey", newKey).Attribute("ServiceStatus"));
+
+                // Opened on one asset: the one now installed is the one to exchange.
+                site.Launch(Applet, newKey);
+                Assert.Contains("Exchange Water Meter", site.Html);
+                Assert.Equal("WM-" + newKey, site.Fields()["ebRemovableAssetId"]);
             }
         }
     }

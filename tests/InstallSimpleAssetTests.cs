@@ -52,6 +52,11 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 site.Post(form, "ebAssetId", "change");
                 Assert.Contains("The asset is already installed.", site.Html);
 
+                // Opened on one asset (WM-1004 at address 5): the asset's type gives the title.
+                site.Launch(Applet, "104,5");
+                Assert.Contains("Install Water Meter", site.Html);
+                Assert.Equal("WM-1004", site.Fields()["ebAssetId"]);
+
                 site.Launch(Applet, "12");
                 Assert.Matches("id=\"ebReading\"[^>]*disabled", site.Html);
             }
