@@ -99,6 +99,7 @@ namespace Welririx.AssetManagement.AgencyDefined
     public class InspectionTypeObservation : BusinessComponent
     {
         private readonly InspectionType inspectionType = new InspectionType();
+        private readonly InspectionDetail inspectionDetail = new InspectionDetail();
 
         protected override string KeyProperty { get { return "ObservationDefinitionKey"; } }
 
@@ -106,6 +107,8 @@ namespace Welririx.AssetManagement.AgencyDefined
         public InspectionType InspectionType { get { return inspectionType; } }
         public string ObservationCode { get; set; } = NullDefault.StringDefault;
         public string Description { get; set; } = NullDefault.StringDefault;
+        /// <summary>The detail page picked for this observation.</summary>
+        public InspectionDetail InspectionDetail { get { return inspectionDetail; } }
     }
 
     /// <summary>The observations of one inspection type.</summary>
@@ -136,7 +139,8 @@ namespace Welririx.AssetManagement.AgencyDefined
 
     /// <summary>
     /// A component type that agency assets of one asset type are made of (e.g. a register, a
-    /// valve). Load finds it by Code when no key is set.
+    /// valve). Load finds it by Code and AssetType when no key is set (by Code alone when no
+    /// asset type is set either): one code can be a component type of several asset types.
     /// </summary>
     public class ComponentType : CodeTable
     {
@@ -146,6 +150,13 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         public int ComponentTypeKey { get; set; }
         public IAssetType AssetType { get { return assetType; } }
+
+        public override Result Load()
+        {
+            if (ComponentTypeKey == 0 && assetType.AssetType != 0)
+                return LoadWhere("Code", Code.Trim(), "AssetType", assetType.AssetType);
+            return base.Load();
+        }
     }
 
     /// <summary>A component type that inspections of one inspection type look at.</summary>
@@ -156,7 +167,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
     /// <summary>
     /// Component type of an inspection type. It is given by its code; Add links the stored
-    /// component type with that code.
+    /// component type with that code of the inspection type's asset type.
     /// </summary>
     public class InspectionTypeComp : BusinessComponent, IInspectionTypeComp
     {
@@ -171,7 +182,9 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         public override Result Add()
         {
-            Result result = componentType.Load();
+            Result result = inspectionType.LoadByKey();
+            componentType.AssetType.AssetType = inspectionType.AssetType.AssetType;
+            result += componentType.Load();
             if (result.IsSuccess && result.IsNoDataFound)
             {
                 return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + componentType.Code + ".");

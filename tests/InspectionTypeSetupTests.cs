@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Welririx.AssetManagement.AgencyDefined.Tests
 {
-    /// <summary>Sets up an inspection type of asset type 12 (Fire Hydrant) through the setup screen and its panes.</summary>
+    /// <summary>Sets up an inspection type of asset type 12 (Fire Hydrant) or 21 (Water Main, a Network type) through the setup screen and its panes.</summary>
     public class InspectionTypeSetupTests
     {
         private const string Applet = "Welririx.AssetManagement.AgencyDefined.AgencyAssetInspectionTypeApplet";
@@ -25,13 +25,15 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             return c.Post(null, grid, "select:" + m.Groups[1].Value);
         }
 
-        [Fact]
-        public void CreatesAnInspectionTypeWithItsIndexObservationSeveritiesDetailPageAndComponentType()
+        [Theory]
+        [InlineData("12", "Fire Hydrant", "NOZ", "REG")]
+        [InlineData("21", "Water Main", "JNT", "REG")]
+        public void CreatesAnInspectionTypeWithItsIndexObservationSeveritiesDetailPageAndComponentType(string assetType, string name, string comp, string wrongComp)
         {
             string code = "T" + DateTime.Now.Ticks % 100000000;
             using (var c = new SiteClient())
             {
-                Assert.Contains("Fire Hydrant", c.Launch(Applet, "12"));
+                Assert.Contains(name, c.Launch(Applet, assetType));
                 c.Post(null, "btnInspTypes");
                 Add(c, "gInspTypes", "Code", code, "Description", "Test type");
                 Assert.Contains(code, Select(c, "gInspTypes", code));
@@ -55,21 +57,21 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(null, "btnClose");
 
                 c.Post(null, "btnCompTypes");
-                Assert.Contains("wx-pagemessage", Add(c, "InspCompTypeGrid", "gridConType", "REG"));
-                Assert.DoesNotContain("value=\"REG\"", Add(c, "InspCompTypeGrid", "gridConType", "NOZ"));
-                Assert.Contains("value=\"NOZ\"", c.Html);
+                Assert.Contains("wx-pagemessage", Add(c, "InspCompTypeGrid", "gridConType", wrongComp));
+                Assert.DoesNotContain("<td>" + wrongComp + "</td>", Add(c, "InspCompTypeGrid", "gridConType", comp));
+                Assert.Contains("<td>" + comp + "</td>", c.Html);
             }
 
             using (var c = new SiteClient())
             {
-                c.Launch(Applet, "12");
+                c.Launch(Applet, assetType);
                 c.Post(null, "btnInspTypes");
                 Select(c, "gInspTypes", code);
                 Assert.Contains(code + "I", c.Post(null, "btnIndexes"));
                 c.Post(null, "btnClose");
                 Assert.Contains(code + "D", c.Post(null, "btnDetailPages"));
                 c.Post(null, "btnClose");
-                Assert.Contains("value=\"NOZ\"", c.Post(null, "btnCompTypes"));
+                Assert.Contains("<td>" + comp + "</td>", c.Post(null, "btnCompTypes"));
                 c.Post(null, "btnClose");
                 c.Post(null, "btnObservations");
                 Select(c, "gObservations", code + "O");

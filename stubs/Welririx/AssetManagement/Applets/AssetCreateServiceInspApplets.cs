@@ -16,7 +16,7 @@ namespace Welririx.AssetManagement
 	/// names by moniker; once saved it opens m_APP_INFOVIEWER with the new inspection.
 	/// The page gives the type code (inspType), the asset ID (ACAsset), the fields bound to
 	/// "ServiceInsp", and three grids: sample units, observations (codes picked through
-	/// m_APP_OBSSEARCH / m_APP_SEVERSEARCH) and index values of the type.
+	/// m_APP_OBSSEARCH / m_APP_SEVERSEARCH / m_APP_COMPTYPESEARCH) and index values of the type.
 	/// </summary>
 	public abstract class AssetCreateServiceInspApplet : VisualApplet
 	{
@@ -193,8 +193,9 @@ namespace Welririx.AssetManagement
 			int typeKey = ResolveInspType();
 			foreach (GridState.GridRow row in gs.AddedRows)
 			{
-				IComponent obs, sev;
-				string msg = typeKey == 0 ? "Give the inspection type first." : InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, typeKey, Text(row, "gridObsCode"), Text(row, "gridSevCode"), out obs, out sev);
+				IComponent obs, sev, comp;
+				string msg = typeKey == 0 ? "Give the inspection type first." : InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, typeKey, Text(row, "gridObsCode"), Text(row, "gridSevCode"), out obs, out sev)
+					?? InspObservations.ResolveCompType((IComponent)CompList.GetByID(CL_SERVINSPTYPE), Text(row, "gridCompType"), out comp);
 				if (msg == null && !IsNumber(Text(row, "gridQuantity"))) msg = "The quantity is a number.";
 				if (msg != null) { gs.AddedRows.Clear(); return SetValidationMessage(GetDecoratedName(ObsGrid), msg); }
 			}
@@ -243,6 +244,22 @@ namespace Welririx.AssetManagement
 			return Result.Success;
 		}
 
+		/// <summary>Opens the component-type search of the page's inspection type.</summary>
+		public virtual Result OpenCompTypeSearch()
+		{
+			int typeKey = ResolveInspType();
+			return typeKey == 0 ? AskForType() : CallChildApplet(m_APP_COMPTYPESEARCH, ReturnFromCompTypeSearch, typeKey);
+		}
+
+		/// <summary>The component type picked goes into the new observation row.</summary>
+		public Result ReturnFromCompTypeSearch(params object[] val)
+		{
+			GridState picked = val.Length > 0 ? val[0] as GridState : null;
+			if (picked != null && picked.SelectedRows.Count > 0)
+				GridOf(ObsGrid).EditorRow.Cells["gridCompType"].Value = picked.SelectedRows[0].Cells["Code"].Value;
+			return Result.Success;
+		}
+
 		/// <summary>Shows the instructions of the page's inspection type.</summary>
 		public virtual Result InfoRule()
 		{
@@ -285,12 +302,13 @@ namespace Welririx.AssetManagement
 			foreach (GridState.GridRow row in GridOf(SampleGrid).Rows) unitNumbers.Add(Text(row, "gridUnitNumber"));
 			foreach (GridState.GridRow row in GridOf(ObsGrid).Rows)
 			{
-				IComponent obs, sev;
-				string msg = InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, typeKey, Text(row, "gridObsCode"), Text(row, "gridSevCode"), out obs, out sev);
+				IComponent obs, sev, comp = null;
+				string msg = InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, typeKey, Text(row, "gridObsCode"), Text(row, "gridSevCode"), out obs, out sev)
+					?? InspObservations.ResolveCompType((IComponent)CompList.GetByID(CL_SERVINSPTYPE), Text(row, "gridCompType"), out comp);
 				if (msg == null && Text(row, "gridObsUnit").Length > 0 && !unitNumbers.Contains(Text(row, "gridObsUnit")))
 					msg = "No sample unit " + Text(row, "gridObsUnit") + " in this inspection.";
 				if (msg != null) return SetValidationMessage(GetDecoratedName(ObsGrid), msg);
-				observations.Add(new[] { obs, sev });
+				observations.Add(new[] { obs, sev, comp });
 			}
 
 			IComponent insp = (IComponent)CompList.GetByID(CL_SERVINSP);
@@ -313,7 +331,7 @@ namespace Welririx.AssetManagement
 				object unitKey;
 				units.TryGetValue(Text(row, "gridObsUnit"), out unitKey);
 				NewRow(m_MON_SERVINSPOBS, number, ref result, "Observation", observations[i][0].KeyValue, "Severity", observations[i][1] == null ? null : observations[i][1].KeyValue,
-					"SampleUnit", unitKey, "Quantity", Text(row, "gridQuantity"), "Comments", Text(row, "gridComments"));
+					"SampleUnit", unitKey, "ComponentType", observations[i][2] == null ? null : observations[i][2].KeyValue, "Quantity", Text(row, "gridQuantity"), "Comments", Text(row, "gridComments"));
 			}
 			foreach (GridState.GridRow row in GridOf(IndexGrid).Rows)
 				if (Text(row, "gridIndexValue").Length > 0)
@@ -462,14 +480,27 @@ namespace Welririx.AssetManagement
 				+ SetControlValue("ebSevCode", picked.SelectedRows[0].Cells["SeverityCode"].Value);
 		}
 
-		/// <summary>Stores the observation (and its sample unit, given by number) on the inspection and closes.</summary>
+		public virtual Result OpenCompTypeSearch()
+		{
+			return CallChildApplet(m_APP_COMPTYPESEARCH, ReturnFromCompTypeSearch, InspTypeKey);
+		}
+
+		public Result ReturnFromCompTypeSearch(params object[] val)
+		{
+			GridState picked = val.Length > 0 ? val[0] as GridState : null;
+			return picked == null || picked.SelectedRows.Count == 0 ? Result.Success : SetControlValue("ebCompType", picked.SelectedRows[0].Cells["Code"].Value);
+		}
+
+		/// <summary>Stores the observation (and its sample unit, given by number, and component type) on the inspection and closes.</summary>
 		public virtual Result SaveRule()
 		{
 			if (!ValidatePageControls()) return Result.Success;
-			IComponent obs, sev, observation = (IComponent)CompList.GetByID(CL_OBSERVATION);
+			IComponent obs, sev, comp, observation = (IComponent)CompList.GetByID(CL_OBSERVATION);
 			string msg = InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, InspTypeKey,
 				Converter.CastToString(GetControlValue("ebObsCode")).Trim(), Converter.CastToString(GetControlValue("ebSevCode")).Trim(), out obs, out sev);
 			if (msg != null) return SetValidationMessage(GetDecoratedName("ebObsCode"), msg);
+			msg = InspObservations.ResolveCompType(((IComponent)CompList.GetByID(CL_SERVINSP)).GetProperty("InspectionType") as IComponent, Converter.CastToString(GetControlValue("ebCompType")).Trim(), out comp);
+			if (msg != null) return SetValidationMessage(GetDecoratedName("ebCompType"), msg);
 			object number = GetStateValue(_inspKeyState);
 			string unitNumber = Converter.CastToString(GetControlValue("ebSampleUnit")).Trim();
 			IList<IComponent> units = InspObservations.Find(m_MON_SAMPLEUNIT, "Inspection", number, "UnitNumber", unitNumber);
@@ -477,6 +508,7 @@ namespace Welririx.AssetManagement
 			Result result = observation.SetProperty("Inspection", number) + observation.SetProperty("Observation", obs.KeyValue);
 			if (sev != null) result += observation.SetProperty("Severity", sev.KeyValue);
 			if (units.Count > 0) result += observation.SetProperty("SampleUnit", units[0].KeyValue);
+			if (comp != null) result += observation.SetProperty("ComponentType", comp.KeyValue);
 			if (result.IsSuccess) result += observation.Add();
 			if (!result.IsSuccess) return result;
 			SetReturnValues(observation.KeyValue);
@@ -516,6 +548,22 @@ namespace Welririx.AssetManagement
 			found = Find(sevMoniker, "ObservationDefinitionKey", obs.KeyValue, "SeverityCode", sevCode);
 			sev = found.Count > 0 ? found[0] : null;
 			return sev == null ? "Severity " + sevCode + " is not one of observation " + obsCode + "'s." : null;
+		}
+
+		/// <summary>
+		/// Component type compCode among the component types of inspection type inspType (its
+		/// ServiceInspectionTypeComp) when a code is given; null, or the message that the type lacks it.
+		/// </summary>
+		public static string ResolveCompType(IComponent inspType, string compCode, out IComponent comp)
+		{
+			comp = null;
+			if (compCode.Length == 0) return null;
+			IComponent links = (IComponent)inspType.GetProperty("ServiceInspectionTypeComp");
+			links.Load();
+			foreach (IComponent link in (System.Collections.IEnumerable)links)
+				if (string.Equals(Converter.CastToString(link.GetProperty("ComponentType.Code")), compCode, StringComparison.OrdinalIgnoreCase))
+					comp = (IComponent)link.GetProperty("ComponentType");
+			return comp == null ? "Component type " + compCode + " is not one of the inspection type's." : null;
 		}
 	}
 }

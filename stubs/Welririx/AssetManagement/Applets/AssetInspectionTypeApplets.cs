@@ -210,12 +210,15 @@ namespace Welririx.AssetManagement
 			return comp.LoadByKey();
 		}
 
-		private Result Open(string applet, string id, EventDelegate back)
+		/// <summary>Opens applet for the key of component id, followed by the values given.</summary>
+		private Result Open(string applet, string id, EventDelegate back, params object[] more)
 		{
 			object key = KeyOf(id);
 			if (Converter.CastToInt(key) == 0)
 				return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, id == _servInspType ? "Pick an inspection type first." : "Pick an observation first.");
-			return CallChildApplet(applet, back, key);
+			var args = new ArrayList { key };
+			args.AddRange(more);
+			return CallChildApplet(applet, back, args.ToArray());
 		}
 
 		private Result Reload(params object[] val)
@@ -244,7 +247,7 @@ namespace Welririx.AssetManagement
 		public Result OpenInspTypeDetail() { return Open(m_APP_SERVINSPTYPEINFO, _servInspType, Reload); }
 		public Result OpenIndexes() { return Open(m_APP_SERVINSPTYPENDXINFO, _servInspType, Reload); }
 		public Result OpenDetailPages() { return Open(m_APP_SERVINSPTYPEDETAIL, _servInspType, Reload); }
-		public Result OpenObservations() { return Open(m_APP_SERVINSPTYPEOBSINFO, _servInspType, ReturnObservation); }
+		public Result OpenObservations() { return Open(m_APP_SERVINSPTYPEOBSINFO, _servInspType, ReturnObservation, KeyOf(_servInspTypeObs)); }
 		public Result OpenCompTypes() { return Open(m_APP_SERVINSPTYPECOMPINFO, _servInspType, Reload); }
 		public Result OpenObsDetail() { return Open(m_APP_SERVINSPTYPEOBSDETAIL, _servInspTypeObs, Reload); }
 		public Result OpenSeverities() { return Open(m_APP_SERVINSPTYPESEVINFO, _servInspTypeObs, Reload); }
@@ -322,13 +325,18 @@ namespace Welririx.AssetManagement
 		}
 	}
 
-	/// <summary>Pane listing the observations of an inspection type; picking one returns it; Detail pages opens m_APP_SERVDETAILPOP.</summary>
+	/// <summary>
+	/// Pane listing the observations of an inspection type; picking one returns it. It shows the
+	/// observation picked on the setup screen (m_CL_OBSERVATION) with its detail page, which Detail
+	/// pages picks in m_APP_SERVDETAILPOP and stores.
+	/// </summary>
 	public abstract class AssetServiceInspTypeObsInfoApplet : AssetInspectionPaneApplet
 	{
 		/// <summary>CompList ID of the observation collection.</summary>
 		protected const string m_CL_SERVINSPTYPEOBS = "InspTypeObservations";
 		/// <summary>CompList ID of the observation being edited.</summary>
 		protected const string m_CL_OBSERVATION = "InspTypeObservation";
+		private const string _obsKeyState = "ObservationKey";
 
 		protected abstract string m_MON_SERVINSPTYPEOBS { get; }
 		protected abstract string m_APP_SERVDETAILPOP { get; }
@@ -336,7 +344,39 @@ namespace Welririx.AssetManagement
 		protected override string ListID { get { return m_CL_SERVINSPTYPEOBS; } }
 		protected override string RowMoniker { get { return m_MON_SERVINSPTYPEOBS; } }
 
-		public Result OpenDetailPages() { return CallChildApplet(m_APP_SERVDETAILPOP, LoadPane, ParentKey); }
+		/// <summary>Shows the observations of inspection type parentKey, and observation obsKey (0 for none).</summary>
+		public Result InitView(object parentKey, object obsKey)
+		{
+			SaveStateValue(_obsKeyState, Converter.CastToInt(obsKey));
+			Result result = InitView(parentKey);
+			IComponent obs = CompList.GetByID(m_CL_OBSERVATION) as IComponent;
+			if (obs == null || Converter.CastToInt(obsKey) == 0) return result;
+			obs.KeyValue = Converter.CastToInt(obsKey);
+			return result + obs.LoadByKey();
+		}
+
+		public Result OpenDetailPages()
+		{
+			int obsKey = GetStateValue<int>(_obsKeyState);
+			if (obsKey == 0) return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Pick an observation first.");
+			return CallChildApplet(m_APP_SERVDETAILPOP, StoreDetailPage, obsKey, ParentKey);
+		}
+
+		/// <summary>Stores the detail page picked (val[0], its key) for the observation.</summary>
+		private Result StoreDetailPage(params object[] val)
+		{
+			IComponent obs = CompList.GetByID(m_CL_OBSERVATION) as IComponent;
+			if (obs == null || val.Length == 0) return Result.Success;
+			Result result = obs.LoadByKey() + obs.SetProperty("InspectionDetail", val[0]);
+			if (result.IsSuccess) result += obs.Update();
+			return result + obs.LoadByKey();
+		}
+
+		protected override void CleanUpStateSettings()
+		{
+			base.CleanUpStateSettings();
+			ClearStateValue(_obsKeyState);
+		}
 	}
 
 	/// <summary>Pane with the fields of one observation ("InspTypeObs").</summary>
@@ -374,13 +414,15 @@ namespace Welririx.AssetManagement
 	public abstract class AssetDetailPagePopApplet : AssetInspectionPaneApplet
 	{
 		private const string _pickedState = "PickedDetailPage";
+		/// <summary>State of the inspection type a page made with New is linked to, when it is not the key the popup is opened with.</summary>
+		protected const string m_NEWPAGETYPE = "NewPageInspType";
 
 		protected abstract string m_APP_SERVINSPDETAILPAGESEL { get; }
 		protected abstract string m_APP_SERVINSPCREATEDETAIL { get; }
 		protected override string ViewName { get { return "DetailPop.ascx"; } }
 
 		public Result SearchDetailPages() { return CallChildApplet(m_APP_SERVINSPDETAILPAGESEL, ReturnDetailPage); }
-		public Result NewDetailPage() { return CallChildApplet(m_APP_SERVINSPCREATEDETAIL, LoadPane, ParentKey); }
+		public Result NewDetailPage() { return CallChildApplet(m_APP_SERVINSPCREATEDETAIL, LoadPane, GetStateValue(m_NEWPAGETYPE) ?? ParentKey); }
 
 		private Result ReturnDetailPage(params object[] val)
 		{
@@ -401,6 +443,7 @@ namespace Welririx.AssetManagement
 		{
 			base.CleanUpStateSettings();
 			ClearStateValue(_pickedState);
+			ClearStateValue(m_NEWPAGETYPE);
 		}
 	}
 
@@ -410,9 +453,16 @@ namespace Welririx.AssetManagement
 		protected abstract string m_MON_SERVINSPDETAIL { get; }
 	}
 
-	/// <summary>Popup that picks the detail pages of an observation of an inspection type.</summary>
+	/// <summary>Popup that picks the detail page of an observation of an inspection type.</summary>
 	public abstract class AssetServiceObsDetailPopApplet : AssetDetailPagePopApplet
 	{
 		protected abstract string m_MON_SERVINSPOBS { get; }
+
+		/// <summary>Opens the popup for observation obsKey; a page made with New is linked to its inspection type inspTypeKey.</summary>
+		public Result InitView(object obsKey, object inspTypeKey)
+		{
+			SaveStateValue(m_NEWPAGETYPE, Converter.CastToInt(inspTypeKey));
+			return InitView(obsKey);
+		}
 	}
 }

@@ -5,6 +5,7 @@
 <p>Inspection <wx:Label ID="lblInspection" runat="server" Bind="ServiceInsp.InspectionNumber" />: <wx:Label ID="lblInspType" runat="server" Bind="ServiceInsp.InspectionType.Description" /></p>
 <wx:EditBox ID="ebObsCode" runat="server" Label="Observation" Required="true" LookupRule="OpenObsSearch" />
 <wx:EditBox ID="ebSevCode" runat="server" Label="Severity" LookupRule="OpenSeveritySearch" />
+<wx:EditBox ID="ebCompType" runat="server" Label="Component type" LookupRule="OpenCompTypeSearch" />
 <wx:EditBox ID="ebSampleUnit" runat="server" Label="Sample unit" />
 <wx:EditBox ID="ebQuantity" runat="server" Label="Quantity" Bind="ServiceInspObservation.Quantity" />
 <wx:EditBox ID="ebComments" runat="server" Label="Comments" Bind="ServiceInspObservation.Comments" TextMode="MultiLine" />

@@ -41,9 +41,11 @@
 <h3>Observations</h3>
 <wx:Button ID="btnObsSearch" runat="server" Text="Observation..." Rule="OpenObsSearch" />
 <wx:Button ID="btnSevSearch" runat="server" Text="Severity..." Rule="OpenSeveritySearch" />
+<wx:Button ID="btnCompTypeSearch" runat="server" Text="Component type..." Rule="OpenCompTypeSearch" />
 <wx:Grid ID="gridObservations" runat="server" Editable="true" OnRowAddRuleId="AddObservation" OnRowUpdateRuleId="AcceptGridEdits" OnRowDeleteRuleId="AcceptGridEdits">
   <wx:GridColumn ID="gridObsCode" runat="server" Title="Observation" />
   <wx:GridColumn ID="gridSevCode" runat="server" Title="Severity" />
+  <wx:GridColumn ID="gridCompType" runat="server" Title="Component type" />
   <wx:GridColumn ID="gridObsUnit" runat="server" Title="Sample unit" />
   <wx:GridColumn ID="gridQuantity" runat="server" Title="Quantity" />
   <wx:GridColumn ID="gridComments" runat="server" Title="Comments" />

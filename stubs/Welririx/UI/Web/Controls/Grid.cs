@@ -202,7 +202,8 @@ namespace Welririx.UI.Web.Controls
 
     /// <summary>
     /// Grid. Rows come from its Bind (a collection of components), from a search (Moniker) or from
-    /// AddRow. Editable adds inputs, Update/Delete per row and an Add row; Selectable a Select per row.
+    /// AddRow. Editable adds inputs, Update/Delete per row and an Add row (AllowUpdate false shows the
+    /// rows as text with no Update, AllowAdd false leaves out the Add row); Selectable a Select per row.
     /// Each action posts back and runs OnRowAddRuleId / OnRowUpdateRuleId / OnRowDeleteRuleId / OnRowSelectRuleId.
     /// </summary>
     public class Grid : StateControl, IValueControl
@@ -217,6 +218,8 @@ namespace Welririx.UI.Web.Controls
         public string OnRowDeleteRuleId { get { return GetString("OnRowDeleteRuleId"); } set { Set("OnRowDeleteRuleId", value); } }
         public string OnRowSelectRuleId { get { return GetString("OnRowSelectRuleId"); } set { Set("OnRowSelectRuleId", value); } }
         public bool EditorAutoClose { get { return GetBool("EditorAutoClose", true); } set { Set("EditorAutoClose", value); } }
+        public bool AllowUpdate { get { return GetBool("AllowUpdate", true); } set { Set("AllowUpdate", value); } }
+        public bool AllowAdd { get { return GetBool("AllowAdd", true); } set { Set("AllowAdd", value); } }
         public int EditAccessID { get { return GetInt("EditAccessID"); } set { Set("EditAccessID", value); } }
         public int DeleteAccessID { get { return GetInt("DeleteAccessID"); } set { Set("DeleteAccessID", value); } }
         public int AddAccessID { get { return GetInt("AddAccessID"); } set { Set("AddAccessID", value); } }
@@ -304,15 +307,16 @@ namespace Welririx.UI.Web.Controls
                 {
                     if (!c.Visible) continue;
                     string v = ControlValue.Format(r.Cells[c.ID].Value);
-                    if (Editable && Enabled) w.Write("<td><input type=\"text\" name=\"" + A(ClientID + "$" + r.RowKey + "$" + c.ID) + "\" value=\"" + A(v) + "\" /></td>");
+                    if (Editable && Enabled && AllowUpdate) w.Write("<td><input type=\"text\" name=\"" + A(ClientID + "$" + r.RowKey + "$" + c.ID) + "\" value=\"" + A(v) + "\" /></td>");
                     else w.Write("<td>" + H(v) + "</td>");
                 }
                 w.Write("<td>");
                 if (Selectable) w.Write(PostButton("select:" + r.RowKey, "Select"));
-                if (Editable && Enabled) w.Write(PostButton("update:" + r.RowKey, "Update") + PostButton("delete:" + r.RowKey, "Delete"));
+                if (Editable && Enabled && AllowUpdate) w.Write(PostButton("update:" + r.RowKey, "Update"));
+                if (Editable && Enabled) w.Write(PostButton("delete:" + r.RowKey, "Delete"));
                 w.Write("</td></tr>");
             }
-            if (Editable && Enabled)
+            if (Editable && Enabled && AllowAdd)
             {
                 w.Write("<tr class=\"wx-grid-editor\">");
                 foreach (GridColumn c in cols)
