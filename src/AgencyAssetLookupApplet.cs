@@ -73,6 +73,12 @@ public class AgencyAssetLookupApplet : Welririx.AssetManagement.AssetLookupBaseA
 	protected override string appletPath {get{return "/../../AssetManagementApplet/";}}
 	
 	protected override string AssetMoniker {get{return m_AssetMoniker;}}
+
+	protected override string m_APP_INFOVIEWER {get{return "Welririx.AssetManagement.AgencyDefined.AgencyAssetInfoViewerApplet";}}
+
+	protected override string m_APP_CREATEASSET {get{return "Welririx.AssetManagement.AgencyDefined.AgencyAssetCreateApplet";}}
+
+	protected override int m_AssetTypeCode {get{return AssetTypeCode;}}
 	
 	/// <summary>
 	/// The type code and moniker are kept in state so later postbacks search the same asset type.

@@ -200,7 +200,10 @@ namespace Welririx.AssetManagement.AgencyDefined
         }
     }
 
-    /// <summary>Link of an agency asset to one of its components, of a component type.</summary>
+    /// <summary>
+    /// Link of an agency asset to one of its components, of a component type. The type is given by
+    /// its code; Add links the stored component type with that code.
+    /// </summary>
     public class AgencyLinkComponent : BusinessComponent
     {
         private readonly IAsset asset = ServerApplication.NewComponent<IAsset>();
@@ -212,5 +215,19 @@ namespace Welririx.AssetManagement.AgencyDefined
         public IAsset Asset { get { return asset; } }
         public ComponentType ComponentType { get { return componentType; } }
         public string Description { get; set; } = NullDefault.StringDefault;
+
+        public override Result Add()
+        {
+            Result result = componentType.Load();
+            if (result.IsSuccess && result.IsNoDataFound)
+            {
+                return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + componentType.Code + ".");
+            }
+            if (result.IsSuccess)
+            {
+                result += base.Add();
+            }
+            return result;
+        }
     }
 }

@@ -5,6 +5,7 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Controls.Base;
 using BaseUtils = Welririx.AssetManagementApplet.Utility.AssetUtil;
 
 namespace Welririx.AssetManagement
@@ -18,6 +19,8 @@ namespace Welririx.AssetManagement
 		private const string _assetKeyState = "InfoViewer.AssetKey";
 		private const string _compIdState = "InfoViewer.CompListID";
 		private const string _assetTypeState = "InfoViewer.AssetType";
+		private const string _activateConfirm = "AssetActivateConfirm.aspx";
+		private const string _expireConfirm = "AssetExpireConfirm.aspx";
 
 		/// <summary>Key of the asset shown.</summary>
 		protected int m_AssetKey;
@@ -159,9 +162,110 @@ namespace Welririx.AssetManagement
 			{
 				m_AssetKey = keys[at];
 				SaveStateValue(_assetKeyState, m_AssetKey);
+				result += RefillOpenTabs();
 			}
 			return result;
 		}
+
+		/// <summary>Runs the swap rule of each tab pane's open tab again, so that it shows the asset now shown.</summary>
+		private Result RefillOpenTabs()
+		{
+			Result result = Result.Success;
+			if (LivePage == null) return result;
+			foreach (System.Web.UI.Control c in new List<System.Web.UI.Control>(ControlTree.All(LivePage)))
+			{
+				TabPane pane = c as TabPane;
+				TabPage tab = pane == null ? null : pane.FindPage(pane.CurrentTab);
+				if (tab == null || tab.Method.Length == 0) continue;
+				VContext.SourceID = pane.ClientID;
+				result += InvokeRule(tab.Method, tab.ID);
+			}
+			return result;
+		}
+
+		/// <summary>Fills the tab, then lists the asset's rows in the grids of the view (see LoadAssetGrids).</summary>
+		public override Result FillTab(string srcId, string key, string url)
+		{
+			Result result = base.FillTab(srcId, key, url);
+			return result.IsSuccess ? result + LoadAssetGrids() : result;
+		}
+
+		/// <summary>Each grid of the view with a Moniker lists the rows of that class whose Asset is the asset shown.</summary>
+		private Result LoadAssetGrids()
+		{
+			var where = new DBOperativeCollection();
+			where.Add(new IDOperativeByCommonID("AssetManagement", "Asset.AssetKey", ComparisonOperator.Equal, m_AssetKey));
+			if (LivePage != null)
+				foreach (System.Web.UI.Control c in ControlTree.All(LivePage))
+				{
+					Grid grid = c as Grid;
+					if (grid != null && grid.Moniker.Length > 0) BindPath.FillGrid(grid, Store.Search(grid.Moniker, where));
+				}
+			return Result.Success;
+		}
+
+		private Result NoEditRights { get { return new Result(this, 1, ResultSeverity.Error, "You may not edit this asset."); } }
+
+		/// <summary>
+		/// Add rule of such a grid: each added row becomes a row of the grid's Moniker class for the
+		/// asset shown, its cells written along the columns' Bind (which start with the class name).
+		/// </summary>
+		public Result OnAssetRowAdd()
+		{
+			Grid grid = FindControl(VContext.SourceID) as Grid;
+			if (grid == null || !m_HasEditRights) return NoEditRights;
+			Result result = Result.Success;
+			string prefix = grid.Moniker.Substring(grid.Moniker.LastIndexOf('.') + 1) + ".";
+			foreach (GridState.GridRow row in grid.State.AddedRows)
+			{
+				IComponent item = (IComponent)NewComponent(grid.Moniker);
+				Result set = item.SetProperty("Asset", m_AssetKey);
+				foreach (GridState.Column column in grid.State.Columns)
+					if (column.Bind.StartsWith(prefix)) set += item.SetProperty(column.Bind.Substring(prefix.Length), row.Cells[column.Name].Value);
+				result += set.IsSuccess ? item.Add() : set;
+			}
+			if (result.IsSuccess) grid.State.AcceptEdits();
+			return result + LoadAssetGrids();
+		}
+
+		/// <summary>Delete rule of such a grid: deletes the rows of the grid's Moniker class whose keys were deleted.</summary>
+		public Result OnAssetRowDelete()
+		{
+			Grid grid = FindControl(VContext.SourceID) as Grid;
+			if (grid == null || !m_HasEditRights) return NoEditRights;
+			Result result = Result.Success;
+			foreach (object key in grid.State.DeletedKeys)
+			{
+				IComponent item = (IComponent)NewComponent(grid.Moniker);
+				item.KeyValue = key;
+				result += item.Delete();
+			}
+			grid.State.AcceptEdits();
+			return result + LoadAssetGrids();
+		}
+
+		/// <summary>Actions Activate and Expire: each opens its confirm view over the viewer.</summary>
+		public Result OnActionActivate() { return OpenModalWindow(PagePath + appletPath + _activateConfirm, 400, 200, "Activate Asset"); }
+		public Result OnActionExpire() { return OpenModalWindow(PagePath + appletPath + _expireConfirm, 400, 200, "Expire Asset"); }
+
+		/// <summary>
+		/// Yes on a confirm view: Expire stores today and the signed-in user's employee as the asset's
+		/// ExpireDate and ExpiredBy, Activate clears both; then the viewer shows again.
+		/// </summary>
+		public Result OnConfirmYes()
+		{
+			IComponent comp = ShownComponent;
+			IAsset asset = comp == null ? null : comp.GetProperty("Asset") as IAsset;
+			if (asset == null || !m_HasEditRights) return NoEditRights;
+			bool expire = Page.ViewPage == _expireConfirm;
+			asset.ExpireDate = expire ? DateTime.Today : Welririx.Core.Business.NullDefault.DateTimeDefault;
+			Result result = expire ? asset.ExpiredBy.CopyFrom(CurrentUser.Employee) : asset.ExpiredBy.Clear();
+			result += comp.Update();
+			return result.IsSuccess ? CloseModalView(false) : result;
+		}
+
+		/// <summary>No on a confirm view: back to the viewer with nothing changed.</summary>
+		public Result OnConfirmNo() { return CloseModalView(false); }
 
 		/// <summary>Fills the safety-message grid (gdSafetyMessage) with the messages of asset m_AssetKey.</summary>
 		protected Result LoadSafetyMessageCollection()

@@ -243,10 +243,21 @@ namespace Welririx.UI.Web
                 Context.ApplicationInstance.CompleteRequest();
                 return;
             }
-            if (applet != null) Launcher.Forget(applet);
             body.Append("<div id=\"messages\">");
-            foreach (Result err in r.Errors)
-                body.Append("<div class=\"wx-error\" data-code=\"" + err.Code + "\">Error " + err.Code + ": " + HttpUtility.HtmlEncode(err.Message) + "</div>");
+            // The errors and commands (e.g. a message box) that InitView queued show here, as no view shows them.
+            var results = new List<Result> { r };
+            var commands = new List<Welririx.UI.Web.Controls.PageCommand>();
+            if (applet != null)
+            {
+                Launcher.Forget(applet);
+                results.AddRange(applet.TakeResults());
+                commands = applet.TakeCommands();
+            }
+            foreach (Result q in results)
+                foreach (Result err in q.Errors)
+                    body.Append("<div class=\"wx-error\" data-code=\"" + err.Code + "\">Error " + err.Code + ": " + HttpUtility.HtmlEncode(err.Message) + "</div>");
+            foreach (var c in commands)
+                body.Append("<div class=\"wx-" + c.Kind + "\">" + HttpUtility.HtmlEncode(c.Text) + "</div>");
             if (r.IsSuccess) body.Append("<div class=\"wx-error\">" + HttpUtility.HtmlEncode(cls) + " opened no view.</div>");
             body.Append("</div>");
         }

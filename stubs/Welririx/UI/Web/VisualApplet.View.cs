@@ -153,7 +153,7 @@ namespace Welririx.UI.Web
         }
 
         /// <summary>Loads the .ascx at url into tab key of the tab pane srcId and shows that tab.</summary>
-        public Result FillTab(string srcId, string key, string url)
+        public virtual Result FillTab(string srcId, string key, string url)
         {
             TabPane pane = FindControl(srcId) as TabPane;
             if (pane == null)

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Welririx.AssetManagement.AgencyDefined.LookupNetworkAsset" %>
 <%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx" %>
 <wx:NavigationBar ID="NavigationBar1" runat="server">
-  <wx:Button ID="btnCreate" runat="server" PredefinedType="Create" />
+  <wx:Button ID="btnCreate" runat="server" PredefinedType="Create" Rule="CreateRule" />
 </wx:NavigationBar>
 <wx:TabPane ID="gdSearchTabPane" runat="server">
   <wx:TabPage ID="Criteria" runat="server" Title="Search">
@@ -12,7 +12,7 @@
     <wx:Button ID="btnSearch" runat="server" PredefinedType="Search" />
   </wx:TabPage>
   <wx:TabPage ID="List" runat="server" Title="List">
-    <wx:Grid ID="gResults" runat="server" Moniker="Welririx.AssetManagement.AgencyDefined.NetworkAgencyAsset" Selectable="true">
+    <wx:Grid ID="gResults" runat="server" Moniker="Welririx.AssetManagement.AgencyDefined.NetworkAgencyAsset" Selectable="true" OnRowSelectRuleId="SelectRule">
       <wx:GridColumn ID="colID" runat="server" Bind="NetworkAgencyAsset.Asset.ID" Title="ID" />
       <wx:GridColumn ID="colFrom" runat="server" Bind="NetworkAgencyAsset.UnitIDAsset.ID" Title="From" />
       <wx:GridColumn ID="colTo" runat="server" Bind="NetworkAgencyAsset.UnitID2Asset.ID" Title="To" />

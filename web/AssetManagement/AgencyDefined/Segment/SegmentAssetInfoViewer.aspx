@@ -13,6 +13,8 @@
   <wx:Button ID="btnClose" runat="server" PredefinedType="Close" Rule="DefaultCancelRule" />
 </wx:NavigationBar>
 <wx:NavigationBar ID="btnAction" runat="server">
+  <wx:Button ID="ActionActivate" runat="server" Text="Activate" Rule="OnActionActivate" />
+  <wx:Button ID="ActionExpire" runat="server" Text="Expire" Rule="OnActionExpire" />
   <wx:Button ID="ActionDuplicate" runat="server" Text="Duplicate" Rule="OnActionDuplicate" />
   <wx:Button ID="ActionCreateInsp" runat="server" Text="Create Inspection" Rule="OnActionCreateInsp" />
 </wx:NavigationBar>
