@@ -157,6 +157,18 @@ namespace Welririx.AssetManagement.AgencyDefined
                 return LoadWhere("Code", Code.Trim(), "AssetType", assetType.AssetType);
             return base.Load();
         }
+
+        /// <summary>Loads the component type of this code and of asset type type; an error when there is none.</summary>
+        public Result LoadOfType(int type)
+        {
+            assetType.AssetType = type;
+            Result result = Load();
+            if (result.IsSuccess && result.IsNoDataFound)
+            {
+                return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + Code + ".");
+            }
+            return result;
+        }
     }
 
     /// <summary>A component type that inspections of one inspection type look at.</summary>
@@ -183,12 +195,7 @@ namespace Welririx.AssetManagement.AgencyDefined
         public override Result Add()
         {
             Result result = inspectionType.LoadByKey();
-            componentType.AssetType.AssetType = inspectionType.AssetType.AssetType;
-            result += componentType.Load();
-            if (result.IsSuccess && result.IsNoDataFound)
-            {
-                return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + componentType.Code + ".");
-            }
+            result += componentType.LoadOfType(inspectionType.AssetType.AssetType);
             if (result.IsSuccess)
             {
                 result += base.Add();
@@ -215,7 +222,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
     /// <summary>
     /// Link of an agency asset to one of its components, of a component type. The type is given by
-    /// its code; Add links the stored component type with that code.
+    /// its code; Add links the stored component type with that code of the asset's type.
     /// </summary>
     public class AgencyLinkComponent : BusinessComponent
     {
@@ -231,11 +238,8 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         public override Result Add()
         {
-            Result result = componentType.Load();
-            if (result.IsSuccess && result.IsNoDataFound)
-            {
-                return new Result(this, Welririx.Core.Data.Store.CodeRowNotFound, ResultSeverity.Error, "No component type " + componentType.Code + ".");
-            }
+            Result result = asset.LoadByKey();
+            result += componentType.LoadOfType(asset.AssetType.AssetType);
             if (result.IsSuccess)
             {
                 result += base.Add();
