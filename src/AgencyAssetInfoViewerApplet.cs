@@ -422,6 +422,9 @@ namespace Welririx.AssetManagement.AgencyDefined
                 result = ReloadAssetTypeDetail();
 
             if (result.IsSuccess)
+                result += ReloadSegment();
+
+            if (result.IsSuccess)
             {
                 string gcInOutMainsSuffix = GetDecoratedName("gdInOutMains");
                 if (null != gcInOutMainsSuffix)
@@ -483,6 +486,27 @@ namespace Welririx.AssetManagement.AgencyDefined
             return result;
         }
 
+        /// <summary>
+        /// A segment asset's _segment item is loaded again for the asset now shown, so that the
+        /// description beside its ID (ebIDDesc) is its own.
+        /// </summary>
+        private Result ReloadSegment()
+        {
+            Result result = Result.Success;
+
+            ISegment segment = (ISegment)CompList.GetByID(_segment);
+
+            if (null != segment)
+            {
+                IAgencyDefinedAsset asset = (IAgencyDefinedAsset)CompList.GetByID(_agencyAsset);
+
+                segment.ID = asset.ID;
+                result += segment.LoadByID();
+            }
+
+            return result;
+        }
+
         public override Result InfoPreviousButtonClicked(object val, bool windowClosed)
         {
             Result result = Result.Success;
@@ -491,6 +515,9 @@ namespace Welririx.AssetManagement.AgencyDefined
 
             if (result.IsSuccess)
                 result = ReloadAssetTypeDetail();
+
+            if (result.IsSuccess)
+                result += ReloadSegment();
 
             if (result.IsSuccess)
             {
@@ -1449,6 +1476,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 assetToUpdate.Location.Code = location.Location;
                 assetToUpdate.MapNumber = location.MapNumber;
                 assetToUpdate.Parcel.ParcelKey = location.Parcel.ParcelKey;
+                result += assetToUpdate.Parcel.LoadByKey();
                 assetToUpdate.XCoordinate = location.XCoordinate;
                 assetToUpdate.YCoordinate = location.YCoordinate;
                 assetToUpdate.ZCoordinate = location.ZCoordinate;

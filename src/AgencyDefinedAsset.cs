@@ -144,6 +144,17 @@ namespace Welririx.AssetManagement.AgencyDefined
             return Result.Success;
         }
 
+        /// <summary>Looks up the key of a code the screens set (an unknown code is saved as none).</summary>
+        protected static void ResolveCode(CodeTable code)
+        {
+            string text = code.Code ?? "";
+            code.KeyValue = 0;
+            if (text.Trim().Length > 0)
+            {
+                code.Load();
+            }
+        }
+
         /// <summary>True when other, an asset of the same type, has the same identity as this one.</summary>
         protected abstract bool IsSameIdentity(AgencyBaseAsset other);
 

@@ -21,6 +21,19 @@ namespace Welririx.AssetManagement.AgencyDefined
         public string ID2 { get; set; } = NullDefault.StringDefault;
         public UnitType UnitType { get { return unitType; } }
 
+        /// <summary>The unit type is saved by the key of its code.</summary>
+        public override Result Update()
+        {
+            ResolveCode(unitType);
+            return base.Update();
+        }
+
+        protected override Result ValidateForAdd()
+        {
+            ResolveCode(unitType);
+            return Result.Success;
+        }
+
         /// <summary>Same endpoints and the same parallel line number.</summary>
         protected override bool IsSameIdentity(AgencyBaseAsset other)
         {

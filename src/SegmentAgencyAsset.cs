@@ -7,7 +7,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 {
     /// <summary>
     /// A segment agency asset: a stretch named by a segment definition (its ID) and a second ID.
-    /// When it is added, the definition with its ID in its asset type is linked as Segment.
+    /// When it is added or updated, the definition with its ID in its asset type is linked as Segment.
     /// </summary>
     public class SegmentAgencyAsset : AgencyBaseAsset
     {
@@ -18,8 +18,22 @@ namespace Welririx.AssetManagement.AgencyDefined
         public string ID2 { get; set; } = NullDefault.StringDefault;
         public UnitType UnitType { get { return unitType; } }
 
+        /// <summary>The unit type and the segment are saved by the keys of their code and ID.</summary>
+        public override Result Update()
+        {
+            Result result = ResolveCodes();
+            return result.IsSuccess ? base.Update() : result;
+        }
+
         protected override Result ValidateForAdd()
         {
+            return ResolveCodes();
+        }
+
+        /// <summary>Looks up the key of the unit type code and links the segment of the asset's ID.</summary>
+        private Result ResolveCodes()
+        {
+            ResolveCode(unitType);
             segment.ID = Asset.ID;
             segment.AssetType.AssetType = AssetType.AssetType;
             Result result = segment.LoadByID();

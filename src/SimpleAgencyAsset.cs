@@ -155,6 +155,19 @@ namespace Welririx.AssetManagement.AgencyDefined
 
         public IParcel Parcel { get { return Asset.Parcel; } }
 
+        /// <summary>The unit of work of the unit type for this asset type (the usage unit); "" when none.</summary>
+        public string UsageUnit
+        {
+            get
+            {
+                IAssetTypeUnitType link = ServerApplication.NewComponent<IAssetTypeUnitType>();
+                link.AssetType = AssetType;
+                link.UnitType.Code = UnitType.Code;
+                Result result = link.Load();
+                return result.IsSuccess && !result.IsNoDataFound ? link.UnitOfWork.Code : NullDefault.StringDefault;
+            }
+        }
+
         /// <summary>A position is required at a real address for a type with the Install attribute.</summary>
         public Result IsPositionRequired(IAddress address, ref bool required)
         {
@@ -224,6 +237,15 @@ namespace Welririx.AssetManagement.AgencyDefined
             return result;
         }
 
+        /// <summary>A copy (as Duplicate makes) is not installed: it has no position and no installed date.</summary>
+        public override Result CopyFrom(IComponent source)
+        {
+            Result result = base.CopyFrom(source);
+            InstalledDate = NullDefault.DateTimeDefault;
+            Position = NullDefault.IntDefault;
+            return result;
+        }
+
         /// <summary>The status, unit type and expiring employee are saved by the key of their code.</summary>
         public override Result Update()
         {
@@ -249,16 +271,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             ResolveCode(unitType);
             ResolveEmployee(expiredBy);
             ResolveEmployee(Asset.ExpiredBy);
-        }
-
-        private static void ResolveCode(CodeTable code)
-        {
-            string text = code.Code ?? "";
-            code.KeyValue = 0;
-            if (text.Trim().Length > 0)
-            {
-                code.Load();
-            }
         }
 
         private static void ResolveEmployee(IEmployee employee)

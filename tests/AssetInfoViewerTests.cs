@@ -47,6 +47,12 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(null, "btnNext");
                 Assert.NotEqual("WM-3001", Value(c, "EBUnitID"));
                 Assert.NotEqual("WM-1001", Value(c, "EBUnitID"));
+
+                // A network asset keeps the unit type saved with it.
+                c.Launch(Applet, "121");
+                c.Post(new Dictionary<string, string> { { "EBUnitType", "DI8" } }, "btnSave");
+                c.Launch(Applet, "121");
+                Assert.Equal("DI8", Value(c, "EBUnitType"));
             }
         }
 

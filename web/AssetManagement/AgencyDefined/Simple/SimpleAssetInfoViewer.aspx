@@ -23,7 +23,7 @@
   <wx:EditBox ID="EBStatus" runat="server" Label="Status" Bind="AgencyDefinedAsset.DefaultAsset.ServiceStatus.Code" />
   <wx:AssetControl ID="ACSubunitOF" runat="server" Label="Subunit Of" Visible="false" Enabled="false" Bind="AgencyDefinedAsset.DefaultAsset.SubunitOf.ID" />
   <wx:EditBox ID="EBTotalUsage" runat="server" Label="Total Usage" Visible="false" Bind="AgencyDefinedAsset.DefaultAsset.TotalUsage" />
-  <wx:EditBox ID="EBTotalUsageUOM" runat="server" Label="Usage Unit" Visible="false" Enabled="false" />
+  <wx:EditBox ID="EBTotalUsageUOM" runat="server" Label="Usage Unit" Visible="false" Enabled="false" Bind="AgencyDefinedAsset.DefaultAsset.UsageUnit" />
   <wx:EditBox ID="EBPosition" runat="server" Label="Position" Visible="false" Bind="AgencyDefinedAsset.DefaultAsset.Position" />
 </wx:GroupBox>
 <wx:TabPane ID="TPViewer" runat="server">
