@@ -131,13 +131,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             return result;
         }
 
-        public override Result Delete()
-        {
-            Result result = base.Delete();
-            result += asset.Delete();
-            return result;
-        }
-
         /// <summary>Checks that apply only when the asset is first added.</summary>
         protected virtual Result ValidateForAdd()
         {
@@ -302,11 +295,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             return result;
         }
 
-        public override Result Load()
-        {
-            return LoadByKey();
-        }
-
         public override Result Add()
         {
             return defaultAsset.Add();
@@ -315,11 +303,6 @@ namespace Welririx.AssetManagement.AgencyDefined
         public override Result Update()
         {
             return defaultAsset.Update();
-        }
-
-        public override Result Delete()
-        {
-            return defaultAsset.Delete();
         }
 
         public override Result Clear()

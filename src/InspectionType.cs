@@ -34,7 +34,6 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             get
             {
-                comps.Parent = this;
                 comps.InspectionType = InspectionTypeKey;
                 return comps;
             }
@@ -196,28 +195,14 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             Result result = inspectionType.LoadByKey();
             result += componentType.LoadOfType(inspectionType.AssetType.AssetType);
-            if (result.IsSuccess)
-            {
-                result += base.Add();
-            }
-            return result;
+            return result.IsSuccess ? result + base.Add() : result;
         }
     }
 
-    /// <summary>The component types of one inspection type; NewChild links a new one to that type.</summary>
+    /// <summary>The component types of one inspection type.</summary>
     public class InspectionTypeCompCollection : BusinessCollection<InspectionTypeComp>
     {
         public int InspectionType { get; set; }
-
-        /// <summary>The inspection type whose children NewChild creates.</summary>
-        internal InspectionType Parent { get; set; }
-
-        public override InspectionTypeComp NewChild()
-        {
-            InspectionTypeComp child = base.NewChild();
-            child.InspectionType.InspectionTypeKey = Parent.InspectionTypeKey;
-            return child;
-        }
     }
 
     /// <summary>
@@ -240,11 +225,7 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             Result result = asset.LoadByKey();
             result += componentType.LoadOfType(asset.AssetType.AssetType);
-            if (result.IsSuccess)
-            {
-                result += base.Add();
-            }
-            return result;
+            return result.IsSuccess ? result + base.Add() : result;
         }
     }
 }

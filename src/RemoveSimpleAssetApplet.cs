@@ -130,21 +130,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             return result;
         }
 
-        /// <summary>Opens the screen for one asset (context menu of an installed asset).</summary>
-        public Result InitView(int assetKey)
-        {
-            Asset.AssetKey = assetKey;
-            Result result = Asset.LoadByKey();
-            if (result.IsSuccess && !result.IsNoDataFound)
-            {
-                CurrentAssetType = Asset.AssetType.AssetType;
-                result += InitView(new object[] { CurrentAssetType });
-                bool installed;
-                result += LoadInstalledAsset(out installed);
-                result += OpenWindow(PageUrl, 1000, 636);
-            }
-            return result;
-        }
         #endregion
 
         #region Rules

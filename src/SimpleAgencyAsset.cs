@@ -29,11 +29,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             get { return getCode() ?? NullDefault.StringDefault; }
             set { setCode(value); }
         }
-
-        public override string ToString()
-        {
-            return Code;
-        }
     }
 
     /// <summary>

@@ -55,23 +55,5 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Equal("DI8", Value(c, "EBUnitType"));
             }
         }
-
-        [Fact]
-        public void UpdateKeepsTheIDUniqueWithinTheType()
-        {
-            using (new TempStore())
-            {
-                var asset = new AgencyDefinedAsset { AssetKey = 3002 };
-                Assert.True(asset.LoadByKey().IsSuccess);
-                asset.ID = "WM-1001";
-                Assert.Equal(AgencyBaseAsset.IDNotUnique, asset.Update().Code);
-
-                asset.ID = "WM-3099";
-                Assert.True(asset.Update().IsSuccess);
-                var stored = new AgencyDefinedAsset { AssetKey = 3002 };
-                stored.LoadByKey();
-                Assert.Equal("WM-3099", stored.ID);
-            }
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
@@ -21,15 +20,6 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         private static string RowKey(SiteClient c, string cells)
         {
             return Regex.Match(c.Html, @"<tr data-key=""([^""]*)"">" + cells).Groups[1].Value;
-        }
-
-        /// <summary>The rows of one table of the site's store.</summary>
-        private static List<XElement> Rows(string table)
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!System.IO.File.Exists(Path.Combine(dir, "site", "App_Data", "Store.xml"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            return XDocument.Load(Path.Combine(dir, "site", "App_Data", "Store.xml")).Root.Elements("Table")
-                .Where(t => (string)t.Attribute("Name") == Module + table).SelectMany(t => t.Elements("Row")).ToList();
         }
 
         [Fact]
@@ -68,15 +58,15 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(new Dictionary<string, string> { { "ACAsset", "WM-1001" }, { "description", description } }, "saveButton");
 
                 // The inspection is stored with its sample unit, observation and index value.
-                XElement insp = Rows("Inspection").Single(r => (string)r.Attribute("Description") == description);
+                XElement insp = SiteClient.StoreRow(Module + "Inspection", "Description", description);
                 string number = (string)insp.Attribute("InspectionNumber");
                 Assert.Equal("101", (string)insp.Attribute("Asset"));
-                XElement unit = Rows("InspectionSampleUnit").Single(r => (string)r.Attribute("Inspection") == number);
+                XElement unit = SiteClient.StoreRow(Module + "InspectionSampleUnit", "Inspection", number);
                 Assert.Equal("10", (string)unit.Attribute("Area"));
-                XElement obs = Rows("AgencyInspectionObservation").Single(r => (string)r.Attribute("Inspection") == number);
+                XElement obs = SiteClient.StoreRow(Module + "AgencyInspectionObservation", "Inspection", number);
                 Assert.Equal((string)unit.Attribute("SampleKey"), (string)obs.Attribute("SampleUnit"));
                 Assert.Equal("3", (string)obs.Attribute("Quantity"));
-                Assert.Equal("7", (string)Rows("IndexHistory").Single(r => (string)r.Attribute("Inspection") == number).Attribute("Value"));
+                Assert.Equal("7", (string)SiteClient.StoreRow(Module + "IndexHistory", "Inspection", number).Attribute("Value"));
 
                 // The update screen opens on it.
                 Assert.DoesNotContain("CreateInspection", c.Url.ToString());

@@ -217,11 +217,14 @@ namespace Welririx.AssetManagement
 		}
 
 		/// <summary>The code picked goes into the new observation row.</summary>
-		public Result ReturnFromObsSearch(params object[] val)
+		public Result ReturnFromObsSearch(params object[] val) { return PickIntoNewRow(val, "gridObsCode", "ObservationCode"); }
+
+		/// <summary>Cell column of the row picked (val[0], a GridState) goes into cell of the new observation row.</summary>
+		private Result PickIntoNewRow(object[] val, string cell, string column)
 		{
 			GridState picked = val.Length > 0 ? val[0] as GridState : null;
 			if (picked != null && picked.SelectedRows.Count > 0)
-				GridOf(ObsGrid).EditorRow.Cells["gridObsCode"].Value = picked.SelectedRows[0].Cells["ObservationCode"].Value;
+				GridOf(ObsGrid).EditorRow.Cells[cell].Value = picked.SelectedRows[0].Cells[column].Value;
 			return Result.Success;
 		}
 
@@ -252,13 +255,7 @@ namespace Welririx.AssetManagement
 		}
 
 		/// <summary>The component type picked goes into the new observation row.</summary>
-		public Result ReturnFromCompTypeSearch(params object[] val)
-		{
-			GridState picked = val.Length > 0 ? val[0] as GridState : null;
-			if (picked != null && picked.SelectedRows.Count > 0)
-				GridOf(ObsGrid).EditorRow.Cells["gridCompType"].Value = picked.SelectedRows[0].Cells["Code"].Value;
-			return Result.Success;
-		}
+		public Result ReturnFromCompTypeSearch(params object[] val) { return PickIntoNewRow(val, "gridCompType", "Code"); }
 
 		/// <summary>Shows the instructions of the page's inspection type.</summary>
 		public virtual Result InfoRule()

@@ -78,26 +78,13 @@ namespace Welririx.UI.Web.Controls
         }
     }
 
-    /// <summary>Drop-down list; its items come from ItemList ("text=value,…" or "value,…") or AddItem.</summary>
+    /// <summary>Drop-down list; its items come from AddItem.</summary>
     public class DropDownBox : TextValueControl
     {
-        public string ItemList { get { return GetString("ItemList"); } set { Set("ItemList", value); } }
-
         /// <summary>The items as (text, value) pairs.</summary>
         public List<KeyValuePair<string, string>> Items
         {
-            get
-            {
-                var items = Get("Items") as List<KeyValuePair<string, string>>;
-                if (items != null) return items;
-                items = new List<KeyValuePair<string, string>>();
-                foreach (string part in ItemList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    int eq = part.IndexOf('=');
-                    items.Add(eq < 0 ? new KeyValuePair<string, string>(part, part) : new KeyValuePair<string, string>(part.Substring(0, eq), part.Substring(eq + 1)));
-                }
-                return items;
-            }
+            get { return Get("Items") as List<KeyValuePair<string, string>> ?? new List<KeyValuePair<string, string>>(); }
         }
 
         public void AddItem(string text, string value) { var items = new List<KeyValuePair<string, string>>(Items); items.Add(new KeyValuePair<string, string>(text, value)); Set("Items", items); }
@@ -120,19 +107,14 @@ namespace Welririx.UI.Web.Controls
         public bool Checked { get { return GetBool("Value", false); } set { Set("Value", value); } }
         public string Text { get { return GetString("Text"); } set { Set("Text", value); } }
 
-        private bool changed;
-        public event EventHandler CheckedChanged;
-
         bool IValueControl.LoadPosted(NameValueCollection form)
         {
             if (form[ClientID + "$shown"] == null) return false;
-            bool v = Converter.StringToBoolean(form[ClientID]);
-            changed = v != Checked;
-            Checked = v;
+            Checked = Converter.StringToBoolean(form[ClientID]);
             return true;
         }
 
-        void IValueControl.RaiseChanged() { if (changed && CheckedChanged != null) CheckedChanged(this, EventArgs.Empty); changed = false; }
+        void IValueControl.RaiseChanged() { }
 
         protected override void Render(HtmlTextWriter w)
         {

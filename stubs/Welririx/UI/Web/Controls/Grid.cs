@@ -124,11 +124,9 @@ namespace Welririx.UI.Web.Controls
             return r;
         }
 
-        public GridRow FindRow(string rowKey) { return rowKey == EditorRecord ? EditorRow : Rows.Find(rowKey); }
-
         public Result SetCellData(string rowKey, string column, object value)
         {
-            GridRow r = FindRow(rowKey);
+            GridRow r = rowKey == EditorRecord ? EditorRow : Rows.Find(rowKey);
             if (r == null) return new Result(this, 1, ResultSeverity.Error, "No grid row " + rowKey + ".");
             r.Cells[column].Value = value;
             return Result.Success;
