@@ -448,9 +448,14 @@ namespace Welririx.AssetManagement
 			return SetViewPage(PagePath + m_APPLETPATH + "Inspections/CreateInspectionObs.aspx");
 		}
 
+		private IComponent InspType
+		{
+			get { return ((IComponent)CompList.GetByID(CL_SERVINSP)).GetProperty("InspectionType") as IComponent; }
+		}
+
 		private int InspTypeKey
 		{
-			get { IComponent type = ((IComponent)CompList.GetByID(CL_SERVINSP)).GetProperty("InspectionType") as IComponent; return Converter.CastToInt(type.KeyValue); }
+			get { return Converter.CastToInt(InspType.KeyValue); }
 		}
 
 		public virtual Result OpenObsSearch()
@@ -458,10 +463,13 @@ namespace Welririx.AssetManagement
 			return CallChildApplet(m_APP_OBSSEARCH, ReturnFromObsSearch, InspTypeKey);
 		}
 
-		public Result ReturnFromObsSearch(params object[] val)
+		public Result ReturnFromObsSearch(params object[] val) { return PickIntoBox(val, "ebObsCode", "ObservationCode"); }
+
+		/// <summary>Cell column of the row picked (val[0], a GridState) goes into the box.</summary>
+		private Result PickIntoBox(object[] val, string box, string column)
 		{
 			GridState picked = val.Length > 0 ? val[0] as GridState : null;
-			return picked == null || picked.SelectedRows.Count == 0 ? Result.Success : SetControlValue("ebObsCode", picked.SelectedRows[0].Cells["ObservationCode"].Value);
+			return picked == null || picked.SelectedRows.Count == 0 ? Result.Success : SetControlValue(box, picked.SelectedRows[0].Cells[column].Value);
 		}
 
 		public virtual Result OpenSeveritySearch()
@@ -482,11 +490,7 @@ namespace Welririx.AssetManagement
 			return CallChildApplet(m_APP_COMPTYPESEARCH, ReturnFromCompTypeSearch, InspTypeKey);
 		}
 
-		public Result ReturnFromCompTypeSearch(params object[] val)
-		{
-			GridState picked = val.Length > 0 ? val[0] as GridState : null;
-			return picked == null || picked.SelectedRows.Count == 0 ? Result.Success : SetControlValue("ebCompType", picked.SelectedRows[0].Cells["Code"].Value);
-		}
+		public Result ReturnFromCompTypeSearch(params object[] val) { return PickIntoBox(val, "ebCompType", "Code"); }
 
 		/// <summary>Stores the observation (and its sample unit, given by number, and component type) on the inspection and closes.</summary>
 		public virtual Result SaveRule()
@@ -496,7 +500,7 @@ namespace Welririx.AssetManagement
 			string msg = InspObservations.Resolve(m_MON_SERVINSPTYPEOBS, m_MON_SERVINSPTYPESEV, InspTypeKey,
 				Converter.CastToString(GetControlValue("ebObsCode")).Trim(), Converter.CastToString(GetControlValue("ebSevCode")).Trim(), out obs, out sev);
 			if (msg != null) return SetValidationMessage(GetDecoratedName("ebObsCode"), msg);
-			msg = InspObservations.ResolveCompType(((IComponent)CompList.GetByID(CL_SERVINSP)).GetProperty("InspectionType") as IComponent, Converter.CastToString(GetControlValue("ebCompType")).Trim(), out comp);
+			msg = InspObservations.ResolveCompType(InspType, Converter.CastToString(GetControlValue("ebCompType")).Trim(), out comp);
 			if (msg != null) return SetValidationMessage(GetDecoratedName("ebCompType"), msg);
 			object number = GetStateValue(_inspKeyState);
 			string unitNumber = Converter.CastToString(GetControlValue("ebSampleUnit")).Trim();
