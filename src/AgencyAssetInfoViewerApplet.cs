@@ -1476,7 +1476,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 assetToUpdate.Location.Code = location.Location;
                 assetToUpdate.MapNumber = location.MapNumber;
                 assetToUpdate.Parcel.ParcelKey = location.Parcel.ParcelKey;
-                result += assetToUpdate.Parcel.LoadByKey();
+                assetToUpdate.Parcel.LoadByKey();
                 assetToUpdate.XCoordinate = location.XCoordinate;
                 assetToUpdate.YCoordinate = location.YCoordinate;
                 assetToUpdate.ZCoordinate = location.ZCoordinate;
@@ -1517,7 +1517,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                 if (assetToUpdate.MapNumber == "")
                     assetToUpdate.MapNumber = location.MapNumber;
                 if (assetToUpdate.Parcel.ParcelID == "")
+                {
                     assetToUpdate.Parcel.ParcelKey = location.Parcel.ParcelKey;
+                    assetToUpdate.Parcel.LoadByKey();
+                }
                 if (assetToUpdate.XCoordinate == 0)
                     assetToUpdate.XCoordinate = location.XCoordinate;
                 if (assetToUpdate.YCoordinate == 0)

@@ -44,7 +44,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
     /// <summary>
     /// Common part of the three sub-asset classes. The platform asset is a sub-component with the
-    /// same key: Add adds it first (and takes its new key), and Update and Delete carry it along.
+    /// same key: Add adds it first (and takes its new key), and Update carries it along.
     /// An asset's identity must be unique within its asset type; each class says in
     /// IsSameIdentity what its identity is.
     /// </summary>

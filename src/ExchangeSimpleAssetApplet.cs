@@ -1153,7 +1153,8 @@ namespace Welririx.AssetManagement.AgencyDefined
                     string strServiceStatusCode = objBindSimpleAgencyAsset.ServiceStatus.Code;
                     enmResult += objBindSimpleAgencyAsset.Clear();
                     //Restoring it unless the Clear button asked for all
-                    if (!p_bClear) objBindSimpleAgencyAsset.ServiceStatus.Code = strServiceStatusCode;
+                    if (!p_bClear)
+                        objBindSimpleAgencyAsset.ServiceStatus.Code = strServiceStatusCode;
                 }
 
                 //** Clearing the Removable Asset

@@ -153,7 +153,9 @@ namespace Welririx.AssetManagement.AgencyDefined
         public override Result Load()
         {
             if (ComponentTypeKey == 0 && assetType.AssetType != 0)
+            {
                 return LoadWhere("Code", Code.Trim(), "AssetType", assetType.AssetType);
+            }
             return base.Load();
         }
 
@@ -195,7 +197,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             Result result = inspectionType.LoadByKey();
             result += componentType.LoadOfType(inspectionType.AssetType.AssetType);
-            return result.IsSuccess ? result + base.Add() : result;
+            if (result.IsSuccess)
+            {
+                result += base.Add();
+            }
+            return result;
         }
     }
 
@@ -225,7 +231,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             Result result = asset.LoadByKey();
             result += componentType.LoadOfType(asset.AssetType.AssetType);
-            return result.IsSuccess ? result + base.Add() : result;
+            if (result.IsSuccess)
+            {
+                result += base.Add();
+            }
+            return result;
         }
     }
 }

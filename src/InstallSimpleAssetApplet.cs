@@ -943,10 +943,14 @@ namespace Welririx.AssetManagement.AgencyDefined
                 ISimpleAgencyAsset installableAsset = CompList.GetByID(m_SimpleAgencyAsset) as ISimpleAgencyAsset;
                 if (installableAsset != null)
                 {
-                    // The status box is bound to this component, so a kept status is put back after the Clear.
+                    // The status box is bound to this component, so a kept status is put back
+                    // after the Clear.
                     string strServiceStatusCode = installableAsset.ServiceStatus.Code;
                     result += installableAsset.Clear();
-                    if (!p_bClear) installableAsset.ServiceStatus.Code = strServiceStatusCode;
+                    if (!p_bClear)
+                    {
+                        installableAsset.ServiceStatus.Code = strServiceStatusCode;
+                    }
                 }
             }
 

@@ -129,7 +129,6 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             return result;
         }
-
         #endregion
 
         #region Rules

@@ -11,7 +11,7 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         private const string Applet = "Welririx.AssetManagement.AgencyDefined.AgencyAssetCreateApplet";
 
         [Fact]
-        public void CreateAssetsOfEachClass()
+        public void CreateSimpleAndSegmentAssets()
         {
             using (var c = new SiteClient())
             {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -6,6 +7,7 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
     public class AssetInfoViewerTests
     {
         private const string Applet = "Welririx.AssetManagement.AgencyDefined.AgencyAssetInfoViewerApplet";
+        private const string Link = "Welririx.AssetManagement.AgencyDefined.AgencyLinkComponent";
 
         private static string Value(SiteClient c, string id)
         {
@@ -15,6 +17,7 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         /// <summary>
         /// Asset 3001 (a water meter with no address) moves to 42 Pine Rd, whose stored location differs
         /// from the one entered: the second location popup's "use address location" saves the stored one.
+        /// Hydrant 111 gets a component link, and network asset 121 saves a new unit type.
         /// </summary>
         [Fact]
         public void ViewEditAndPageThroughSimpleAssets()
@@ -47,6 +50,17 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(null, "btnNext");
                 Assert.NotEqual("WM-3001", Value(c, "EBUnitID"));
                 Assert.NotEqual("WM-1001", Value(c, "EBUnitID"));
+
+                // A component link takes the component type of the asset's type: VLV on a hydrant (12) is
+                // component type 5; REG is a water meter's only, and is refused.
+                string valve = "Valve " + DateTime.Now.Ticks;
+                c.Launch(Applet, "111");
+                c.Post(null, "TPViewer", "tpComponents");
+                c.Post(new Dictionary<string, string> { { "gcLinkComponent$_EDITOR_RECORD_$gcCode", "VLV" }, { "gcLinkComponent$_EDITOR_RECORD_$gcDescription", valve } }, "gcLinkComponent", "add");
+                Assert.Equal("5", (string)SiteClient.StoreRow(Link, "Description", valve).Attribute("ComponentType"));
+                c.Post(new Dictionary<string, string> { { "gcLinkComponent$_EDITOR_RECORD_$gcCode", "REG" }, { "gcLinkComponent$_EDITOR_RECORD_$gcDescription", valve + " R" } }, "gcLinkComponent", "add");
+                Assert.Contains("No component type REG.", c.Html);
+                Assert.Null(SiteClient.StoreRow(Link, "Description", valve + " R"));
 
                 // A network asset keeps the unit type saved with it.
                 c.Launch(Applet, "121");

@@ -73,5 +73,15 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Contains(">" + number + "</span>", c.Html);
             }
         }
+
+        [Fact]
+        public void ShowTheInstructionsOfAnInspectionType()
+        {
+            using (var c = new SiteClient())
+            {
+                c.Launch(Module + "OpenInstructionApplet", "1");
+                Assert.Contains("Check the register, seals and box for damage and leaks.", c.Html);
+            }
+        }
     }
 }

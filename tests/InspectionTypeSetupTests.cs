@@ -82,16 +82,17 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
         }
 
         [Fact]
-        public void AComponentTypeWithAnUnknownCodeIsNotAdded()
+        public void AComponentTypeOfAnotherAssetTypeIsNotAdded()
         {
             using (new TempStore())
             {
-                var type = new InspectionType { InspectionTypeKey = 1 };
+                // REG is a component type of asset type 11 only; inspection type 2 is of asset type 12.
+                var type = new InspectionType { InspectionTypeKey = 2 };
                 type.LoadByKey();
                 InspectionTypeComp comp = type.ServiceInspectionTypeComp.NewChild();
-                comp.ComponentType.Code = "NONE";
+                comp.ComponentType.Code = "REG";
                 Assert.False(comp.Add().IsSuccess);
-                var stored = new InspectionTypeCompCollection { InspectionType = 1 };
+                var stored = new InspectionTypeCompCollection { InspectionType = 2 };
                 stored.Load();
                 Assert.Single(stored);
             }

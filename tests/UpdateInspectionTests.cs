@@ -52,15 +52,5 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Contains("There is no inspection 99999.", c.Html);
             }
         }
-
-        [Fact]
-        public void ShowTheInstructionsOfAnInspectionType()
-        {
-            using (var c = new SiteClient())
-            {
-                c.Launch("Welririx.AssetManagement.AgencyDefined.OpenInstructionApplet", "1");
-                Assert.Contains("Check the register, seals and box for damage and leaks.", c.Html);
-            }
-        }
     }
 }

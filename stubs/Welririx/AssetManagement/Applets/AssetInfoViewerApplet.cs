@@ -249,14 +249,19 @@ namespace Welririx.AssetManagement
 		public Result OnActionExpire() { return OpenModalWindow(PagePath + appletPath + _expireConfirm, 400, 200, "Expire Asset"); }
 
 		/// <summary>
-		/// Yes on a confirm view: Expire stores today and the signed-in user's employee as the asset's
-		/// ExpireDate and ExpiredBy, Activate clears both; then the viewer shows again.
+		/// Yes on a confirm view: the asset is read again as stored, so that unsaved edits are dropped;
+		/// Expire stores today and the signed-in user's employee as its ExpireDate and ExpiredBy,
+		/// Activate clears both; then the viewer shows the stored asset again.
 		/// </summary>
 		public Result OnConfirmYes()
 		{
 			IComponent comp = ShownComponent;
-			IAsset asset = comp == null ? null : comp.GetProperty("Asset") as IAsset;
-			if (asset == null || !m_HasEditRights) return NoEditRights;
+			if (comp == null || !m_HasEditRights) return NoEditRights;
+			comp.Clear();
+			comp.KeyValue = m_AssetKey;
+			Result loaded = comp.LoadByKey();
+			IAsset asset = comp.GetProperty("Asset") as IAsset;
+			if (!loaded.IsSuccess || asset == null) return loaded.IsSuccess ? NoEditRights : loaded;
 			bool expire = Page.ViewPage == _expireConfirm;
 			asset.ExpireDate = expire ? DateTime.Today : Welririx.Core.Business.NullDefault.DateTimeDefault;
 			Result result = expire ? asset.ExpiredBy.CopyFrom(CurrentUser.Employee) : asset.ExpiredBy.Clear();

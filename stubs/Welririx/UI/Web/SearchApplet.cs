@@ -64,7 +64,12 @@ namespace Welririx.UI.Web
                 return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "No moniker to search.");
             string shortName = moniker.Substring(moniker.LastIndexOf('.') + 1);
             var ops = new DBOperativeCollection();
-            if (!substitute) ops.AddRange(Criteria(moniker, shortName));
+            if (!substitute)
+            {
+                List<DBOperative> criteria = Criteria(moniker, shortName);
+                if (criteria == null) return new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "A search value is not valid.");
+                ops.AddRange(criteria);
+            }
             if (where != null) ops.AddRange(where);
             IList<IComponent> found = Store.Search(moniker, ops);
             GridState gs = grid != null ? grid.State : null;
@@ -98,9 +103,11 @@ namespace Welririx.UI.Web
             return first;
         }
 
+        /// <summary>The view's criteria; null when an end of a range does not convert (it gets a message at its box).</summary>
         private List<DBOperative> Criteria(string moniker, string shortName)
         {
             var ops = new List<DBOperative>();
+            bool valid = true;
             if (LivePage == null) return ops;
             string module = moniker.StartsWith("Welririx.") ? moniker.Substring(9) : moniker;
             module = module.Substring(0, Math.Max(0, module.LastIndexOf('.')));
@@ -117,8 +124,15 @@ namespace Welririx.UI.Web
                 if (sc is SearchRange)
                 {
                     var range = (SearchRange)sc;
-                    if (range.From.Length > 0 || range.To.Length > 0)
-                        ops.Add(new IDOperativeByCommonID(module, path, ComparisonOperator.Between, range.From, range.To));
+                    object from, to;
+                    if (range.From.Length == 0 && range.To.Length == 0) continue;
+                    if (RangeEnd(moniker, path, range.From, out from) && RangeEnd(moniker, path, range.To, out to))
+                        ops.Add(new IDOperativeByCommonID(module, path, ComparisonOperator.Between, from, to));
+                    else
+                    {
+                        valid = false;
+                        SetValidationMessage(range.ClientID, "The value is not valid.");
+                    }
                 }
                 else if (sc is CheckBox)
                 {
@@ -133,7 +147,21 @@ namespace Welririx.UI.Web
                         : new IDOperativeByCommonID(module, path, ComparisonOperator.Like, "%" + text + "%"));
                 }
             }
-            return ops;
+            return valid ? ops : null;
+        }
+
+        /// <summary>An end of a range as the type of the property at path on the moniker's class (an empty end stays empty); false when it does not convert.</summary>
+        private static bool RangeEnd(string moniker, string path, string text, out object value)
+        {
+            value = text;
+            object sample;
+            if (text.Trim().Length == 0 || !BindPath.TryWalk(ServerApplication.NewComponent(moniker), path.Split('.'), 1, out sample) || sample == null) return true;
+            try
+            {
+                value = Converter.ChangeType(text, sample.GetType());
+                return true;
+            }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException) { return false; }
         }
     }
 
