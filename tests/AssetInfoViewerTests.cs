@@ -56,9 +56,9 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 string valve = "Valve " + DateTime.Now.Ticks;
                 c.Launch(Applet, "111");
                 c.Post(null, "TPViewer", "tpComponents");
-                c.Post(new Dictionary<string, string> { { "gcLinkComponent$_EDITOR_RECORD_$gcCode", "VLV" }, { "gcLinkComponent$_EDITOR_RECORD_$gcDescription", valve } }, "gcLinkComponent", "add");
+                c.AddRow("gcLinkComponent", "gcCode", "VLV", "gcDescription", valve);
                 Assert.Equal("5", (string)SiteClient.StoreRow(Link, "Description", valve).Attribute("ComponentType"));
-                c.Post(new Dictionary<string, string> { { "gcLinkComponent$_EDITOR_RECORD_$gcCode", "REG" }, { "gcLinkComponent$_EDITOR_RECORD_$gcDescription", valve + " R" } }, "gcLinkComponent", "add");
+                c.AddRow("gcLinkComponent", "gcCode", "REG", "gcDescription", valve + " R");
                 Assert.Contains("No component type REG.", c.Html);
                 Assert.Null(SiteClient.StoreRow(Link, "Description", valve + " R"));
 

@@ -48,8 +48,8 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(null, "gSeverities", "select:" + RowKey(c, "<td>LEAK</td><td>HIGH</td>"));
                 Assert.Equal("HIGH", c.Fields()["gridObservations$_EDITOR_RECORD_$gridSevCode"]);
 
-                c.Post(new Dictionary<string, string> { { "gridObservations$_EDITOR_RECORD_$gridQuantity", "3" }, { "gridObservations$_EDITOR_RECORD_$gridObsUnit", "U1" } }, "gridObservations", "add");
-                c.Post(new Dictionary<string, string> { { "gridSampleUnits$_EDITOR_RECORD_$gridUnitNumber", "U1" }, { "gridSampleUnits$_EDITOR_RECORD_$gridLength", "4" }, { "gridSampleUnits$_EDITOR_RECORD_$gridWidth", "2.5" } }, "gridSampleUnits", "add");
+                c.AddRow("gridObservations", "gridQuantity", "3", "gridObsUnit", "U1");
+                c.AddRow("gridSampleUnits", "gridUnitNumber", "U1", "gridLength", "4", "gridWidth", "2.5");
                 Assert.Contains("value=\"10\"", c.Html);
                 string index = Regex.Match(c.Html, @"gridIndexes\|update:(\d+)").Groups[1].Value;
                 c.Post(new Dictionary<string, string> { { "gridIndexes$" + index + "$gridIndexValue", "7" } }, "gridIndexes", "update:" + index);

@@ -10,13 +10,6 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
     {
         private const string Applet = "Welririx.AssetManagement.AgencyDefined.AgencyAssetInspectionTypeApplet";
 
-        private static string Add(SiteClient c, string grid, params string[] cells)
-        {
-            var values = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < cells.Length; i += 2) values[grid + "$_EDITOR_RECORD_$" + cells[i]] = cells[i + 1];
-            return c.Post(values, grid, "add");
-        }
-
         /// <summary>Picks the grid row showing text (the list panes hand the row back to the setup screen).</summary>
         private static string Select(SiteClient c, string grid, string text)
         {
@@ -35,19 +28,19 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             {
                 Assert.Contains(name, c.Launch(Applet, assetType));
                 c.Post(null, "btnInspTypes");
-                Add(c, "gInspTypes", "Code", code, "Description", "Test type");
+                c.AddRow("gInspTypes", "Code", code, "Description", "Test type");
                 Assert.Contains(code, Select(c, "gInspTypes", code));
 
                 c.Post(null, "btnIndexes");
-                Add(c, "gIndexes", "Code", code + "I");
+                c.AddRow("gIndexes", "Code", code + "I");
                 c.Post(null, "btnClose");
 
                 c.Post(null, "btnObservations");
-                Add(c, "gObservations", "ObservationCode", code + "O");
+                c.AddRow("gObservations", "ObservationCode", code + "O");
                 Assert.Contains(code + "O", Select(c, "gObservations", code + "O"));
                 c.Post(null, "btnSeverities");
-                Add(c, "gSeverities", "SeverityCode", code + "S1");
-                Add(c, "gSeverities", "SeverityCode", code + "S2");
+                c.AddRow("gSeverities", "SeverityCode", code + "S1");
+                c.AddRow("gSeverities", "SeverityCode", code + "S2");
                 c.Post(null, "btnClose");
 
                 c.Post(null, "btnDetailPages");
@@ -57,8 +50,8 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 c.Post(null, "btnClose");
 
                 c.Post(null, "btnCompTypes");
-                Assert.Contains("wx-pagemessage", Add(c, "InspCompTypeGrid", "gridConType", wrongComp));
-                Assert.DoesNotContain("<td>" + wrongComp + "</td>", Add(c, "InspCompTypeGrid", "gridConType", comp));
+                Assert.Contains("wx-pagemessage", c.AddRow("InspCompTypeGrid", "gridConType", wrongComp));
+                Assert.DoesNotContain("<td>" + wrongComp + "</td>", c.AddRow("InspCompTypeGrid", "gridConType", comp));
                 Assert.Contains("<td>" + comp + "</td>", c.Html);
             }
 

@@ -31,10 +31,10 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 Assert.Equal(0, Rows(c, "SW-6001"));
 
                 string id = "T-" + DateTime.Now.Ticks;
-                c.Post(new Dictionary<string, string> { { Grid + "$_EDITOR_RECORD_$ID", id }, { Grid + "$_EDITOR_RECORD_$Description", "Test stretch" } }, Grid, "add");
+                c.AddRow(Grid, "ID", id, "Description", "Test stretch");
                 Assert.Equal(1, Rows(c, id));
 
-                c.Post(new Dictionary<string, string> { { Grid + "$_EDITOR_RECORD_$ID", "RD-5001" }, { Grid + "$_EDITOR_RECORD_$Description", "Twice" } }, Grid, "add");
+                c.AddRow(Grid, "ID", "RD-5001", "Description", "Twice");
                 Assert.Contains("Segment Definition ID already exists", c.Html);
                 c.Post(null, "btnSearch");
                 Assert.Equal(1, Rows(c, "RD-5001"));

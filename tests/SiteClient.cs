@@ -102,6 +102,14 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
             return Read(http.PostAsync(target, new FormUrlEncodedContent(fields)).Result);
         }
 
+        /// <summary>Posts grid's add with the new row's cells, given as column ID, value, column ID, value...</summary>
+        public string AddRow(string grid, params string[] cells)
+        {
+            var values = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < cells.Length; i += 2) values[grid + "$_EDITOR_RECORD_$" + cells[i]] = cells[i + 1];
+            return Post(values, grid, "add");
+        }
+
         private string Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri;

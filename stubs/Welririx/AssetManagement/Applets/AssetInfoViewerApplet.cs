@@ -260,8 +260,9 @@ namespace Welririx.AssetManagement
 			comp.Clear();
 			comp.KeyValue = m_AssetKey;
 			Result loaded = comp.LoadByKey();
+			if (!loaded.IsSuccess) return loaded;
 			IAsset asset = comp.GetProperty("Asset") as IAsset;
-			if (!loaded.IsSuccess || asset == null) return loaded.IsSuccess ? NoEditRights : loaded;
+			if (asset == null) return NoEditRights;
 			bool expire = Page.ViewPage == _expireConfirm;
 			asset.ExpireDate = expire ? DateTime.Today : Welririx.Core.Business.NullDefault.DateTimeDefault;
 			Result result = expire ? asset.ExpiredBy.CopyFrom(CurrentUser.Employee) : asset.ExpiredBy.Clear();

@@ -57,9 +57,19 @@ namespace Welririx.UI.Web
             if (comp == null || !TryWalk(comp, SubArray(seg, seg.Length - 1), 1, out owner) || owner == null) return true;
             PropertyInfo p = FindProperty(owner.GetType(), seg[seg.Length - 1]);
             if (p == null || !p.CanWrite || typeof(IComponent).IsAssignableFrom(p.PropertyType)) return true;
+            object converted;
+            if (!TryConvert(value, p.PropertyType, out converted)) return false;
+            p.SetValue(owner, converted, null);
+            return true;
+        }
+
+        /// <summary>The value converted to type; false when it does not convert.</summary>
+        public static bool TryConvert(object value, Type type, out object converted)
+        {
+            converted = null;
             try
             {
-                p.SetValue(owner, Converter.ChangeType(value, p.PropertyType), null);
+                converted = Converter.ChangeType(value, type);
                 return true;
             }
             catch (FormatException) { return false; }

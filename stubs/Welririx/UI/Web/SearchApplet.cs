@@ -124,9 +124,11 @@ namespace Welririx.UI.Web
                 if (sc is SearchRange)
                 {
                     var range = (SearchRange)sc;
-                    object from, to;
+                    object sample, from, to;
                     if (range.From.Length == 0 && range.To.Length == 0) continue;
-                    if (RangeEnd(moniker, path, range.From, out from) && RangeEnd(moniker, path, range.To, out to))
+                    // Both ends take the type of the property searched (text when it cannot be reached).
+                    Type type = BindPath.TryWalk(ServerApplication.NewComponent(moniker), path.Split('.'), 1, out sample) && sample != null ? sample.GetType() : typeof(string);
+                    if (RangeEnd(range.From, type, out from) && RangeEnd(range.To, type, out to))
                         ops.Add(new IDOperativeByCommonID(module, path, ComparisonOperator.Between, from, to));
                     else
                     {
@@ -150,18 +152,11 @@ namespace Welririx.UI.Web
             return valid ? ops : null;
         }
 
-        /// <summary>An end of a range as the type of the property at path on the moniker's class (an empty end stays empty); false when it does not convert.</summary>
-        private static bool RangeEnd(string moniker, string path, string text, out object value)
+        /// <summary>An end of a range converted to type (an empty end stays empty); false when it does not convert.</summary>
+        private static bool RangeEnd(string text, Type type, out object value)
         {
             value = text;
-            object sample;
-            if (text.Trim().Length == 0 || !BindPath.TryWalk(ServerApplication.NewComponent(moniker), path.Split('.'), 1, out sample) || sample == null) return true;
-            try
-            {
-                value = Converter.ChangeType(text, sample.GetType());
-                return true;
-            }
-            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException) { return false; }
+            return text.Trim().Length == 0 || BindPath.TryConvert(text, type, out value);
         }
     }
 
