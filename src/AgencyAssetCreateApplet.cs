@@ -970,10 +970,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                 SetValuesFromAssetLocation();
               }
 
-              // The associated assets are updated even when Add fails, because both results are
-              // added into retVal before it is checked.
+              // The associated assets are updated only when the Add succeeded.
               retVal += ada.Add();
-              retVal += UpdateAssocAssets(ada.AssetKey);
+              if (retVal.IsSuccess)
+                retVal += UpdateAssocAssets(ada.AssetKey);
 
               if (retVal.IsSuccess)
               {

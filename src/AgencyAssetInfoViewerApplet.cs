@@ -479,7 +479,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 else
                     result = new Result(21, "Structual detail type is not an enhanced component");
 
-                if (result.IsSuccess)
+                if (result.IsSuccess && !result.IsNoDataFound)
                     asset.GetDefaultAsset().Children.Add(childComponent);
             }
 

@@ -262,6 +262,8 @@ public class AgencyAssetLookupApplet : Welririx.AssetManagement.AssetLookupBaseA
 					break;
 			}
 		}
+		else
+			return oResult;
 
 		oResult += base.PerformSearch(oWhere,substitute);
 		

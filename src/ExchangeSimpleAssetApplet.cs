@@ -579,9 +579,9 @@ namespace Welririx.AssetManagement.AgencyDefined
                         enmResult += ClearAssetInformation(false);
                     }
                 }
-                if (enmResult.IsSuccess)
+                // Only a picked asset is loaded; a cancel keeps the asset already shown.
+                if (enmResult.IsSuccess && iAssetKey != Welririx.Core.Business.NullDefault.IntDefault)
                 {
-                    // Runs even after a cancel, with the key left at its default value.
                     enmResult += LoadAsset(iAssetKey);
                 }
             }

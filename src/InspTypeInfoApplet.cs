@@ -444,10 +444,9 @@ namespace Welririx.AssetManagement.AgencyDefined
 			Result result = Result.Success;
 
 			result += InitializeAssetType(AssetInsp.AssetType.AssetType);
+			result += base.InitView(ServInsp,AssetInsp,NewWindow);
 
-			// The asset type result is discarded here; only the base call's result is returned,
-			// while the four-argument overload adds both.
-			return base.InitView(ServInsp,AssetInsp,NewWindow);
+			return result;
 		}
 
 		public override Result InitView(IComponent ServInsp, IAssetInspection AssetInsp, bool NewWindow, bool CopyObservations)

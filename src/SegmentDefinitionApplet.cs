@@ -131,8 +131,8 @@ namespace Welririx.AssetManagement.AgencyDefined
         }
 
         /// <summary>
-        /// Only one added row, or else one updated row, is handled per call. If the grid has more
-        /// than one of either, nothing is saved and the edits are still accepted.
+        /// Every added row and every updated row is saved; the edits are accepted only when all
+        /// the saves succeed.
         /// </summary>
         public Result OnSegmentAddorUpdate()
         {
@@ -142,19 +142,15 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (source is GridState)
             {
                 GridState.GridRowCollection rowsAdded = ((GridState)source).AddedRows;
-                // Added rows are checked before updated rows, so one added row wins even when an
-                // updated row is also pending.
-                if (rowsAdded.Count == 1)
+                // Added rows are saved before updated rows.
+                foreach (GridState.GridRow row in rowsAdded)
                 {
-                    result += AddOrUpdateSegmentDefinition(rowsAdded[0], true);
+                    result += AddOrUpdateSegmentDefinition(row, true);
                 }
-                else
+                GridState.GridRowCollection rowsUpdated = ((GridState)source).UpdatedRows;
+                foreach (GridState.GridRow row in rowsUpdated)
                 {
-                    GridState.GridRowCollection rowsUpdated = ((GridState)source).UpdatedRows;
-                    if (rowsUpdated.Count == 1)
-                    {
-                        result += AddOrUpdateSegmentDefinition(rowsUpdated[0], false);
-                    }
+                    result += AddOrUpdateSegmentDefinition(row, false);
                 }
 
                 // Edits are accepted and the grid is refreshed only after the save succeeds. On
@@ -261,10 +257,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                             }
                         }
                     }
-                    else
+                    else if (result.IsSuccess)
                     {
-                        // If the definition is in use, or the lookup failed, the result is reset
-                        // to success and an information box is shown instead of an error.
+                        // If the definition is in use, an information box is shown instead of an
+                        // error; a failed lookup is returned as it is.
                         string messageSegmentInUse = "Segment Definition cannot be deleted because it has been used to create a Segment asset.";
                         result = Result.Success;
                         if (result.IsSuccess)

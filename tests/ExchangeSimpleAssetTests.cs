@@ -46,6 +46,10 @@ namespace Welririx.AssetManagement.AgencyDefined.Tests
                 form["chkExpireAsset"] = "true";
                 site.Post(form, "chkExpireAsset", "click");
                 Assert.Equal("ADMIN", site.Fields()["ebExpiredBy"]);
+                // The asset popup closed without a pick keeps the picked asset and its expire details.
+                site.Post(null, "ebRemovableAssetId", "lookup");
+                site.Post(null, "btnCancel");
+                Assert.Equal("ADMIN", site.Fields()["ebExpiredBy"]);
                 site.Post(null, "ebExpiredBy", "lookup");
                 site.Post(null, "gResults", "select:2");
                 Assert.Equal("JSMITH", site.Fields()["ebExpiredBy"]);
