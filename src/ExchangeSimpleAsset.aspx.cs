@@ -63,12 +63,12 @@ namespace Welririx.AssetManagement.AgencyDefined
         /// </summary>
         private void InitializeComponent()
         {
-            ebInstallableServiceStatus.TextChanged += new System.EventHandler(this.EditBox1_TextChanged);
+            ebInstallableServiceStatus.TextChanged += new System.EventHandler(this.ebInstallableServiceStatus_TextChanged);
             this.Load += new System.EventHandler(Page_Load);
             
         }
 
-        private void EditBox1_TextChanged(object sender, EventArgs e)
+        private void ebInstallableServiceStatus_TextChanged(object sender, EventArgs e)
         {
         }
 	}

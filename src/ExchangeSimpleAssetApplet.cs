@@ -717,7 +717,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             if ((bool)(GetStateValue("InPopup")))
                 return enmResult;
 
-            string strCurrrentUserEnteredAssetID = Welririx.Core.Business.NullDefault.StringDefault;
+            string strCurrentUserEnteredAssetID = Welririx.Core.Business.NullDefault.StringDefault;
             string strInSessionAssetID = Welririx.Core.Business.NullDefault.StringDefault;            
             
             // Getting the Asset object from the complist
@@ -725,7 +725,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (objInstallableAsset != null)
             {
                 //Installable Asset id retieved from the booked component
-                strCurrrentUserEnteredAssetID = objInstallableAsset.ID.ToUpper().Trim();
+                strCurrentUserEnteredAssetID = objInstallableAsset.ID.ToUpper().Trim();
 
                 //Selected Installable Asset ID is retained in this variable
                 object objInSessionAssetID = GetStateValue(m_SVSelectedInstallableAssetId);
@@ -733,15 +733,15 @@ namespace Welririx.AssetManagement.AgencyDefined
                     strInSessionAssetID = Welririx.Core.Converter.CastToString(objInSessionAssetID); 
                 
                 //if User entered AssetID value differs from the Already selected asset
-                if (!strCurrrentUserEnteredAssetID.Equals(strInSessionAssetID))
+                if (!strCurrentUserEnteredAssetID.Equals(strInSessionAssetID))
                 {
                     enmResult += ClearAssetInformation(true);
 
                     //save the text box value in the state
-                    SaveStateValue(m_SVSelectedInstallableAssetId, strCurrrentUserEnteredAssetID); 
+                    SaveStateValue(m_SVSelectedInstallableAssetId, strCurrentUserEnteredAssetID); 
 
                     // An empty ID only clears the shown information; nothing is loaded.
-                    if (!strCurrrentUserEnteredAssetID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
+                    if (!strCurrentUserEnteredAssetID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
                     {
                         bool bValidInstallableAssetUnitId;
                         enmResult += ValidateInstallableAssetUnitId(out bValidInstallableAssetUnitId);
@@ -780,7 +780,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             if ((bool)(GetStateValue("InPopup")))
                 return enmResult;
 
-            string strCurrrentUserEnteredAssetID = Welririx.Core.Business.NullDefault.StringDefault;
+            string strCurrentUserEnteredAssetID = Welririx.Core.Business.NullDefault.StringDefault;
             string strInSessionAssetID = Welririx.Core.Business.NullDefault.StringDefault;
 
             // Getting the Asset object from the complist
@@ -788,7 +788,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (objRemovableAsset != null)
             {
                 //Removable Asset id retieved from the booked component
-                strCurrrentUserEnteredAssetID = objRemovableAsset.ID.ToUpper().Trim();
+                strCurrentUserEnteredAssetID = objRemovableAsset.ID.ToUpper().Trim();
 
                 //Selected Removable Asset ID is retained in this variable
                 object objInSessionAssetID = GetStateValue(m_SVSelectedRemovableAssetId);
@@ -796,17 +796,17 @@ namespace Welririx.AssetManagement.AgencyDefined
                     strInSessionAssetID = Welririx.Core.Converter.CastToString(objInSessionAssetID);
 
                 //if User entered AssetID value differs from the Already selected asset
-                if (!strCurrrentUserEnteredAssetID.Equals(strInSessionAssetID))
+                if (!strCurrentUserEnteredAssetID.Equals(strInSessionAssetID))
                 {
                     //Removing the vlaues of the controls bound to RemovableAsset Address, Position and Installed Date
                     enmResult += ClearAssetInformation(false);
 
                     //save the text box value in the state
-                    SaveStateValue(m_SVSelectedRemovableAssetId, strCurrrentUserEnteredAssetID); 
+                    SaveStateValue(m_SVSelectedRemovableAssetId, strCurrentUserEnteredAssetID); 
 
                     // Empty input clears the removable component so no stale key is used by the
                     // exchange.
-                    if (!strCurrrentUserEnteredAssetID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
+                    if (!strCurrentUserEnteredAssetID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
                     {
                         bool bValidRemovableAssetUnitId;
                         enmResult += ValidateRemovableAssetUnitId(out bValidRemovableAssetUnitId);
@@ -1418,17 +1418,17 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (objSimpleAgencyAsset != null)
             {
                 // get the data from UI after binding 
-                System.DateTime dtInstalledDate = objSimpleAgencyAsset.InstalledDate;
-                System.DateTime dtExchangeDate = Welririx.Core.Business.NullDefault.DateTimeDefault;
-                enmResult += GetFormControlValue(m_InstalledDate, ref dtExchangeDate);
+                System.DateTime dtExchangeDate = objSimpleAgencyAsset.InstalledDate;
+                System.DateTime dtRemovableInstalledDate = Welririx.Core.Business.NullDefault.DateTimeDefault;
+                enmResult += GetFormControlValue(m_InstalledDate, ref dtRemovableInstalledDate);
                 if (enmResult.IsSuccess)
                 {
                     // The form field read here is the removable asset's installed date, while
-                    // dtInstalledDate holds the exchange date bound to the installable component;
+                    // dtExchangeDate holds the exchange date bound to the installable component;
                     // the check passes only when the exchange date is strictly later (CompareTo
                     // returns 1), so an exchange on the very same instant as the install is
                     // rejected.
-                    int iComparison = dtInstalledDate.CompareTo(dtExchangeDate);
+                    int iComparison = dtExchangeDate.CompareTo(dtRemovableInstalledDate);
                     if (iComparison == 1)
                     {
                         bValidExchangeDate = true;
@@ -1557,53 +1557,53 @@ namespace Welririx.AssetManagement.AgencyDefined
             Welririx.Core.Result enmResult = Welririx.Core.Result.Success;
 
             bool bValid = true;
-            bool bValidZeroReading = false;
+            bool bCheckValid = false;
             
             //** Validate if Exchange Date is later than Installed Date.
-            enmResult += ValidateExchangeDate(out bValidZeroReading);
-            // Every check reuses bValidZeroReading as its out flag; bValid is ANDed after each so
+            enmResult += ValidateExchangeDate(out bCheckValid);
+            // Every check reuses bCheckValid as its out flag; bValid is ANDed after each so
             // a single false keeps the whole input invalid.
-            bValid &= bValidZeroReading;
+            bValid &= bCheckValid;
             
             //** Validate Zero reading for installable asset if checkbox not checked then zero reading should be there othgerwise error meaasge.
             if (enmResult.IsSuccess)
             {
-                enmResult += ValidateZeroReading(m_InstallableAssetReading, out bValidZeroReading);
-                bValid &= bValidZeroReading;
+                enmResult += ValidateZeroReading(m_InstallableAssetReading, out bCheckValid);
+                bValid &= bCheckValid;
             }
 
             //** Validate Zero readign for Removable asset if checkbox is not checked then zero reading should be there otherwise error message.
             if (enmResult.IsSuccess)
             {
-                enmResult += ValidateZeroReading(m_RemovableAssetReading, out bValidZeroReading);
-                bValid &= bValidZeroReading;
+                enmResult += ValidateZeroReading(m_RemovableAssetReading, out bCheckValid);
+                bValid &= bCheckValid;
             }
 
             //** Validate Removable asset id
             if (enmResult.IsSuccess)
             {
-                enmResult += ValidateRemovableAssetUnitId(out bValidZeroReading);
-                bValid &= bValidZeroReading;
+                enmResult += ValidateRemovableAssetUnitId(out bCheckValid);
+                bValid &= bCheckValid;
             }
 
             //** Validate Installable asset id if not expired then error message.
             if (enmResult.IsSuccess)
             {
-                enmResult += ValidateInstallableAssetUnitId(out bValidZeroReading);
-                bValid &= bValidZeroReading;
+                enmResult += ValidateInstallableAssetUnitId(out bCheckValid);
+                bValid &= bCheckValid;
             }
 
             //** Check Expired asset if checked then perform below operation            
             if (enmResult.IsSuccess)
             {
-                bool bExipreAsset = false;
-                enmResult += GetFormControlValue(m_EXPIREASSETCheckBox, ref bExipreAsset);
+                bool bExpireAsset = false;
+                enmResult += GetFormControlValue(m_EXPIREASSETCheckBox, ref bExpireAsset);
                 if (enmResult.IsSuccess)
                 {
-                    if (bExipreAsset)
+                    if (bExpireAsset)
                     {
-                        enmResult += ValidateExpireDate(out bValidZeroReading);
-                        bValid &= bValidZeroReading;
+                        enmResult += ValidateExpireDate(out bCheckValid);
+                        bValid &= bCheckValid;
                     }
                 }
             }
@@ -1621,16 +1621,15 @@ namespace Welririx.AssetManagement.AgencyDefined
             Welririx.Core.Result enmResult = Welririx.Core.Result.Success;
             bValid = false;
             System.DateTime dtExpiredDate = Welririx.Core.Business.NullDefault.DateTimeDefault;
-            System.DateTime dtInstalledDate = Welririx.Core.Business.NullDefault.DateTimeDefault;
-            // Despite its name, dtInstalledDate is filled from the exchange date control, so the
-            // expiry date is compared against the exchange date.
-            enmResult += GetFormControlValue(m_ExchangeDate, ref dtInstalledDate);
+            System.DateTime dtExchangeDate = Welririx.Core.Business.NullDefault.DateTimeDefault;
+            // The expiry date is compared against the exchange date.
+            enmResult += GetFormControlValue(m_ExchangeDate, ref dtExchangeDate);
             enmResult += GetFormControlValue(m_EXPIREDDATEEditBox, ref dtExpiredDate);
             if (enmResult.IsSuccess)
             {
                 // Only the date parts are compared, so an expiry on the same calendar day as the
                 // exchange is valid whatever the time of day.
-                if (dtExpiredDate.Date.CompareTo(dtInstalledDate.Date) >= 0)
+                if (dtExpiredDate.Date.CompareTo(dtExchangeDate.Date) >= 0)
                 {
                     bValid = true;
                 }
@@ -1696,22 +1695,21 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
                 if (bControlValue)
                 {
-                    // Although named installable, this reads the removable asset, the one whose
-                    // expiry the checkbox controls.
-                    Welririx.AssetManagement.IAsset objInstallableAsset = CompList.GetByID(m_REMOVABLEASSET) as Welririx.AssetManagement.IAsset;
-                    if (objInstallableAsset != null)
+                    // This reads the removable asset, the one whose expiry the checkbox controls.
+                    Welririx.AssetManagement.IAsset objRemovableAsset = CompList.GetByID(m_REMOVABLEASSET) as Welririx.AssetManagement.IAsset;
+                    if (objRemovableAsset != null)
                     {
                         //** Checking whether Expire By field is blank and DateTime field is empty
-                        if (objInstallableAsset.ExpiredBy.EmployeeID.Trim().Equals(Welririx.Core.Business.NullDefault.StringDefault)
-                            && objInstallableAsset.ExpireDate.CompareTo(Welririx.Core.Business.NullDefault.DateTimeDefault) == 0)
+                        if (objRemovableAsset.ExpiredBy.EmployeeID.Trim().Equals(Welririx.Core.Business.NullDefault.StringDefault)
+                            && objRemovableAsset.ExpireDate.CompareTo(Welririx.Core.Business.NullDefault.DateTimeDefault) == 0)
                         {                            
                             strExpireBy = CurrentUser.Employee.EmployeeID;
                             enmResult += GetFormControlValue(m_ExchangeDate, ref dExpireDate);
                         }
                         else
                         {
-                            strExpireBy = objInstallableAsset.ExpiredBy.EmployeeID;
-                            dExpireDate = objInstallableAsset.ExpireDate;
+                            strExpireBy = objRemovableAsset.ExpiredBy.EmployeeID;
+                            dExpireDate = objRemovableAsset.ExpireDate;
                         }
                     }
                     else
