@@ -343,10 +343,10 @@ namespace Welririx.AssetManagement.AgencyDefined
 
                             switch (result.Code)
                             {
-                                // 6011 means the ID already exists. The field it points to depends
+                                // IDNotUnique means the ID already exists. The field it points to depends
                                 // on the asset class. Any other class leaves localeID empty, so
                                 // the original failure result is returned unchanged.
-                                case 6011:
+                                case AgencyBaseAsset.IDNotUnique:
                                     switch (asset.AssetType.Class)
                                     {
                                         case AssetTypeClass.Simple:
@@ -366,24 +366,24 @@ namespace Welririx.AssetManagement.AgencyDefined
                                     }
                                     break;
 
-                                // Codes 4610003 to 4610006 are install position failures, and all
+                                // The position codes are install position failures, and all
                                 // of them point to the EBPosition field.
-                                case 4610003:
+                                case SimpleAgencyAsset.PositionCodes.NoPositionFound:
                                     localeID = "NoPositionFound";
                                     childCntrlID = "EBPosition";
                                     break;
 
-                                case 4610004:
+                                case SimpleAgencyAsset.PositionCodes.PositionExceedsMax:
                                     localeID = "PositionExceedsMax";
                                     childCntrlID = "EBPosition";
                                     break;
 
-                                case 4610005:
+                                case SimpleAgencyAsset.PositionCodes.PositionIsOccupied:
                                     localeID = "PositionIsOccupied";
                                     childCntrlID = "EBPosition";
                                     break;
 
-                                case 4610006:
+                                case SimpleAgencyAsset.PositionCodes.PositionNotValid:
                                     localeID = "PositionNotValid";
                                     childCntrlID = "EBPosition";
                                     break;
@@ -798,11 +798,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateSafetyMessagesTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "SafetyMsgTabTitle";
+            string tabTitleId = "SafetyMsgTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpSafetyMessage = new TabPage();
 
@@ -821,11 +821,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateNameplateTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "NamePlateTabTitle";
+            string tabTitleId = "NamePlateTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpNamePlate = new TabPage();
 
@@ -844,11 +844,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateAttachmentsTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "AttchTabTitle";
+            string tabTitleId = "AttchTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpAttach = new TabPage();
 
@@ -867,11 +867,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateInOutMainsTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "InOutTabTitle";
+            string tabTitleId = "InOutTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpInOutMains = new TabPage();
 
@@ -890,11 +890,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateComponentsTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "CompTabTitle";
+            string tabTitleId = "CompTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpComponents = new TabPage();
 
@@ -913,11 +913,11 @@ namespace Welririx.AssetManagement.AgencyDefined
         private Result CreateSubunitsTab(TabPane pane)
         {
             Result result = Result.Success;
-            string tabTile = "SubunitsTabTitle";
+            string tabTitleId = "SubunitsTabTitle";
 
             string displayTitle = "";
 
-            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTile);
+            result += ServerApplication.Strings.LoadLocalString(ref displayTitle, this, tabTitleId);
 
             TabPage swpSubunits = new TabPage();
 
@@ -1080,12 +1080,12 @@ namespace Welririx.AssetManagement.AgencyDefined
 
             if (info != null && info.Length > 0 && info[0] is GridState)
             {
-                GridState selUails = info[0] as GridState;
+                GridState segmentGridState = info[0] as GridState;
 
 
-                if (null != selUails && selUails.SelectedRows.Count > 0)
+                if (null != segmentGridState && segmentGridState.SelectedRows.Count > 0)
                 {
-                    string ID = Converter.CastToString(selUails.SelectedRows[0].Cells["ID"].Value);
+                    string ID = Converter.CastToString(segmentGridState.SelectedRows[0].Cells["ID"].Value);
 
                     if (!String.IsNullOrEmpty(ID))
                     {

@@ -114,9 +114,7 @@ public class AgencyAssetLookupApplet : Welririx.AssetManagement.AssetLookupBaseA
 	#region Custom
 	protected override Result SetDefaultValues()
 	{
-		Result oResult = base.SetDefaultValues();
-		
-		return oResult; 
+		return base.SetDefaultValues();
 	}
 
 	public override Result InitView(string initParam)
