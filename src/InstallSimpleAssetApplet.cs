@@ -112,10 +112,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                 // Components are registered under the fixed IDs the rest of the class looks up. A
                 // component that cannot be created is skipped without error, and later lookups
                 // report NULLCompList.
-                ISimpleAgencyAsset simpleAssettInstalled = this.NewComponent(m_AgencyAssetMoniker, this.CurrentUser) as ISimpleAgencyAsset;
-                if (simpleAssettInstalled != null)
+                ISimpleAgencyAsset simpleAsset = this.NewComponent(m_AgencyAssetMoniker, this.CurrentUser) as ISimpleAgencyAsset;
+                if (simpleAsset != null)
                 {
-                    this.CompList.Add(simpleAssettInstalled, m_SimpleAgencyAsset);
+                    this.CompList.Add(simpleAsset, m_SimpleAgencyAsset);
                 }
 
                 IAsset AssetToInstall = this.NewComponent(m_ASSETMoniker, this.CurrentUser) as IAsset;
@@ -124,10 +124,10 @@ namespace Welririx.AssetManagement.AgencyDefined
                     this.CompList.Add(AssetToInstall, m_ASSET);
                 }
 
-                IAssetType inIAssetType = this.NewComponent<IAssetType>();
-                if (inIAssetType != null)
+                IAssetType assetType = this.NewComponent<IAssetType>();
+                if (assetType != null)
                 {
-                    this.CompList.Add(inIAssetType, _assetType);
+                    this.CompList.Add(assetType, _assetType);
                 }
               
             }
@@ -143,13 +143,13 @@ namespace Welririx.AssetManagement.AgencyDefined
             if (result.IsSuccess)
             {
 
-                IAssetType inIAssetType = this.CompList.GetByID(_assetType) as IAssetType;
-                if (inIAssetType != null)
+                IAssetType assetType = this.CompList.GetByID(_assetType) as IAssetType;
+                if (assetType != null)
                 {
                     // Asset types without a "Usage" attribute take no meter reading: the reading
                     // box is disabled and the zero-reading box is ticked and hidden so
                     // ValidateZeroReading accepts a zero reading.
-                    if (!inIAssetType.HasAttribute("Usage"))
+                    if (!assetType.HasAttribute("Usage"))
                     {
                         EditBox readingBox = (EditBox)FindControl(m_Reading);
                         readingBox.Enabled = false;
@@ -159,7 +159,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                         ttRecordZeroReading.Visible = false;
 
                     }
-                    result += base.SetViewTabTitle("Install " + inIAssetType.Description);
+                    result += base.SetViewTabTitle("Install " + assetType.Description);
                 }
             }
 
@@ -217,7 +217,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 Strings.LoadLocalString(ref sMessage, this, "MissingAssetTypeParam");
 
               
-                    result = result + new Result((long)ResultCodesApplet.MissingInitParam,
+                    result = result + new Result(ResultCodesApplet.MissingInitParam,
                             ResultSeverity.Error, sMessage);
 
 
@@ -237,21 +237,21 @@ namespace Welririx.AssetManagement.AgencyDefined
         {
             Result result = Result.Success;
 
-            IAsset assetInstalled = CompList.GetByID(m_ASSET) as IAsset;
+            IAsset asset = CompList.GetByID(m_ASSET) as IAsset;
             // Casts with as but dereferences without a check, so a missing Asset throws here.
-            assetInstalled.AssetKey = assetKey;
-            result += assetInstalled.LoadByKey();
+            asset.AssetKey = assetKey;
+            result += asset.LoadByKey();
 
             if (result.IsSuccess && !(result.IsNoDataFound))
             {
-                CurrentAssetType = assetInstalled.AssetType.AssetType;
+                CurrentAssetType = asset.AssetType.AssetType;
                 // Loads the "AssetType" component that InitialLoad reads.
                 result += InitView(new object[] { CurrentAssetType });
 
                 // The ID is saved upper case and trimmed to match the comparison in
                 // OnTextChangeInstallableAssetId, so opening with an asset does not trigger a
                 // second validation.
-                string assetId = assetInstalled.ID.ToUpper().Trim();
+                string assetId = asset.ID.ToUpper().Trim();
                 SaveStateValue(m_SVSelectedAssetId, assetId);
                 ISimpleAgencyAsset simpleAsset = CompList.GetById<ISimpleAgencyAsset>(m_SimpleAgencyAsset);
                 // Only keys above 1 are taken as a real address; otherwise the address is left for
@@ -354,13 +354,13 @@ namespace Welririx.AssetManagement.AgencyDefined
                         if (oAssetID != null && oAssetKey != null)
                         {
 
-                            string asset = Converter.CastToString(oAssetID);
+                            string assetId = Converter.CastToString(oAssetID);
                             int assetKey = Converter.CastToInt(oAssetKey);
-                            SaveStateValue(m_SVSelectedAssetId, asset);
-                            IAsset mmIAssetUsed = CompList.GetByID(m_ASSET) as IAsset;
-                            if (mmIAssetUsed != null)
+                            SaveStateValue(m_SVSelectedAssetId, assetId);
+                            IAsset assetObject = CompList.GetByID(m_ASSET) as IAsset;
+                            if (assetObject != null)
                             {
-                                mmIAssetUsed.ID = asset;
+                                assetObject.ID = assetId;
                             }
                             // On invalid page controls, focus goes back to the control that raised
                             // the event and the reading is not loaded.
@@ -378,7 +378,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Failed to get reference while reading selected values in OnInstallableAssetPopupClose().");
+                result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Failed to get reference while reading selected values in OnInstallableAssetPopupClose().");
             }
             return result;
         }
@@ -413,16 +413,16 @@ namespace Welririx.AssetManagement.AgencyDefined
                     string sMsgID = NullDefault.StringDefault;
                     switch (result.Code)
                     {
-                        case 4610003L:
+                        case SimpleAgencyAsset.PositionCodes.NoPositionFound:
                             sMsgID = "NoPositionFound";
                             break;
-                        case 4610004L:
+                        case SimpleAgencyAsset.PositionCodes.PositionExceedsMax:
                             sMsgID = "MaxPositionExceeded";
                             break;
-                        case 4610005L:
+                        case SimpleAgencyAsset.PositionCodes.PositionIsOccupied:
                             sMsgID = "AlreadyInstalledAtPosition";
                             break;
-                        case 4610006L:
+                        case SimpleAgencyAsset.PositionCodes.PositionNotValid:
                             sMsgID = "PositionNotValid";
                             break;
                         default:
@@ -466,13 +466,13 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             string installableAssetId = NullDefault.StringDefault;
             string prevSelectedAssetId = NullDefault.StringDefault;
-            IAsset mIAsset = CompList.GetByID(m_ASSET) as IAsset;
-            if (mIAsset != null)
+            IAsset asset = CompList.GetByID(m_ASSET) as IAsset;
+            if (asset != null)
             {
                 // IDs are compared in upper case with spaces trimmed, the same form
                 // InitView(assetKey, addressKey) stores, so a change in case or spacing alone does
                 // not trigger revalidation.
-                installableAssetId = mIAsset.ID.ToUpper().Trim();
+                installableAssetId = asset.ID.ToUpper().Trim();
                 object oAssetId = GetStateValue(m_SVSelectedAssetId);
                 if (oAssetId != null)
                 {
@@ -494,7 +494,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                             {
                                 // The asset key comes from the Asset after LoadAssetByIDandType,
                                 // so this must run after validation.
-                                result += SetInstallableAssetInformation(mIAsset.AssetKey);
+                                result += SetInstallableAssetInformation(asset.AssetKey);
                             }
                         }
                     }
@@ -502,7 +502,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error,
+                result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error,
                     "Failed while retrieving the Reference of Asset Object from Complist in OnTextChangeInstallableAssetId(). " );
             }
             return result;
@@ -540,13 +540,13 @@ namespace Welririx.AssetManagement.AgencyDefined
 
                 if (!result.IsSuccess)
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Display Message failed in DisplayMessage().");
+                    result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Display Message failed in DisplayMessage().");
                 }
             }
 
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.UNABLEToReadResource,
+                result += new Result(this, ResultCodesApplet.UNABLEToReadResource,
                             ResultSeverity.Error, "Unable to read resource file in DisplayMessage().");
 
             }
@@ -577,7 +577,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound,
+                result += new Result(this, ResultCodesApplet.NOCONTROLFound,
                             ResultSeverity.Error, "GetFormControlValue:- Unable to get " + p_strControlName + " control in GetFormControlValue().");
             }
 
@@ -614,7 +614,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound,
+                    result += new Result(this, ResultCodesApplet.NOCONTROLFound,
                             ResultSeverity.Error, "GetFormControlValue:- Unable to get " + p_strControlName + " control in GetFormControlValue().");
                 }
             }
@@ -651,7 +651,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDOperation,
+                    result += new Result(this, ResultCodesApplet.FAILEDOperation,
                             ResultSeverity.Error, "GetFormControlValue:- Unable to get " + p_strControlName + " control in GetFormControlValue().");
                 }
             }
@@ -687,7 +687,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDOperation,
+                    result += new Result(this, ResultCodesApplet.FAILEDOperation,
                             ResultSeverity.Error, "GetFormControlValue:- Unable to get " + p_strControlName + " control in GetFormControlValue().");
                 }
             }
@@ -726,7 +726,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound,
+                    result += new Result(this, ResultCodesApplet.NOCONTROLFound,
                             ResultSeverity.Error, "GetFormControlValue:- Unable to get " + p_strControlName + " control value. in GetFormControlValue().");
                 }
             }
@@ -753,25 +753,25 @@ namespace Welririx.AssetManagement.AgencyDefined
                 if (bValidInput)
                 {
                     int iAssetKey = NullDefault.IntDefault;
-                    IAsset assetToBeInstall = CompList.GetByID(m_ASSET) as IAsset;
+                    IAsset assetToInstall = CompList.GetByID(m_ASSET) as IAsset;
                     // reading value for Asset to be Install
-                    if (assetToBeInstall != null)
+                    if (assetToInstall != null)
                     {
                         // If the Asset is missing from CompList the key stays at its default and
                         // an error is added, but the load below is still attempted with that
                         // default key.
-                        iAssetKey = assetToBeInstall.AssetKey;
+                        iAssetKey = assetToInstall.AssetKey;
                     }
                     else
                     {
-                        result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Asset Object from CompList() in InstallAsset().");
+                        result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Asset Object from CompList() in InstallAsset().");
                     }
 
-                    ISimpleAgencyAsset mISimpleAssetToBeInstall = this.NewComponent(m_AgencyAssetMoniker, this.CurrentUser) as ISimpleAgencyAsset;
-                    if (mISimpleAssetToBeInstall != null)
+                    ISimpleAgencyAsset simpleAssetToInstall = this.NewComponent(m_AgencyAssetMoniker, this.CurrentUser) as ISimpleAgencyAsset;
+                    if (simpleAssetToInstall != null)
                     {
                         Result res = Result.Success;
-                        res += LoadInstallableAssetbyAssetKey(mISimpleAssetToBeInstall, iAssetKey);
+                        res += LoadInstallableAssetbyAssetKey(simpleAssetToInstall, iAssetKey);
 
                         result += res;
                         if (result.IsSuccess)
@@ -786,16 +786,16 @@ namespace Welririx.AssetManagement.AgencyDefined
                                     // Only these fields come from the form (installed date,
                                     // address key, service status, position, reading); everything
                                     // else keeps the stored values loaded by key.
-                                    mISimpleAssetToBeInstall.InstalledDate = objSimpleAsset.InstalledDate;
-                                    mISimpleAssetToBeInstall.Asset.Address.AddressKey = objSimpleAsset.Asset.Address.AddressKey;
-                                    mISimpleAssetToBeInstall.ServiceStatus.Code = objSimpleAsset.ServiceStatus.Code;
+                                    simpleAssetToInstall.InstalledDate = objSimpleAsset.InstalledDate;
+                                    simpleAssetToInstall.Asset.Address.AddressKey = objSimpleAsset.Asset.Address.AddressKey;
+                                    simpleAssetToInstall.ServiceStatus.Code = objSimpleAsset.ServiceStatus.Code;
 
-                                    mISimpleAssetToBeInstall.Position = objSimpleAsset.Position;
-                                    mISimpleAssetToBeInstall.TotalUsage = objSimpleAsset.TotalUsage;
+                                    simpleAssetToInstall.Position = objSimpleAsset.Position;
+                                    simpleAssetToInstall.TotalUsage = objSimpleAsset.TotalUsage;
 
                                     // Position errors from this call come back as result codes
                                     // that OnClickSave turns into messages on the position box.
-                                    result += mISimpleAssetToBeInstall.InstallAsset();
+                                    result += simpleAssetToInstall.InstallAsset();
 
                                     if (result.IsSuccess)
                                     {
@@ -809,18 +809,18 @@ namespace Welririx.AssetManagement.AgencyDefined
                                 }
                                 else
                                 {
-                                    result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Water Valve Object from CompList() in InstallAsset().");
+                                    result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Water Valve Object from CompList() in InstallAsset().");
                                 }
                             }
                             else
                             {
-                                result += new Result(this, (long)ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No Record found to install Asset in InstallAsset().");
+                                result += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No Record found to install Asset in InstallAsset().");
                             }
                         }
                     }
                     else
                     {
-                        result += new Result(this, (long)ResultCodesApplet.NOMEMORYAllocation, ResultSeverity.Error, "Unable to create WaterValve object in InstallAsset().");
+                        result += new Result(this, ResultCodesApplet.NOMEMORYAllocation, ResultSeverity.Error, "Unable to create WaterValve object in InstallAsset().");
                     }
                 }
             }
@@ -846,7 +846,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             result += p_objSimpleAgencyAssetToInstall.LoadByKey();
             if (!result.IsSuccess)
             {
-                result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load WaterValve object to Install Asset in LoadInstallableAssetbyAssetKey().");
+                result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load WaterValve object to Install Asset in LoadInstallableAssetbyAssetKey().");
             }
 
             return result;
@@ -976,7 +976,7 @@ namespace Welririx.AssetManagement.AgencyDefined
         /// master database.
         /// </summary>
         /// <returns></returns>
-        private Result GetConrolsAndSetBindProperty()
+        private Result GetControlsAndSetBindProperty()
         {
             Result result = Result.Success;
             string sBindProperty = NullDefault.StringDefault;
@@ -1026,7 +1026,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound,
+                result += new Result(this, ResultCodesApplet.NOCONTROLFound,
                               ResultSeverity.Error, p_strControlId + " Control not found in SetBindPropertyForEditBox().");
             }
             return result;
@@ -1048,7 +1048,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve object from CompList() in SetInitialValues().");
+                result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve object from CompList() in SetInitialValues().");
             }
             return result;
         }
@@ -1073,30 +1073,30 @@ namespace Welririx.AssetManagement.AgencyDefined
                 {
                     if (!(result.IsNoDataFound))
                     {
-                        ISimpleAgencyAsset mISimpleAssetToBeInstall = CompList.GetByID(m_SimpleAgencyAsset) as ISimpleAgencyAsset;
-                        if (mISimpleAssetToBeInstall != null)
+                        ISimpleAgencyAsset simpleAssetToInstall = CompList.GetByID(m_SimpleAgencyAsset) as ISimpleAgencyAsset;
+                        if (simpleAssetToInstall != null)
                         {
-                            mISimpleAssetToBeInstall.TotalUsage = objSimpleAsset.TotalUsage;
+                            simpleAssetToInstall.TotalUsage = objSimpleAsset.TotalUsage;
                             result += SetControlValueContaining(m_Reading, objSimpleAsset.TotalUsage);
                         }
                         else
                         {
-                            result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Water Valve object from Complist() in SetInstallableAssetInformation().");
+                            result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Water Valve object from Complist() in SetInstallableAssetInformation().");
                         }
                     }
                     else
                     {
-                        result += new Result(this, (long)ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No data found against Asset Key " + objSimpleAsset.AssetKey + " in SetInstallableAssetInformation().");
+                        result += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No data found against Asset Key " + objSimpleAsset.AssetKey + " in SetInstallableAssetInformation().");
                     }
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed while loading Water Valve object in SetInstallableAssetInformation().");
+                    result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed while loading Water Valve object in SetInstallableAssetInformation().");
                 }
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NOMEMORYAllocation, ResultSeverity.Error, "WaterValve New Object is not Created in SetInstallableAssetInformation().");
+                result += new Result(this, ResultCodesApplet.NOMEMORYAllocation, ResultSeverity.Error, "WaterValve New Object is not Created in SetInstallableAssetInformation().");
             }
             return result;
         }
@@ -1119,7 +1119,7 @@ namespace Welririx.AssetManagement.AgencyDefined
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NOCONTROLFound,
+                result += new Result(this, ResultCodesApplet.NOCONTROLFound,
                              ResultSeverity.Error, p_strControlId + " Control not found in SetBindPropertyForAddressControl().");
             }
             return result;
@@ -1137,14 +1137,14 @@ namespace Welririx.AssetManagement.AgencyDefined
             // trusting it.
             Result result = Result.Success;
             bool bValid = true;
-            IAsset mIAsset = CompList.GetByID(m_ASSET) as IAsset;
-            if (mIAsset != null)
+            IAsset asset = CompList.GetByID(m_ASSET) as IAsset;
+            if (asset != null)
             {
-                string assetId = mIAsset.ID;
+                string assetId = asset.ID;
                 // The current asset type is set before the lookup so that an ID is only found
                 // within the chosen type; the same ID under another type counts as invalid.
-                mIAsset.AssetType.AssetType = CurrentAssetType;
-                result += mIAsset.LoadAssetByIDandType();
+                asset.AssetType.AssetType = CurrentAssetType;
+                result += asset.LoadAssetByIDandType();
                 if (result.IsSuccess)
                 {
                     if (!(result.IsNoDataFound))
@@ -1156,9 +1156,9 @@ namespace Welririx.AssetManagement.AgencyDefined
                             // An unset expiry date means the asset never expires. Example: expiry
                             // 2nd of the month and install date the 3rd gives "ExpiredAsset"; an
                             // install date equal to the expiry date is still allowed.
-                            if (mIAsset.ExpireDate != NullDefault.DateTimeDefault)
+                            if (asset.ExpireDate != NullDefault.DateTimeDefault)
                             {
-                                if (dInstallDate > mIAsset.ExpireDate)
+                                if (dInstallDate > asset.ExpireDate)
                                 {
                                     result += DisplayMessage("ExpiredAsset", m_AssetId);
                                     bValid = false;
@@ -1168,7 +1168,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                             // An address key above 1 on the loaded asset means it already sits at
                             // an address, so it cannot be installed again. Both this and the
                             // expiry message can be raised for the same asset.
-                            if (mIAsset.Address.AddressKey > 1)
+                            if (asset.Address.AddressKey > 1)
                             {
 
                                 result += DisplayMessage("InstalledAsset", m_AssetId);
@@ -1190,13 +1190,13 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Asset object to Install Asset in ValidateInstallableAsset().");
+                    result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Asset object to Install Asset in ValidateInstallableAsset().");
                 }
 
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Asset Object from CompList() in ValidateInstallableAsset().");
+                result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of Asset Object from CompList() in ValidateInstallableAsset().");
             }
 
             p_bValidInstallableAsset = bValid;
@@ -1303,12 +1303,12 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                    result += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve calling ValidateChildApplets() method in DisplaySelectedAddress(). ");
+                    result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve calling ValidateChildApplets() method in DisplaySelectedAddress(). ");
                 }
             }
             else
             {
-                result += new Result(this, (long)ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve Object from Complist in DisplaySelectedAddress(). ");
+                result += new Result(this, ResultCodesApplet.NULLCompList, ResultSeverity.Error, "Failed while retrieving the Reference of WaterValve Object from Complist in DisplaySelectedAddress(). ");
             }
             p_bValidSelectedAddress = bValidSelectedAddress;
             return result;
@@ -1483,12 +1483,12 @@ namespace Welririx.AssetManagement.AgencyDefined
         /// <summary>
         ///  Method to validate the child control.
         /// </summary>
-        /// <param name="sChildMonitor"></param>
+        /// <param name="sChildMoniker"></param>
         /// <returns></returns>
-        private Result ValidateChildControl(string sChildMonitor)
+        private Result ValidateChildControl(string sChildMoniker)
         {
             Result result = Result.Success;
-            VisualDelegate child = FindChild(sChildMonitor);
+            VisualDelegate child = FindChild(sChildMoniker);
 
             if (child != null)
             {
