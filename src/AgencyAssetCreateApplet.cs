@@ -214,8 +214,8 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
               IAssetList assetList = ServerApplication.Resolve<IAssetList>();
               assetList.ListId = at.AssetTypeConfiguration.AssetTypeListId;
-              IEnumerable<IAssetType> temp = assetList.CreateAssetTypeList().PurchasedAssetTypes;
-              if (temp.Count() < 1)
+              IEnumerable<IAssetType> purchasedTypes = assetList.CreateAssetTypeList().PurchasedAssetTypes;
+              if (purchasedTypes.Count() < 1)
               {
                 validEndPointAssetType = false;
               }
@@ -627,11 +627,10 @@ namespace Welririx.AssetManagement.AgencyDefined
 
             //  Mimic InternalAsset
             GroupBox gbStructural = (GroupBox)FindControl("GBStructural");
-            int adjControlHeight = GetTopStyle(gbStructural);
+            int structuralTop = GetTopStyle(gbStructural);
 
             Control lowestControl = null;
-            Control cntrlCollection = gbStructural;
-            ControlCollection ctrlCollection = cntrlCollection.Controls;
+            ControlCollection ctrlCollection = gbStructural.Controls;
             int lowestTop = 0;
             retVal += ServerControlUtils.FindLowestControl(ctrlCollection, out lowestControl, out lowestTop);
 
@@ -656,11 +655,11 @@ namespace Welririx.AssetManagement.AgencyDefined
                 // Example: lowestTop goes from 120 to 200 after insertion, so adjust is 80 and a
                 // 300px box grows to 380px.
                 int adjust = lowestTop - origlowestTop;
-                int topOfGBStruc = (int)gbStructural.Height.Value;
-                int _ht = topOfGBStruc + adjust;
+                int heightOfGBStruc = (int)gbStructural.Height.Value;
+                int _ht = heightOfGBStruc + adjust;
                 gbStructural.Height = Unit.Pixel(_ht);
                 // Adjust controls if the structural box height was increased
-                AdjustControls(((Welririx.UI.Web.Controls.Page)this.Page).Form, adjControlHeight, adjust);
+                AdjustControls(this.Page.Form, structuralTop, adjust);
               }
 
             }
@@ -687,8 +686,8 @@ namespace Welririx.AssetManagement.AgencyDefined
           int top = GetTopStyle(webcntrl);
           if (top > structuralTop)
           {
-            double height = top + adjvalue;
-            webcntrl.Style.Remove("TOP"); webcntrl.Style.Add("TOP", height.ToString() + "px");// Changing style top position
+            double newTop = top + adjvalue;
+            webcntrl.Style.Remove("TOP"); webcntrl.Style.Add("TOP", newTop.ToString() + "px");// Changing style top position
           }
         }
       }
@@ -994,17 +993,17 @@ namespace Welririx.AssetManagement.AgencyDefined
                     assetId = ada.ID;
                     break;
                   case AssetTypeClass.Network:
-                    string ias = ada.UnitIDAsset.AssetType.Description;
-                    string ias2 = ada.UnitID2Asset.AssetType.Description;
-                    string actualAsset = ada.UnitIDAsset.ID;
-                    string actualAsset2 = ada.UnitID2Asset.ID;
-                    string parellelLn = ada.Asset.ParallelLineNumber;
+                    string fromTypeDesc = ada.UnitIDAsset.AssetType.Description;
+                    string toTypeDesc = ada.UnitID2Asset.AssetType.Description;
+                    string fromAssetId = ada.UnitIDAsset.ID;
+                    string toAssetId = ada.UnitID2Asset.ID;
+                    string parallelLn = ada.Asset.ParallelLineNumber;
                     // Example network label: "(Manhole) MH1 To (Manhole) MH2 # 2", with the " # n"
                     // suffix only when the parallel line number is not blank.
-                    assetId = "(" + ias + ") " + actualAsset + " To (" + ias2 + ") " + actualAsset2;
-                    if (parellelLn.Trim().Length > 0)
+                    assetId = "(" + fromTypeDesc + ") " + fromAssetId + " To (" + toTypeDesc + ") " + toAssetId;
+                    if (parallelLn.Trim().Length > 0)
                     {
-                      assetId = assetId + " # " + parellelLn;
+                      assetId = assetId + " # " + parallelLn;
                     }
                     break;
                   case AssetTypeClass.Segment:
@@ -1039,23 +1038,23 @@ namespace Welririx.AssetManagement.AgencyDefined
               // the error appears beside the control that caused it.
               switch ((int)retVal.Code)
               {
-                case 4610003:
+                case (int)SimpleAgencyAsset.PositionCodes.NoPositionFound:
                   fieldName = "EBPosition";
                   error = "NoPositionFound";
                   break;
-                case 4610004:
+                case (int)SimpleAgencyAsset.PositionCodes.PositionExceedsMax:
                   fieldName = "EBPosition";
                   error = "PositionExceedsMax";
                   break;
-                case 4610005:
+                case (int)SimpleAgencyAsset.PositionCodes.PositionIsOccupied:
                   fieldName = "EBPosition";
                   error = "PositionIsOccupied";
                   break;
-                case 4610006:
+                case (int)SimpleAgencyAsset.PositionCodes.PositionNotValid:
                   fieldName = "EBPosition";
                   error = "PositionNotValid";
                   break;
-                case 6011:
+                case (int)AgencyBaseAsset.IDNotUnique:
                   // Asset is not being uniquely identified.
                   switch (ada.AssetType.Class)
                   {
@@ -1132,10 +1131,10 @@ namespace Welririx.AssetManagement.AgencyDefined
           GridState gs = (info[0] as GridState);
           if (gs != null && gs.SelectedRows.Count > 0)
           {
-            string segType = Converter.CastToString(gs.SelectedRows[0].Cells["ID"].Value);
-            if (!string.IsNullOrEmpty(segType))
+            string segmentId = Converter.CastToString(gs.SelectedRows[0].Cells["ID"].Value);
+            if (!string.IsNullOrEmpty(segmentId))
             {
-              retVal += SetControlValueContaining("EBAssetID", segType);
+              retVal += SetControlValueContaining("EBAssetID", segmentId);
             }
           }
         }
