@@ -214,10 +214,10 @@ namespace Welririx.AssetManagement.AgencyDefined
 					// Confirm that the component code entered is defined for the Asset Type
 					if (result.IsSuccess && !result.IsNoDataFound)
 					{
-						IInspectionTypeComp iic = servInspType.ServiceInspectionTypeComp.NewChild() as IInspectionTypeComp;
-						iic.ComponentType.Code = compCode;
+						IInspectionTypeComp inspTypeComp = servInspType.ServiceInspectionTypeComp.NewChild() as IInspectionTypeComp;
+						inspTypeComp.ComponentType.Code = compCode;
 
-						result = iic.Add();
+						result = inspTypeComp.Add();
 
 						if (result.IsSuccess)
 						{
@@ -431,7 +431,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 					if (result.IsSuccess && !result.IsNoDataFound)
 					{
 						currentAssetType = 	servTypeAsset.AssetType;
-						this.SetAppletPath(servTypeAsset);
+						this.SetPagePath(servTypeAsset);
 						result += base.InitView((object)objAsset.AssetKey);
 					}
 				}
@@ -484,7 +484,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 				if (result.IsSuccess && !result.IsNoDataFound)
 				{
 					currentAssetType = servTypeAsset.AssetType;
-					this.SetAppletPath(servTypeAsset);
+					this.SetPagePath(servTypeAsset);
 					result += base.InitView(_serviceRequest, _isModal, showSRIntake);
 				}
 			}
@@ -510,7 +510,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 					if (result.IsSuccess && !result.IsNoDataFound)
 					{
 						currentAssetType = servTypeAsset.AssetType;
-						this.SetAppletPath(servTypeAsset);
+						this.SetPagePath(servTypeAsset);
 						result += base.InitView();
 					}
 				}
@@ -520,7 +520,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 				// missing initParams 
 				string sMessage = "";
 				Welririx.Core.ServerApplication.Strings.LoadLocalString(ref sMessage, this, "MissingAssetTypeParam", new string[0]);
-				result += (new Result((long)ErrorCodes.MissingInitParam, ResultSeverity.Internal_Error_Unrecoverable, sMessage));
+				result += (new Result(ErrorCodes.MissingInitParam, ResultSeverity.Internal_Error_Unrecoverable, sMessage));
 			}
 
 			return (result);
@@ -559,12 +559,12 @@ namespace Welririx.AssetManagement.AgencyDefined
 			result += servAssetType.Load();
 
 			currentAssetType = servAssetType.AssetType;
-			SetAppletPath(servAssetType);
+			SetPagePath(servAssetType);
 
 			return result;
 		}
 
-		private void SetAppletPath(IAssetType assetType)
+		private void SetPagePath(IAssetType assetType)
 		{
 			switch (assetType.Class)
 			{
@@ -679,7 +679,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
 				if (result.IsSuccess && !result.IsNoDataFound)
 				{
-					this.SetAppletPath(servTypeAsset);
+					this.SetPagePath(servTypeAsset);
 					result += base.InitView(_serviceRequest, _assetTypeParam, _isModal, _isInitialSearch);
 				}
 			}
@@ -702,7 +702,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 
 					if (result.IsSuccess && !result.IsNoDataFound)
 					{
-						this.SetAppletPath(servTypeAsset);
+						this.SetPagePath(servTypeAsset);
 						result += base.InitView();
 					}
 				}
@@ -712,7 +712,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 				// missing initParams 
 				string sMessage = "";
 				Welririx.Core.ServerApplication.Strings.LoadLocalString(ref sMessage, this, "MissingAssetTypeParam", new string[0]);
-				result += (new Result((long)ErrorCodes.MissingInitParam, ResultSeverity.Internal_Error_Unrecoverable, sMessage));
+				result += (new Result(ErrorCodes.MissingInitParam, ResultSeverity.Internal_Error_Unrecoverable, sMessage));
 			}
 
 			return (result);
@@ -742,7 +742,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 			// Replaces the registered asset type with the caller's object, which is used without
 			// reloading it.
 			CompList.Add(assetType, _assetType);
-			this.SetAppletPath(assetType);
+			this.SetPagePath(assetType);
 			return Result.Success;
 		}
 
@@ -808,9 +808,9 @@ namespace Welririx.AssetManagement.AgencyDefined
 		/// Only Simple, Network and Segment set a page; any other class leaves currentPagePath at
 		/// whatever was saved before, which is null on a fresh state.
 		/// </summary>
-		private void SetAppletPath(IAssetType _assetType)
+		private void SetPagePath(IAssetType assetType)
 		{
-			switch (_assetType.Class)
+			switch (assetType.Class)
 			{
 				case AssetTypeClass.Simple:
 					currentPagePath = _lookupSimpleAssetInspection;

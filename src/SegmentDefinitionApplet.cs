@@ -162,9 +162,9 @@ namespace Welririx.AssetManagement.AgencyDefined
                 }
                 else
                 {
-                     // For code 6011 the error result is replaced by success, and the duplicate ID
+                     // For IDNotUnique the error result is replaced by success, and the duplicate ID
                      // message is shown on the grid's ID column instead of failing the request.
-                     if (result.Code == 6011)
+                     if (result.Code == Segment.IDNotUnique)
                      {
                         string segmentDefIDExists = "Segment Definition ID already exists";
                         result = Result.Success;
@@ -233,10 +233,10 @@ namespace Welririx.AssetManagement.AgencyDefined
             {
                 if (((GridState)source).DeletedKeys.Count == 1)
                 {
-                    int segmentDef = Converter.CastToInt(((GridState)source).DeletedKeys[0]);
+                    int segmentKey = Converter.CastToInt(((GridState)source).DeletedKeys[0]);
                     
                     ISegmentAgencyAssetCollection colSegAgencyAssets = NewComponent<ISegmentAgencyAssetCollection>();
-                    colSegAgencyAssets.Segment = segmentDef;
+                    colSegAgencyAssets.Segment = segmentKey;
                     result += colSegAgencyAssets.Load();
                     // Deletion goes ahead only when the load succeeded and found no assets using
                     // this definition.
@@ -245,7 +245,7 @@ namespace Welririx.AssetManagement.AgencyDefined
                         ISegment Segmentdef = NewComponent<ISegment>();
                         if (Segmentdef != null)
                         {
-                            Segmentdef.SegmentKey = segmentDef;
+                            Segmentdef.SegmentKey = segmentKey;
                             result = Segmentdef.LoadByKey();
                             if (result.IsSuccess && !result.IsNoDataFound)
                             {

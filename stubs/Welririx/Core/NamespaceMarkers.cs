@@ -1,4 +1,4 @@
-// Stand-in for the platform: namespaces that the module's usings name but that hold no stand-in type yet.
+// Stand-in for the platform: namespaces that the module's usings name but that hold no stand-in type.
 namespace Welririx.Core.Criteria { internal static class NamespaceMarker { } }
 namespace Welririx.Core.Security.Types { internal static class NamespaceMarker { } }
 namespace Welririx.Core.UserAccess { internal static class NamespaceMarker { } }
